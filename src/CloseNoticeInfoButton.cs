@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CloseNoticeInfoButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        DialogRootController.instance.CloseDialog();
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Magnet : MonoBehaviour
+{
+    public GameObject render;
+    public FollowTrans effect;
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (render.activeSelf && other.transform.root.tag == "Player")
+        {
+            render.SetActive(false);
+            GameStaticData.magnet = true;
+
+            // A second pickup while active cancels the pending switch-off, so the ten-second
+            // window restarts.
+            if (IsInvoking("DisableMagnet"))
+            {
+                CancelInvoke("DisableMagnet");
+            }
+
+            // The magnet effect lasts 10 seconds and the pickup reappears after 15.
+            Invoke("DisableMagnet", 10);
+            Invoke("Reset", 15);
+        }
+    }
+
+    void DisableMagnet()
+    {
+        GameStaticData.magnet = false;
+    }
+
+    void Reset()
+    {
+        render.SetActive(true);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RandomNicknameButton : MonoBehaviour
+{
+	void OnClick ()
+	{
+		NickNameOKButton.instance.GetRandomNickname ();
+	}
+}

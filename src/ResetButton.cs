@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResetButton : MonoBehaviour
+{
+    public void OnClick()
+    {
+        PlayExeMessage.instance.ResetGame();
+    }
+}

@@ -1,0 +1,114 @@
+using UnityEngine;
+
+public class SensitivityTurnButton : MonoBehaviour
+{
+    public Camera uiCamera;
+    public UISprite spt;
+    public UILabel label;
+    public GameObject lightGO;
+
+    public float sensitivityValue = -1f;
+    private float tempValue = -1f;
+
+    private bool moveWhatever = false;
+    private float distance = 0f;
+    private float recordValue = 0f;
+
+    void Start()
+    {
+        // Runs Update once so the dial shows the stored value before the first frame.
+        Update();
+    }
+
+    void Update()
+    {
+        // Redraws only when the shared value changed, whether set by dragging here or elsewhere.
+        if (sensitivityValue != GameData.sensitivityValue)
+        {
+            sensitivityValue = GameData.sensitivityValue;
+            OnValueChanage();
+        }
+
+        if (Input.GetMouseButtonDown(0))
+        {
+            Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
+            RaycastHit hit;
+            if (Physics.Raycast(ray, out hit))
+            {
+                // Uses Component.collider, so this object needs a collider for the dial to be
+                // grabbed.
+                if (hit.collider == collider)
+                {
+                    Vector3 v3 = hit.point - transform.position;
+                    float angle = Vector3.Angle(Vector3.up, v3);
+                    // Vector3.Angle gives only 0..180, so points left of centre are mirrored to
+                    // 180..360 to make a full clockwise turn.
+                    if (v3.x < 0f)
+                    {
+                        angle = 360 - angle;
+                    }
+                    GameData.sensitivityValue = angle / 360;
+                    // The ray depth at the hit is kept so drag points can be projected into the
+                    // dial's plane.
+                    distance = hit.distance;
+                    moveWhatever = true;
+                    recordValue = angle;
+                }
+            }
+        }
+
+        if (Input.GetMouseButton(0) && moveWhatever)
+        {
+            Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
+            Vector3 pos = ray.GetPoint(distance);
+            Vector3 v3 = pos - transform.position;
+            float angle = Vector3.Angle(Vector3.up, v3);
+            if (v3.x < 0f)
+            {
+                angle = 360 - angle;
+            }
+
+            // A jump of 180° or more means the drag crossed the top, so the value is clamped
+            // instead of wrapping: 360 (100%) from the high side and 3.6 (1%) from the low side.
+            // recordValue is kept, so the dial stays clamped until the drag comes back.
+            if (Mathf.Abs(recordValue - angle) >= 180)
+            {
+                if (recordValue > 180)
+                {
+                    angle = 360;
+                }
+                else
+                {
+                    angle = 3.6f;
+                }
+            }
+            else
+            {
+                recordValue = angle;
+            }
+            GameData.sensitivityValue = angle / 360;
+        }
+        // The value is saved only on release, not on every drag frame.
+        if (Input.GetMouseButtonUp(0))
+        {
+            moveWhatever = false;
+            RecordValue();
+        }
+    }
+
+    public void OnValueChanage()
+    {
+        // The glow turns opposite to the fill. Values of 1 or more give a full 360° turn, which
+        // looks the same as 0.
+        lightGO.transform.rotation = Quaternion.Euler(0, 0, (sensitivityValue >= 1 ? 1 : 1 - sensitivityValue) * 360);
+        spt.fillAmount = sensitivityValue;
+        tempValue = spt.fillAmount * 100f;
+        // Truncates, so 0.999 shows 99%.
+        label.text = (int)tempValue + "%";
+    }
+
+    public void RecordValue()
+    {
+        CommonUtil.SetDataFloat("sensitivityValue", GameData.sensitivityValue);
+    }
+}

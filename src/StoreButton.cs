@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StoreButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        StoreBoardController.instance.ShowSpree();
+    }
+}

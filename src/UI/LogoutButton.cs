@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace UI
+{
+    public class LogoutButton : MonoBehaviour
+    {
+        void OnClick()
+        {
+            AccountLoginController.instance.DoLogout();
+        }
+    }
+}

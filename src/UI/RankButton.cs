@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace UI
+{
+    public class RankButton : MonoBehaviour
+    {
+
+
+        void OnClick()
+        {
+            RankController.instance.GetRankList();
+        }
+    }
+}
