@@ -63,6 +63,12 @@ public class CommonUtil
         }
     }
 
+    public static int GetDataInt(string key)
+    {
+        // Only the balances are read this way; their default is the one the other reads use.
+        return GetDataInt(key, key == GameData.GOLD_COUNT ? 500 : 20);
+    }
+
     public static void SetDataLong(string key, long value, bool isSave = true)
     {
         SetDataString(key, value + string.Empty, isSave);

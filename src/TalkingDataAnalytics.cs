@@ -96,7 +96,7 @@ public class TalkingDataAnalytics : MonoBehaviour {
         TDGAVirtualCurrency.OnReward(isGold?count:count * CostInfo.DiamondToGold, reason );
     }
 
-    public static void ItemPurchase(string itemName ,int count ,CostInfo costInfo)
+    public static void ItemPurchase(string itemName ,int count ,CostInfo costInfo = null)
     {
         // Converts the price to gold before reporting: null reports 0; type 0 and types not listed
         // below pass the value through; Diamond multiplies by DiamondToGold; Yuan multiplies by
@@ -110,7 +110,7 @@ public class TalkingDataAnalytics : MonoBehaviour {
         TDGAItem.OnPurchase(itemName, count, costCount);
     }
 
-    public static void ItemPurchase(PropType type, int count, CostInfo costInfo)
+    public static void ItemPurchase(PropType type, int count, CostInfo costInfo = null)
     {
         string itemName = string.Empty;
         // Types not listed leave the name empty and are still reported. The names must match those

@@ -18,7 +18,7 @@ public class SpreeSuccessDialog : MonoBehaviour {
 	void OnEnable(){
 		_data = DynamicSpreeController.instance.GetSeletedData();
 		if(_data != null){
-			if(_data.costType == CostType.Gold){
+			if(_data.costType == SpreeCostType.FirstSpree){
 				titleLabel.text = "Claim success";
 			}else{
 				titleLabel.text = "Buy success";

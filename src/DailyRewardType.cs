@@ -1,0 +1,5 @@
+public enum DailyRewardType
+{
+    Diamond,
+    Gold
+}

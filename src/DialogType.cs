@@ -1,0 +1,43 @@
+/// <summary>
+/// The dialogs DialogRootController stacks; None is what an empty stack reports.
+/// </summary>
+public enum DialogType
+{
+    None,
+    GuideTip,
+    GuideTipConfirm,
+    Reward,
+    Exit,
+    Confirm,
+    BuyWait,
+    BuySuccess,
+    BuyFail,
+    NetworkWaiting,
+    NoConnection,
+    Timeout,
+    GoldDeficiency,
+    DiamondDeficiency,
+    PropDeficiency,
+    DiamondPromoComingSoon,
+    DynamicSpree,
+    BigSpree,
+    SpreeSuccess,
+    PopAds,
+    ExchangeInput,
+    ExchangeReward,
+    ExchangeCompetitionReward,
+    GetReward,
+    FunctionLock,
+    FunctionTip,
+    EventCenter,
+    NoneOfEventInfo,
+    NoticeInfo,
+    NoneOfNoticeInfo,
+    NoneOfComp,
+    Rank,
+    EditUserPicture,
+    EditUserNickname,
+    ChangeNicknameConfirm,
+    LogoutConfirmDialog,
+    RepeatLoginDialog
+}

@@ -1,0 +1,10 @@
+public enum MissionInfoType
+{
+    GetCoin,
+    PassLevel,
+    Knocked,
+    BuyProp,
+    Roller,
+    Spiral,
+    UpdateMotor
+}

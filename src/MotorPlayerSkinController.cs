@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Controller of a rider skin; MotorPlayerSkin only keeps a reference to it.
+/// </summary>
+public class MotorPlayerSkinController : MonoBehaviour
+{
+}

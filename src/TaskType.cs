@@ -1,0 +1,11 @@
+public enum TaskType
+{
+    NoDamage,
+    Spiral,
+    Roller,
+    Knocked,
+    GetCoin,
+    UseMotor,
+    LimitTime,
+    UseWeapon
+}

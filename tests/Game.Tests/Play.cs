@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary> Starts the game through the host as the README's start command does, and drives it with typed commands. </summary>
+public class Play : IDisposable
+{
+    public readonly string Prefs = Path.Combine(Path.GetTempPath(), "motor-test-" + Guid.NewGuid().ToString("N"));
+    public readonly int Port;
+
+    public Play()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Sdk.SdkStandIn.Reset();
+        Driver.Start(Prefs, Port);
+    }
+
+    /// <summary> Quits and starts again on the same save and the same server. </summary>
+    public void Restart()
+    {
+        Driver.Start(Prefs, Port);
+    }
+
+    /// <summary> Carries out each command and returns the screen after the last one; no script may have thrown. </summary>
+    public string Do(params string[] commands)
+    {
+        foreach (string c in commands)
+        {
+            Driver.Do(c);
+            Assert.True(Engine.Exceptions.Count == 0, c + ": " + string.Join("\n", Engine.Exceptions));
+        }
+        return Driver.Screen();
+    }
+
+    /// <summary> A new player's way in: the login dialog, then a guest login, to the main menu. </summary>
+    public string Guest()
+    {
+        return Do("click QuickLoginButton", "wait 2");
+    }
+
+    public void Dispose()
+    {
+        Driver.Server.Stop();
+        Driver.Server = null;
+        try { Directory.Delete(Prefs, true); } catch (IOException) { }
+    }
+}
