@@ -80,10 +80,6 @@ public static partial class Scenes
         Obj("LogoutOKButton", logout).AddComponent<UIButton>().onClick.Add(new EventDelegate(center, "Logout"));
         Obj("LogoutCancelButton", logout).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
 
-        GameObject guideTip = DialogOf(DialogType.GuideTip);
-        Fill<GuideTipDialog>(guideTip, "GuideTip");
-        GameObject reward = DialogOf(DialogType.Reward);
-        Fill<RewardDialog>(reward, "RewardDialog");
         GameObject exit = DialogOf(DialogType.Exit);
         Obj("ExitOKButton", exit).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "ExitGame"));
     }
