@@ -26,6 +26,7 @@ public static class Driver
             Server = new GameServerStub.GameServer();
             Server.Start(port);
         }
+        FreshStatics();
         PlayerPrefs.Folder = prefsFolder;
         Scenes.ServerUrl = Server.Url;
         Scenes.Register();
@@ -36,6 +37,48 @@ public static class Driver
 
     static readonly System.Reflection.FieldInfo webCurrent = typeof(WebManager).GetField("current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
     static readonly System.Reflection.FieldInfo webItems = typeof(WebManager).GetField("items", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+    static List<KeyValuePair<System.Reflection.FieldInfo, object>> statics;
+
+    /// <summary>
+    /// A new process starts with the scripts' static fields as first initialised; a start in the same process
+    /// (the tests) puts them back, lists refilled as they were.
+    /// </summary>
+    static void FreshStatics()
+    {
+        if (statics == null)
+        {
+            statics = new List<KeyValuePair<System.Reflection.FieldInfo, object>>();
+            foreach (Type t in typeof(GameData).Assembly.GetTypes())
+            {
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly && !t.ContainsGenericParameters)
+                    {
+                        object v = f.GetValue(null);
+                        statics.Add(new KeyValuePair<System.Reflection.FieldInfo, object>(f, v is System.Collections.IList l && !(v is Array) ? new System.Collections.ArrayList(l) : v));
+                    }
+                }
+            }
+            return;
+        }
+        foreach (KeyValuePair<System.Reflection.FieldInfo, object> s in statics)
+        {
+            if (s.Value is System.Collections.ArrayList items)
+            {
+                System.Collections.IList list = (System.Collections.IList)s.Key.GetValue(null);
+                list.Clear();
+                foreach (object o in items)
+                {
+                    list.Add(o);
+                }
+            }
+            else
+            {
+                s.Key.SetValue(null, s.Value);
+            }
+        }
+    }
 
     /// <summary> Runs frames for this many seconds of game time; the game clock holds while a server call is under way. </summary>
     public static void Wait(float seconds)
@@ -99,6 +142,9 @@ public static class Driver
             case "wait":
                 Wait(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
                 return string.Empty;
+            case "drag":
+                Drag(Find(w[1]), w[2].Split(' '));
+                break;
             case "touch":
                 Find(w[1]).SendMessage("OnTriggerEnter", w.Length > 2 ? Find(w[2]).GetComponent<Collider>() : null, SendMessageOptions.DontRequireReceiver);
                 break;
@@ -112,6 +158,19 @@ public static class Driver
         }
         Wait(0.5f);
         return string.Empty;
+    }
+
+    /// <summary> The mouse goes down on the object at the offset x y from its centre and comes up a frame later. </summary>
+    static void Drag(GameObject go, string[] xy)
+    {
+        Collider c = go.GetComponent<Collider>();
+        c.hitTest = ray => true;
+        Input.mousePosition = go.transform.position + new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0);
+        Input.SetKey(KeyCode.Mouse0, true);
+        Engine.Frame(1f / 30);
+        Input.SetKey(KeyCode.Mouse0, false);
+        Engine.Frame(1f / 30);
+        c.hitTest = null;
     }
 
     /// <summary> The top menu, the top dialog and the text of every active label; then what the scripts threw. </summary>

@@ -41,9 +41,11 @@ public static partial class Scenes
 
     static void BuildMain(MenuRootController menuRoot)
     {
-        GameObject top = TopBar();
-        GameObject main = MenuOf(MenuType.MAIN, top);
+        // MainBoard comes before every BackButton, so its Update has run when a Back press brings MAIN up.
+        GameObject main = MenuOf(MenuType.MAIN);
         MainBoard board = main.AddComponent<MainBoard>();
+        GameObject top = TopBar();
+        menus[0].menuItems = new[] { main, top };
         board.goExchangeButton = Button<ExchangeButton>(main).gameObject;
         board.goMoreButton = Button<MoreButton>(main).gameObject;
         board.goReviewButton = Button<ReviewButton>(main).gameObject;
@@ -78,14 +80,23 @@ public static partial class Scenes
         }
         GameObject logout = DialogOf(DialogType.LogoutConfirmDialog);
         Obj("LogoutOKButton", logout).AddComponent<UIButton>().onClick.Add(new EventDelegate(center, "Logout"));
-        Obj("LogoutCancelButton", logout).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
+        Obj("LogoutCancelButton", logout).AddComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
 
+        Label(DialogOf(DialogType.NetworkWaiting), "WaitingLabel", "Connecting...");
+        string[] tips = { "NoConnection", "No network connection", "Timeout", "The connection timed out", "FunctionTip", "This mode is not open yet", "FunctionLock", "This function is locked" };
+        for (int i = 0; i < tips.Length; i += 2)
+        {
+            GameObject tip = DialogOf((DialogType)System.Enum.Parse(typeof(DialogType), tips[i]));
+            Label(tip, tips[i] + "Label", tips[i + 1]);
+            Obj(tips[i] + "OKButton", tip).AddComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
+        }
         GameObject exit = DialogOf(DialogType.Exit);
-        Obj("ExitOKButton", exit).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "ExitGame"));
+        Obj("ExitOKButton", exit).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => DialogRootController.instance.ExitGame()));
     }
 
-    static DialogRootController dialogRootOf()
+    /// <summary> What a dialog's close or OK button does in the inspector. </summary>
+    static void CloseDialog()
     {
-        return ui.GetComponentInChildren<DialogRootController>(true);
+        DialogRootController.instance.CloseDialog();
     }
 }

@@ -54,27 +54,27 @@ public static partial class Scenes
         data.UI = ui;
         data.billingManager = Add<BillingManager>(ui, "BillingManager");
         Add<InputController>(ui, "InputController").uiCamera = camera;
-        DialogRootController dialogRoot = Add<DialogRootController>(ui, "DialogRoot");
+        GameObject dialogRootObject = Obj("DialogRoot", ui);
         MenuRootController menuRoot = Add<MenuRootController>(ui, "MenuRoot");
         menusRoot = Obj("Menus", ui);
         dialogsRoot = Obj("Dialogs", ui);
-        dialogRoot.NGUICamera = menuRoot.NGUICamera = camera;
-        menuRoot.ClickLayer = camera.eventReceiverMask = dialogRoot.MenuLayer = 1 << MenuLayer;
+        menuRoot.NGUICamera = camera;
+        menuRoot.ClickLayer = camera.eventReceiverMask = 1 << MenuLayer;
         menuRoot.UnClickLayer = 0;
-        dialogRoot.DialogLayer = 1 << DialogLayer;
 
         Fill<SoundManager>(ui, "SoundManager");
         Add<PlayExeMessage>(ui, "PlayExeMessage");
-        Add<DynamicSpreeController>(ui, "DynamicSpreeController").localSpreeDatas = new List<DynamicSpreeData>();
+        DynamicSpreeController spree = Add<DynamicSpreeController>(ui, "DynamicSpreeController");
+        spree.localSpreeDatas = new List<DynamicSpreeData>();
+        spree.spreeShowInfos = new DynamicSpreeShowInfo[0];
         Add<PopupAdsController>(ui, "PopupAdsController");
         MenuUIManager manager = Add<MenuUIManager>(ui, "MenuUIManager");
         manager.menuRoot = menuRoot;
-        manager.dialogRoot = dialogRoot;
         manager.loadRoot = Obj("LoadRoot", ui);
         Fill(manager.loadRoot.AddComponent<LoadRootProgressBarController>());
 
-        BuildGarage(menuRoot);
         BuildMain(menuRoot);
+        BuildGarage(menuRoot);
         BuildLevels(menuRoot);
         BuildStore(menuRoot);
         BuildMissions(menuRoot);
@@ -84,6 +84,12 @@ public static partial class Scenes
         BuildGuide(menuRoot);
 
         menuRoot.Menus = menus.ToArray();
+        // Added last, so its Update runs after the menus': the Escape that closes a dialog is not taken
+        // again by the menu underneath in the same frame.
+        DialogRootController dialogRoot = manager.dialogRoot = dialogRootObject.AddComponent<DialogRootController>();
+        dialogRoot.NGUICamera = camera;
+        dialogRoot.MenuLayer = 1 << MenuLayer;
+        dialogRoot.DialogLayer = 1 << DialogLayer;
         dialogRoot.Dialogs = dialogs.ToArray();
         NGUITools.SetLayer(menusRoot, MenuLayer);
         NGUITools.SetLayer(dialogsRoot, DialogLayer);

@@ -20,6 +20,7 @@ public class Play : IDisposable
         Port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         Sdk.SdkStandIn.Reset();
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Driver.Start(Prefs, Port);
     }
 
