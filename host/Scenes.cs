@@ -79,6 +79,7 @@ public static partial class Scenes
         BuildStore(menuRoot);
         BuildMissions(menuRoot);
         BuildOnline(menuRoot);
+        BuildCompetition(menuRoot);
         BuildEvents(menuRoot);
         BuildRace(menuRoot);
         BuildGuide(menuRoot);

@@ -123,10 +123,9 @@ public class CompetitionSummaryController : MonoBehaviour
     /// </summary>
     void setFinishedCompetitionsDisplayInfo(){
         int competitionPos = 0;
-        // Award type 11 is not summed in place. Each one is inserted at position 12 onward, which
-        // keeps every count of that type separately.
+        // Award type 11 (a motor id) is not summed in place. Each one is appended after slot 14,
+        // which keeps every motor separately and leaves slots 1 to 14 to types 0 to 13.
         int grdBasic = 11;
-        int rewardPos = 12;
 
         CompetitionController.instance.finishedCompetitions[competitionPos] = new FinishedCompetition();
         if(!CompetitionController.instance.hasReward){
@@ -147,8 +146,7 @@ public class CompetitionSummaryController : MonoBehaviour
                 CompetitionController.instance.finishedCompetitions[competitionPos].actMap = CompetitionController.instance.playerRewards[i].actmap;
             }
             if(CompetitionController.instance.playerRewards[i].awardtype == grdBasic){
-                CompetitionController.instance.finishedCompetitions[competitionPos].calculatedRewardInfo.rewardInfo.Insert(rewardPos, CompetitionController.instance.playerRewards[i].awardcount);
-                rewardPos++;
+                CompetitionController.instance.finishedCompetitions[competitionPos].calculatedRewardInfo.rewardInfo.Add(CompetitionController.instance.playerRewards[i].awardcount);
             }else{
                 Debug.Log("Index : " + CompetitionController.instance.playerRewards[i].awardtype);
                 // Other award types add into slot awardtype+1, so type 0 uses slot 1 and repeated
@@ -167,11 +165,13 @@ public class CompetitionSummaryController : MonoBehaviour
         CompetitionController.instance.finishedRewards = new System.Collections.ArrayList[competitionNum];
         for(int i = 0 ; i < competitionNum ; i++){
             CompetitionController.instance.finishedRewards[i] = new System.Collections.ArrayList();
-            // Starts at 1 to skip the actid in slot 0 and skips counts of zero, so slot j is
-            // written as type j-1. For example, slot 3 holding 50 gives "2" plus the reward text.
+            // Starts at 1 to skip the actid in slot 0 and skips counts of zero, so slot j up to 14
+            // is written as type j-1 and each slot from 15 as a motor (type 11). For example, slot
+            // 3 holding 50 gives "2" plus the reward text.
             for(int j = 1 ; j < CompetitionController.instance.finishedCompetitions[i].calculatedRewardInfo.rewardInfo.Count ; j++){
+                int type = j < 15 ? j - 1 : 11;
                 if((int)CompetitionController.instance.finishedCompetitions[i].calculatedRewardInfo.rewardInfo[j] > 0){
-                    CompetitionController.instance.finishedRewards[i].Add((j-1).ToString("X") + CommonUtil.getRewardByType(j-1, (int)CompetitionController.instance.finishedCompetitions[i].calculatedRewardInfo.rewardInfo[j]));
+                    CompetitionController.instance.finishedRewards[i].Add(type.ToString("X") + CommonUtil.getRewardByType(type, (int)CompetitionController.instance.finishedCompetitions[i].calculatedRewardInfo.rewardInfo[j]));
                 }
             }
         }

@@ -55,10 +55,11 @@ public class GetCompetitionRewardButton : MonoBehaviour
         Interface.GetAward(true, calculatedRewardInfo, (ondone) =>
         {
             if(ondone){
-                // Element 0 is skipped; element i goes to reward type i-1, so element 1 maps to
-                // type 0.
+                // Element 0 is skipped; element i up to 14 goes to reward type i-1, so element 1
+                // maps to type 0. Element 12 (type 11) stays empty: each motor comes from 15 on.
                 for(int i=1; i<calculatedRewardInfo.rewardInfo.Count; i++)
-                    CommonUtil.setLocalRewardByType(i-1, (int)calculatedRewardInfo.rewardInfo[i]);
+                    if(i != 12)
+                        CommonUtil.setLocalRewardByType(i < 15 ? i-1 : 11, (int)calculatedRewardInfo.rewardInfo[i]);
                 giftIcon.SetActive(false);
                 haveGet.SetActive(true);
                 _data.isGetReward = true;

@@ -290,7 +290,8 @@ namespace UI
 		{
 			// Each reward adds to the stored count and then puts the resulting total, not the
 			// amount added, into the server payload under the reward's sign; a repeated sign keeps
-			// only the latest total.
+			// only the latest total. An earlier race's totals are dropped, or they would go again.
+			RewardDataForServer.Clear();
 			if (rewardList != null && rewardList.Count > 0) {
 				foreach (MultiRewardData data in rewardList) {
 					switch (data.type) {

@@ -1,0 +1,276 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UI;
+using Xunit;
+
+public class CompetitionTests
+{
+    /// <summary> A guest whose name the server knows (the nickname dialog is another area's). </summary>
+    static void Named(Play game)
+    {
+        game.Guest();
+        game.Do("key Escape");
+        Server("User", "ChangeNickname", "[\"Rider\",0]");
+    }
+
+    static JObject Server(string m, string a, string p)
+    {
+        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["M"] = m, ["A"] = a, ["P"] = p, ["U"] = UserAllInfo.allInfo.username
+        })).Result;
+        return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
+    }
+
+    static JObject Save()
+    {
+        return (JObject)Server("Login", "Login", "[]")["result"];
+    }
+
+    /// <summary>
+    /// The end of a race as LevelLoad and the race code leave it (bike, weapon and props taken, place and
+    /// time set, for multiplayer every rider placed), then the menu EndBoard.OverGame shows for the level type.
+    /// </summary>
+    static string Finish(Play game, int rank, float time, MenuType board)
+    {
+        GameData.selectedProp = MenuRootController.instance.propInfo;
+        GameData.selectedMotor = MotorShowController.instance.SelectedMotor();
+        GameData.selectedWeapon = MenuRootController.instance.weaponController.SelectedWeapon();
+        GameData.selectedLevel.OverRank = rank;
+        GameData.selectedLevel.OverTime = time;
+        for (int i = 0; GameData.MuityplayerInfos != null && i < 8; i++)
+        {
+            int place = i == 0 ? rank : i < rank ? i : i + 1;
+            GameData.MuityplayerInfos[i].Rank = place;
+            GameData.MuityplayerInfos[i].Time = time + place - rank;
+        }
+        MenuRootController.instance.ShowMenu(board);
+        return game.Do("wait 3");
+    }
+
+    /// <summary> Back in the menus after a race, as PlayExeMessage.LeaveRace leaves them. </summary>
+    static void Leave()
+    {
+        MenuRootController.instance.ClearMenu();
+    }
+
+    /// <summary> From the lobby through a mode to the matching screen, until the last seat is taken. </summary>
+    static string Match(Play game)
+    {
+        game.Do("click ClassicModeButton");
+        // PROP's StartButton opens the matching screen for a multiplayer level.
+        MenuRootController.instance.ShowMenu(MenuType.PROP);
+        MenuRootController.instance.ShowMenu(MenuType.MATCH_PALYER);
+        for (int i = 0; i < 30 && !GameData.isStartToPlay; i++)
+        {
+            game.Do("wait 1");
+        }
+        return game.Do("screen");
+    }
+
+    [Fact]
+    public void ACompetitionRaceIsPostedAndItsRewardClaimedOnce()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            string screen = game.Do("click CompetitionButton");
+            Assert.Contains("menu: COMPETITIONSUMMARY", screen);
+            Assert.Contains("CompetitionSummary(Clone)/Name: Bridge Sprint", screen);
+            Assert.Contains("CompetitionSummary(Clone)/Name: City Fence", screen);
+            screen = game.Do("click CompetitionSummary(Clone)");
+            Assert.Contains("menu: COMPETITIONDETAILS", screen);
+            Assert.Contains("labRanking: Not Attend", screen);
+            Assert.Contains("Top 1: Diamond 50", screen);
+            Assert.Contains("menu: GARAGE", game.Do("click StartCompetitionButton"));
+            Assert.Equal(LevelType.CompetitionClassic, GameData.selectedLevel.levelType);
+            Assert.Equal("Level_Bridge", GameData.selectedLevel.levelScene);
+
+            screen = Finish(game, 1, 80.5f, MenuType.END_COMP);
+            Assert.Contains("EndCompInfo/Coins: 125", screen);
+            Assert.Contains("Classic/Time: 01:20.500", screen);
+            Assert.DoesNotContain("DoubleGoldButton", screen);
+            Assert.Equal(125, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(125, (int)Save()["a0"]);
+            Leave();
+            Assert.Contains("labRanking: Ranking: 1", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)"));
+            screen = game.Do("click ShowCompetitionListButton");
+            Assert.Contains("menu: COMPETITIONLIST", screen);
+            Assert.Contains("RankCompItem(Clone)/Nickname: Rider", screen);
+            Assert.Contains("RankCompItem(Clone)/Nickname: Blaze", screen);
+
+            Driver.Server.FinishCompetition(1);
+            Leave();
+            screen = game.Do("click CompetitionButton");
+            Assert.Contains("CompetitionFinishSummary(Clone)/Name: Bridge Sprint", screen);
+            Assert.DoesNotContain("CompetitionSummary(Clone)/Name: Bridge Sprint", screen);
+            screen = game.Do("click CompetitionFinishSummary(Clone)");
+            Assert.Contains("dialog: GetReward", screen);
+            Assert.Contains("FinishedRewardItem(Clone)/Reward: Coin 3000", screen);
+            Assert.Contains("FinishedRewardItem(Clone)/Reward: Diamond 50", screen);
+            Assert.Contains("HaveGetLabel: Claimed", game.Do("click GetRewardButton"));
+            Assert.Equal(3125, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(50, CommonUtil.GetDataInt("DiamondCount", 20));
+            Assert.DoesNotContain(TalkingDataGA.Events, e => e.Contains("Haojuelang"));
+
+            game.Do("click CompetitionFinishSummary(Clone)");
+            Assert.Equal(3125, CommonUtil.GetDataInt("GoldCount", 500));
+            Leave();
+            Assert.DoesNotContain("CompetitionFinishSummary", game.Do("click CompetitionButton"));
+        }
+    }
+
+    [Fact]
+    public void AMatchAgainstTheServersRidersPaysItsRankRewardAndExperience()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            Assert.Contains("players online", game.Do("click MuityplayerButton"));
+            string screen = Match(game);
+            Assert.Contains("menu: MATCH_PALYER", screen);
+            Assert.Equal(8, screen.Split("Ready/Nickname: ").Length - 1);
+            Assert.Contains("Ready/Nickname: Rider", screen);
+            string[] riders = { "Blaze", "Nova", "Comet", "Viper", "Storm", "Falcon", "Rocket", "Ghost" };
+            Assert.All(GameData.MuityplayerInfos.Skip(1), p => Assert.Contains(p.Nickname, riders));
+            Assert.Equal(1, GameData.selectedLevel.lapCount);
+
+            screen = Finish(game, 1, 75f, MenuType.MUITYPLAY_RANK);
+            Assert.Contains("Rank1/Nickname: Rider", screen);
+            Assert.Contains("Rank1/RecordTime: 01:15.000", screen);
+            Assert.Contains("PlayerBG/YouLabel: You", screen);
+            screen = game.Do("click EnterMuityplayRecordButton", "wait 2");
+            Assert.Contains("menu: MUITYPLAY_RECORD", screen);
+            Assert.Contains("MultiplayRewardItem(Clone)/Name: Coin", screen);
+            Assert.Contains("MultiplayRewardItem(Clone)/Count: x800", screen);
+            Assert.Contains("MultiplayRewardItem(Clone)/Count: x5", screen);
+            Assert.Contains("labExp: EXP + 8", screen);
+            Assert.Contains("labCoinCount: 125", screen);
+            Assert.Equal(925, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(5, CommonUtil.GetDataInt("DiamondCount", 20));
+            Assert.Equal(8f, CommonUtil.GetDataFloat("Player_Level", 0));
+            JObject save = Save();
+            Assert.Equal(925, (int)save["a0"]);
+            Assert.Equal(5, (int)save["a1"]);
+            Assert.Equal(8, (int)save["a41"]);
+        }
+    }
+
+    [Fact]
+    public void EachRewardOfACompetitionGoesToItsOwnKindMotorsIncluded()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            Server("Activity", "PostCompetitionInfo", "[3,70.5,0,1]");
+            Driver.Server.FinishCompetition(3);
+            game.Do("click CompetitionButton");
+            string screen = game.Do("click CompetitionFinishSummary(Clone)");
+            Assert.Contains("Reward: B-grade Honda Real View", screen);
+            Assert.Contains("Reward: A-grade BMW Phantom", screen);
+            Assert.Contains("Reward: Nitrogen bottle3", screen);
+            Assert.False(GameData.motorDatas[5].isLock);
+            Assert.False(GameData.motorDatas[7].isLock);
+            Assert.Equal(3, CommonUtil.GetDataInt("Prop7Count", 0));
+            Assert.Equal(1000, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.True(GameData.seasonDatas[1].isLock);
+        }
+    }
+
+    [Fact]
+    public void ARecordBoardSendsOnlyItsOwnRacesTotalsAndLevelsUp()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            UserAllInfo.allInfo.exe = 10;
+            game.Do("click MuityplayerButton");
+            Match(game);
+            Finish(game, 1, 75f, MenuType.MUITYPLAY_RANK);
+            string screen = game.Do("click EnterMuityplayRecordButton", "wait 2");
+            Assert.Contains("LevelUpLabel: Level up!", screen);
+            Assert.Contains("LeftLevel: Lv.1", screen);
+            Leave();
+            // The diamonds are spent elsewhere between the two races.
+            Interface.DiamondChange(2);
+            game.Do("wait 1", "click MuityplayerButton");
+            Match(game);
+            Finish(game, 3, 90f, MenuType.MUITYPLAY_RANK);
+            game.Do("click EnterMuityplayRecordButton", "wait 2");
+            Assert.Equal(2, (int)Save()["a1"]);
+            Assert.Equal(2, CommonUtil.GetDataInt("DiamondCount", 20));
+            Assert.Equal(925 + 485, (int)Save()["a0"]);
+        }
+    }
+
+    [Fact]
+    public void DoubleGoldComesOnlyAfterAWatchedVideo()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            game.Do("click CompetitionButton", "click CompetitionSummary(Clone)", "click StartCompetitionButton");
+            Sdk.SdkStandIn.Answers["isVideoAdsReady"] = true;
+            Finish(game, 2, 99f, MenuType.END_COMP);
+            game.Do("click DoubleGoldButton");
+            Assert.Equal(105, CommonUtil.GetDataInt("GoldCount", 500));
+            Leave();
+            Sdk.SdkStandIn.VideoAnswer = AdsResultCode.AdsVideoSuccess;
+            Finish(game, 2, 99f, MenuType.END_COMP);
+            Assert.Contains("EndCompInfo/Coins: 210", game.Do("click DoubleGoldButton", "wait 2"));
+            Assert.Equal(315, CommonUtil.GetDataInt("GoldCount", 500));
+        }
+    }
+
+    [Fact]
+    public void ThePrizeFormChecksEachFieldThenPostsIt()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            game.Do("click CompetitionButton");
+            string screen = game.Do("click ExchangeCompetitionRewardButton");
+            Assert.Contains("dialog: ExchangeCompetitionReward", screen);
+            Assert.Contains("NickNameLabel: Rider", screen);
+            Assert.Contains("Error tel number", game.Do("type TelNum 12345", "click ExchangeRewardInputOKButton"));
+            Assert.Contains("Error QQ number", game.Do("type TelNum 13812345678", "type QQ 0123", "click ExchangeRewardInputOKButton"));
+            Assert.Contains("Error address", game.Do("type QQ 123456", "type Address Short", "click ExchangeRewardInputOKButton"));
+            screen = game.Do("type Address 12 High Street London", "click ExchangeRewardInputOKButton");
+            Assert.Contains("dialog: None", screen);
+            JObject saved = (JObject)Server("Address", "GetTelAndAddress", "[]")["result"];
+            Assert.Equal("13812345678", (string)saved["phone"]);
+            Assert.Equal("12HighStreetLondon", (string)saved["address"]);
+            Assert.Contains("AddressLabel: 12HighStreetLondon", game.Do("click ExchangeCompetitionRewardButton"));
+        }
+    }
+
+    [Fact]
+    public void WithAModeSwitchedOffOrWithoutNetworkNothingIsAsked()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            FunctionSwitchController.instance.IsCompetitionModeOpened = false;
+            FunctionSwitchController.instance.IsMultiplayerModeOpened = false;
+            Assert.Contains("dialog: FunctionTip", game.Do("click CompetitionButton"));
+            Assert.Contains("dialog: FunctionTip", game.Do("key Escape", "click MuityplayerButton"));
+            FunctionSwitchController.instance.IsCompetitionModeOpened = true;
+            FunctionSwitchController.instance.IsMultiplayerModeOpened = true;
+            Server("Activity", "PostCompetitionInfo", "[2,50,0,1]");
+            Driver.Server.FinishCompetition(2);
+            Assert.Contains("CompetitionFinishSummary(Clone)/Name: City Fence", game.Do("key Escape", "click CompetitionButton"));
+
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.Contains("dialog: NoConnection", game.Do("click CompetitionFinishSummary(Clone)"));
+            Assert.Equal(0, CommonUtil.GetDataInt("Prop6Count", 0));
+            Assert.Contains("dialog: NoConnection", game.Do("key Escape", "click ExchangeCompetitionRewardButton"));
+            Leave();
+            Assert.Contains("dialog: NoConnection", game.Do("key Escape", "click CompetitionButton"));
+            Assert.Contains("dialog: NoConnection", game.Do("key Escape", "click MuityplayerButton"));
+            Assert.Contains("menu: MAIN", game.Do("key Escape"));
+        }
+    }
+}
