@@ -253,6 +253,7 @@ namespace Client
                     }
                 }
             }
+            Sync("SeasonShowIndex", ref user.seasonShowIndex, isSave);
             foreach (KeyValuePair<int, MissionDatas> mission in user.missionDatas)
             {
                 int state = (int)mission.Value.state;
