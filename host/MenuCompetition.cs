@@ -28,9 +28,12 @@ public static partial class Scenes
         Fill<CompetitionDetailsController>(details, "CompetitionDetails");
         StartCompetitionButton start = Button<StartCompetitionButton>(details);
         start.rootController = menuRoot;
-        // The garage shows only the bikes the competition allows.
-        start.GetComponent<UIButton>().onClick.Add(new EventDelegate(ui.GetComponentInChildren<MotorShowController>(true), "updateShowMotors"));
-        Button<SelectCompButton>(details).rootController = menuRoot;
+        SelectCompButton select = Button<SelectCompButton>(details);
+        select.rootController = menuRoot;
+        // Either way to the garage, it shows only the bikes the competition allows.
+        MotorShowController motors = ui.GetComponentInChildren<MotorShowController>(true);
+        start.GetComponent<UIButton>().onClick.Add(new EventDelegate(motors, "updateShowMotors"));
+        select.GetComponent<UIButton>().onClick.Add(new EventDelegate(motors, "updateShowMotors"));
         Button<ShowCompetitionListButton>(details);
 
         GameObject list = MenuOf(MenuType.COMPETITIONLIST, top);

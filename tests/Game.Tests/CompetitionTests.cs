@@ -96,6 +96,7 @@ public class CompetitionTests
             Assert.Equal(125, CommonUtil.GetDataInt("GoldCount", 500));
             Assert.Equal(125, (int)Save()["a0"]);
             Leave();
+            Assert.Contains("Number/newCompNumLabel: 2", game.Do("screen"));
             Assert.Contains("labRanking: Ranking: 1", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)"));
             screen = game.Do("click ShowCompetitionListButton");
             Assert.Contains("menu: COMPETITIONLIST", screen);
@@ -120,6 +121,26 @@ public class CompetitionTests
             Assert.Equal(3125, CommonUtil.GetDataInt("GoldCount", 500));
             Leave();
             Assert.DoesNotContain("CompetitionFinishSummary", game.Do("click CompetitionButton"));
+        }
+    }
+
+    [Fact]
+    public void AFenceCompetitionOffersOnlyTheBikesItAllowsAndShowsItsTimes()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            game.Do("click CompetitionButton");
+            ShowCompetitionDetailButton fence = Object.FindObjectsOfType<ShowCompetitionDetailButton>().First(b => b._data.actName == "City Fence");
+            UICamera.Click(fence.gameObject);
+            Assert.Contains("menu: GARAGE", game.Do("wait 1", "click StartCompetitionButton"));
+            Assert.Equal(new[] { 0, 1 }, MotorShowController.instance.Motors.Select(m => m.GetComponent<MotorData>().motorIndex));
+            Assert.Equal(LevelType.CompetitionFence, GameData.selectedLevel.levelType);
+            string screen = Finish(game, 1, 55f, MenuType.END_COMP);
+            Assert.Contains("Fence/Time: 00:55.000", screen);
+            Assert.DoesNotContain("Classic/Time", screen);
+            Leave();
+            Assert.Equal(15, MotorShowController.instance.Motors.Length);
         }
     }
 
