@@ -26,6 +26,11 @@ public static class Driver
             Server = new GameServerStub.GameServer();
             Server.Start(port);
         }
+        if (statics != null && Directory.Exists(PlayerPrefs.Folder))
+        {
+            // The last run quits: Unity writes the prefs at quit.
+            PlayerPrefs.Save();
+        }
         FreshStatics();
         PlayerPrefs.Folder = prefsFolder;
         Scenes.ServerUrl = Server.Url;

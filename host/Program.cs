@@ -35,6 +35,7 @@ public static class Program
                 Console.WriteLine("error: " + e.Message);
             }
         }
+        UnityEngine.PlayerPrefs.Save();
         Driver.Server.Stop();
     }
 }

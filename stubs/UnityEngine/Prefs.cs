@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's PlayerPrefs: ints, floats and strings kept in one JSON file in PlayerPrefs.Folder,
-// read lazily and written on every change, so they survive a restart.
+// read lazily and written on Save (the host saves them at quit, as Unity does), so they survive a restart.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -33,7 +33,6 @@ namespace UnityEngine
 			object old;
 			if (Values.TryGetValue(key, out old) && Equals(old, value)) return;
 			values[key] = value;
-			Save();
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
@@ -43,8 +42,8 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void DeleteKey(string key) { Values.Remove(key); }
+		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{
