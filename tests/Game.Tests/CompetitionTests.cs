@@ -100,8 +100,8 @@ public class CompetitionTests
             Assert.Contains("labRanking: Ranking: 1", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)"));
             screen = game.Do("click ShowCompetitionListButton");
             Assert.Contains("menu: COMPETITIONLIST", screen);
-            Assert.Contains("RankCompItem(Clone)/Nickname: Rider", screen);
-            Assert.Contains("RankCompItem(Clone)/Nickname: Blaze", screen);
+            Assert.Contains("RankCompItem(Clone)/labNickname: Rider", screen);
+            Assert.Contains("RankCompItem(Clone)/labNickname: Blaze", screen);
 
             Driver.Server.FinishCompetition(1);
             Leave();
