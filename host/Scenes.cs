@@ -36,6 +36,15 @@ public static partial class Scenes
         client.AddComponent<FunctionSwitchController>();
         client.AddComponent<EventController>();
         client.AddComponent<NoticeController>();
+        // ClientLogin hands these the server's gift packs, show points and popup ads at login.
+        DynamicSpreeController spree = client.AddComponent<DynamicSpreeController>();
+        spree.localSpreeDatas = new List<DynamicSpreeData>();
+        spree.spreeShowInfos = new DynamicSpreeShowInfo[6];
+        for (int i = 0; i < 6; i++)
+        {
+            spree.spreeShowInfos[i] = new DynamicSpreeShowInfo { showPointIndex = i + 1 };
+        }
+        client.AddComponent<PopupAdsController>();
         BuildLogin(Obj("LoginUI"));
     }
 
@@ -65,8 +74,6 @@ public static partial class Scenes
 
         Fill<SoundManager>(ui, "SoundManager");
         Add<PlayExeMessage>(ui, "PlayExeMessage");
-        Add<DynamicSpreeController>(ui, "DynamicSpreeController").localSpreeDatas = new List<DynamicSpreeData>();
-        Add<PopupAdsController>(ui, "PopupAdsController");
         MenuUIManager manager = Add<MenuUIManager>(ui, "MenuUIManager");
         manager.menuRoot = menuRoot;
         manager.dialogRoot = dialogRoot;

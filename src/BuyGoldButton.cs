@@ -45,6 +45,7 @@ public class BuyGoldButton : MonoBehaviour
         GameData.goldCount = CommonUtil.GetDataInt("GoldCount");
         GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount");
 		
+        DiamondBuyQueue.instance.RemoveAll();
         Interface.DiamondBuyGold(GameData.diamondCount - payCost.value, GameData.goldCount + payCost.value * CostInfo.DiamondToGold + handselCost.value, delegate(bool ondone){
             SoundManager.instance.PlayBuySuccess();
         });

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UI;
@@ -136,13 +137,37 @@ namespace Client
 
         /// <summary>
         /// Writes the save back to the local keys, so that the "GoldCount"/"DiamondCount" prefs
-        /// and allInfo hold the same balance, and loads the menu scene.
+        /// and allInfo hold the same balance, and loads the menu scene; online, once the server's
+        /// switches, gift packs, their show points and popup ads have come (or failed to).
         /// </summary>
         private void EnterMenu()
         {
             SyncLocalData(UserAllInfo.allInfo, true);
             PlayerPrefs.Save();
-            Application.LoadLevel(menuScene);
+            if (!Interface.isNetworkConnected())
+            {
+                Application.LoadLevel(menuScene);
+                return;
+            }
+            WebItem item = new WebItem
+            {
+                A = "GetConfig",
+                P = new JArray(),
+                M = "Login",
+                Callback = (callback) =>
+                {
+                    JObject data = callback.Success ? JObject.Parse(callback.content) : null;
+                    if (data != null && int.Parse(data["Code"].ToString()) == 10000)
+                    {
+                        JsonConvert.PopulateObject(data["result"]["switch"].ToString(), FunctionSwitchController.instance);
+                        DynamicSpreeController.instance.UpdateSpreeData(data["result"]["spree"]);
+                        DynamicSpreeController.instance.UpdateSpreeShowInfo(data["result"]["spreeShow"]);
+                        PopupAdsController.instance.SetAdsList(data["result"]["ads"]);
+                    }
+                    Application.LoadLevel(menuScene);
+                }
+            };
+            WebManager.Ins.AddItem(item);
         }
 
         /// <summary>

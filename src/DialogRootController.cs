@@ -42,6 +42,9 @@ public class DialogRootController : MonoBehaviour
             if (Input.GetKeyUp(KeyCode.Escape) && GameData.isShowDialog && !GameData.isShowWaiting && !GameData.isShowMenuGuide)
             {
                 CloseDialog();
+                // The key is used up here, so that MainBoard and BackButton, should they update
+                // later in this frame, don't also exit or go back.
+                Input.ResetInputAxes();
             }
         }
         // Puts back the dialog mask that something else changed, unless the unclickable layer is

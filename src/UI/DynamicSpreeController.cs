@@ -65,7 +65,7 @@ namespace UI
                 _data.hasBuy = CommonUtil.GetDataBool("Spree" + _data.spreeId, false);
                 _data.costType = (SpreeCostType)(int.Parse(jt["type"].ToString()));
                 tempStr = jt["price"].ToString();
-                // The price is a comma-separated list. RMBBuy expects a pay code followed by a
+                // The price is a comma-separated list. RMBBuy and Cash expect a pay code and a
                 // value, while the other types read only the first entry.
                 tempStrArray = tempStr.Split(',');
                 switch (_data.costType)
@@ -85,6 +85,7 @@ namespace UI
                         _data.costInfo.type = CostType.Diamond;
                         break;
                     case SpreeCostType.RMBBuy:
+                    case SpreeCostType.Cash:
                         _data.costInfo.payCode = tempStrArray[0];
                         int.TryParse(tempStrArray[1], out _data.costInfo.value);
                         _data.costInfo.value = _data.costInfo.value / 100;
@@ -597,7 +598,7 @@ namespace UI
                             CommonUtil.SetDataBool("Season" + j + "Lock", false);
 						    GameData.seasonDatas[j].levelDatas[0].isLock = UserAllInfo.allInfo.seasonDatas[j].levelDatas[0].isLock = false;
 							TalkingDataAnalytics.ItemPurchase("关卡解锁S:" + j + "L:0", 1);
-							CommonUtil.GetDataBool("Season" + j + "Level" + 0 + "Lock", false);
+							CommonUtil.SetDataBool("Season" + j + "Level" + 0 + "Lock", false);
                             TalkingDataAnalytics.ItemPurchase("赛季解锁S:" + j, 1);
 						}
 					break;

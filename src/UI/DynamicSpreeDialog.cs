@@ -106,6 +106,7 @@ namespace UI
                     labButtonText.text = _data.isReceive ? en_getByOnce : en_purchaseByOnce;
                     break;
                 case SpreeCostType.RMBBuy:
+                case SpreeCostType.Cash:
                     if (labOtherCost != null)
                     {
                         _data.costInfo.UpdateLabel(labOtherCost);

@@ -56,6 +56,8 @@ namespace UnityEngine
 			else { held.Remove(key); nextUp.Add(key); }
 		}
 		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+		/// The keys pressed or released this frame read as untouched for the rest of it.
+		public static void ResetInputAxes() { down.Clear(); up.Clear(); }
 
 		internal static void NextFrame()
 		{
