@@ -11,6 +11,7 @@ public static partial class Scenes
         DynamicDiamondController diamonds = Add<DynamicDiamondController>(ui, "DynamicDiamondController");
         diamonds.bigDiamond = new[] { Diamonds(1, 20, 1, false), Diamonds(2, 120, 6, false), Diamonds(3, 220, 10, false), Diamonds(4, 420, 18, true), Diamonds(5, 720, 30, false) };
         diamonds.smallDiamond = new DynamicDiamondData[0];
+        // Exchange codes keep their rewards on the competition controller.
         Add<CompetitionController>(ui, "CompetitionController");
 
         GameObject store = MenuOf(MenuType.STORE, TopBar());

@@ -123,7 +123,9 @@ public class StoreTests
             screen = game.Do("click BuyFailOKButton", "click DynamicSpreeItem(Clone)", "click AdImage", "wait 2");
             Assert.Contains("dialog: SpreeSuccess", screen);
             Assert.Contains("DiamondLabel: 120", screen);
+            Assert.Contains("TipsLabel: Unlock 2 seasons", screen);
             Assert.Equal(5, Saved("Prop7Count"));
+            Assert.False(CommonUtil.GetDataBool("Season1Level0Lock", true));
         }
     }
 
