@@ -119,7 +119,9 @@ public class StartTests
             Assert.Contains("menu: MAIN", game.Do("click BackButton"));
             Assert.False(Application.isQuitting);
 
-            // Escape on MAIN with no gift pack at show point 5 quits.
+            // Escape on MAIN offers the gift pack of show point 5; closing it quits.
+            Assert.Contains("dialog: DynamicSpree", game.Do("key Escape"));
+            Assert.False(Application.isQuitting);
             game.Do("key Escape");
             Assert.True(Application.isQuitting);
         }
