@@ -95,12 +95,14 @@ public static class Driver
         }
     }
 
-    /// <summary> The active object whose path ends with the given name or path. </summary>
+    /// <summary> The active object whose path ends with the given name or path; "name#2" is the second such object. </summary>
     public static GameObject Find(string path)
     {
+        string[] nth = path.Split('#');
+        int n = nth.Length > 1 ? int.Parse(nth[1]) : 1;
         foreach (GameObject go in Engine.AllObjects())
         {
-            if (go.activeInHierarchy && ("/" + Path(go)).EndsWith("/" + path))
+            if (go.activeInHierarchy && ("/" + Path(go)).EndsWith("/" + nth[0]) && --n == 0)
             {
                 return go;
             }

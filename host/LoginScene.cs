@@ -43,6 +43,7 @@ public static partial class Scenes
         dialog.goQuickLoginButton = Tap(login.LoginDialog, "QuickLoginButton", dialog, "QuicklyLogin");
         Tap(login.LoginDialog, "RegistButton", dialog, "ShowRegist");
         Tap(login.LoginDialog, "ForgetPasswordButton", dialog, "ShowForgetPasswordDialog");
+        Tap(login.LoginDialog, "BindingButton", login, "ShowBindingDialog");
 
         login.RegistDialog = Obj("RegistDialog", root);
         RegistDialogController regist = login.RegistDialog.AddComponent<RegistDialogController>();
@@ -63,6 +64,7 @@ public static partial class Scenes
         binding.ConfirmPassword = Input(login.BindingDialog, "BindingConfirmPassword");
         binding.TipsLabel = Label(login.BindingDialog, "BindingTips");
         Tap(login.BindingDialog, "BindingOKButton", binding, "Binding");
+        Tap(login.BindingDialog, "BindingCancelButton", login, "ShowLoginDialog");
 
         login.BindingSuccessDialog = Obj("BindingSuccessDialog", root);
         Tap(login.BindingSuccessDialog, "BindingSuccessOKButton", login.BindingSuccessDialog.AddComponent<BindingSuccessDialog>(), "Login");
@@ -80,7 +82,7 @@ public static partial class Scenes
         Tap(login.ForgetPasswordDialog, "ForgetCancelButton", forget, "Cancel");
 
         login.BlockTip = Obj("BlockTip", root);
-        Fill(login.BlockTip.AddComponent<BlockTip>());
+        Fill(login.BlockTip.AddComponent<BlockTip>()).strAndroid = "This account is blocked";
         login.SetAllDisable();
     }
 }

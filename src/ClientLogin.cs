@@ -27,7 +27,7 @@ namespace Client
         /// Loads the player's data (new-player defaults, then the local save, then the server's
         /// answer unless the local save holds changes the server has not had) and the menu scene.
         /// After a logout (isAutoLogin false) the login dialog comes first; its own Login call
-        /// goes through.
+        /// goes through. A blocked account (10019) stops at the BlockTip.
         /// </summary>
         public void Login()
         {
@@ -66,7 +66,13 @@ namespace Client
                         if (callback.Success)
                         {
                             JObject data = JObject.Parse(callback.content);
-                            if (int.Parse(data["Code"].ToString()) == 10000)
+                            int code = int.Parse(data["Code"].ToString());
+                            if (code == 10019)
+                            {
+                                AccountLoginController.instance.ShowBlockTip();
+                                return;
+                            }
+                            if (code == 10000)
                             {
                                 result = data["result"] as JObject;
                             }

@@ -122,6 +122,7 @@ public class NickNameOKButton : MonoBehaviour
                         if (!string.IsNullOrEmpty(UserAllInfo.allInfo.nickname))
                         {
                             GameData.diamondCount -= costInfo.value;
+                            UserAllInfo.allInfo.diamond = GameData.diamondCount;
                             CommonUtil.SetDataInt("DiamondCount", GameData.diamondCount, true);
                             UI.EventController.instance.CollectDataByType(UI.EventContentType.AddUpCostDiamond, costInfo.value);
                         }
