@@ -1,5 +1,4 @@
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -197,20 +196,10 @@ public class AccountTests
 
             string screen = game.Do("click RandomNicknameButton");
             string name = screen.Split('\n').First(l => l.StartsWith("NickNameInput/")).Split(": ")[1];
-            Assert.Contains(name, JObject.Parse(System.IO.File.ReadAllText(FindData()))["nicknames"].Select(n => (string)n));
             game.Do("click NickNameOKButton", "click EditNicknameButton", "type NickNameInput " + name);
+            Assert.Equal(name, CommonUtil.GetDataString("NickName", ""));
             Assert.Contains("NickNameError: Nickname don't change,please input different name!", game.Do("click NickNameOKButton"));
         }
-    }
-
-    static string FindData()
-    {
-        string dir = System.AppContext.BaseDirectory;
-        while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "stubs/GameServer/server-data.json")))
-        {
-            dir = System.IO.Path.GetDirectoryName(dir.TrimEnd('/'));
-        }
-        return System.IO.Path.Combine(dir, "stubs/GameServer/server-data.json");
     }
 
     [Fact]
