@@ -14,6 +14,10 @@ public static partial class Scenes
         GuideExeMessage exe = Fill<GuideExeMessage>(ui, "GuideExeMessage");
         exe.guideController = guide;
         menuRoot.guideExeMessage = exe;
-        Fill<GuideTipDialog>(DialogOf(DialogType.GuideTip), "GuideTip");
+        GuideTipDialog tip = Fill<GuideTipDialog>(DialogOf(DialogType.GuideTip), "GuideTip");
+        // Skipping the tutorial (asked to confirm) lets the start-up dialogs that wait behind it come.
+        GuideLevel guideLevel = Fill<GuideLevel>(ui, "GuideLevel");
+        Obj("GuideSkipButton", tip.goNormal).AddComponent<UIButton>().onClick.Add(new EventDelegate(guideLevel, "ShowConfirm"));
+        Obj("GuideSkipOKButton", DialogOf(DialogType.GuideTipConfirm)).AddComponent<UIButton>().onClick.Add(new EventDelegate(guideLevel, "PassGuide"));
     }
 }

@@ -145,7 +145,7 @@ public class MissionShowController : MonoBehaviour
 			switch (missionData.type) 
 			{
 			case MissionType.Add_Up:
-				description += "In state mode,this.missionInfo.totalCount rank is No.1";
+				description += "In state mode," + missionInfo.totalCount + " rank is No.1";
 				break;
 			case MissionType.Daily:
 				description += missionInfo.totalCount + " times No.1";

@@ -9,9 +9,9 @@ public class RewardDialog : MonoBehaviour
 
     void Start()
     {
-        // The ordinal for the current week fills the {0} placeholder, for example "Rewards for the
-        // 3rd day login".
-        title.text = string.Format(en_signinTip, CommonUtil.GetEnglishNumth(RewardDate.sharedInstance().getCurrentWeek()));
+        // Today's login day (the days already claimed this week plus one) fills the {0} placeholder,
+        // for example "Rewards for the 3rd day login".
+        title.text = string.Format(en_signinTip, CommonUtil.GetEnglishNumth(RewardDate.sharedInstance().getLoginCount() + 1));
         count.text = RewardDate.sharedInstance().getLoginCount().ToString();    
     }
 }
