@@ -43,15 +43,16 @@ public static partial class Scenes
         missions.dailyMissions.dailyMissionDatas = new MissionData[dailyMissions.Length];
         for (int i = 0; i < dailyMissions.Length; i++)
         {
-            missions.dailyMissions.dailyMissionDatas[i] = Mission(missions.dailyMissions.gameObject, "DailyMission" + i, i, MissionType.Daily, dailyMissions[i]);
+            missions.dailyMissions.dailyMissionDatas[i] = Mission(Obj("DailyMission" + i, missions.dailyMissions.gameObject), i, MissionType.Daily, dailyMissions[i]);
         }
-        // Rows 310 apart: the last lifetime row sits at 2790, the width AllMissionsController scrolls over.
+        // Grid items 310 apart: the last lifetime row sits at 2790, the width AllMissionsController scrolls over.
         missions.addUpMissions = new MissionData[addUpMissions.Length];
         for (int i = 0; i < addUpMissions.Length; i++)
         {
-            MissionShowController row = MissionRow(mission, "Mission" + i, menuRoot);
-            row.transform.localPosition = new Vector3(310 * i, 0, 0);
-            row.missionData = missions.addUpMissions[i] = Mission(row.gameObject, "MissionData", i, MissionType.Add_Up, addUpMissions[i]);
+            GameObject item = Obj("MissionItem" + i, mission);
+            item.transform.localPosition = new Vector3(310 * i, 0, 0);
+            MissionShowController row = MissionRow(item, "Mission" + i, menuRoot);
+            row.missionData = missions.addUpMissions[i] = Mission(row.gameObject, i, MissionType.Add_Up, addUpMissions[i]);
         }
         for (int i = 0; i < GameData.dailyMissionCount; i++)
         {
@@ -62,7 +63,9 @@ public static partial class Scenes
         menuRoot.missionController = missions;
 
         // The mission button on the main menu, with its badge of rewards to collect.
-        MissionButton button = Button<MissionButton>(menus.Find(m => m.type == MenuType.MAIN).menuItems[0]);
+        GameObject go = Obj("MissionButton", menus.Find(m => m.type == MenuType.MAIN).menuItems[0]);
+        go.AddComponent<UIButton>();
+        MissionButton button = go.AddComponent<MissionButton>();
         button.missionController = missions;
         button.tipTag = Obj("MissionTip", button.gameObject);
         button.countLabel = Label(button.tipTag, "MissionCount");
@@ -86,9 +89,9 @@ public static partial class Scenes
         }
     }
 
-    static MissionData Mission(GameObject parent, string name, int index, MissionType type, object[] values)
+    static MissionData Mission(GameObject go, int index, MissionType type, object[] values)
     {
-        MissionData data = Add<MissionData>(parent, name);
+        MissionData data = go.AddComponent<MissionData>();
         data.missionIndex = index;
         data.missionName = (string)values[0];
         data.type = type;
