@@ -59,11 +59,11 @@ public static partial class Scenes
 
         GameObject none = DialogOf(DialogType.NoneOfComp);
         Label(none, "NoneOfCompLabel", "No competition is open now");
-        Obj("NoneOfCompOKButton", none).AddComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
+        Obj("NoneOfCompOKButton", none).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
         GameObject reward = DialogOf(DialogType.GetReward);
         GetRewardDialog got = Fill<GetRewardDialog>(reward, "GetRewardDialog");
         got.grid.AddComponent<UIBetterGrid>();
-        Button<GetRewardButton>(reward).GetComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
+        Button<GetRewardButton>(reward).GetComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
 
         GameObject prize = DialogOf(DialogType.ExchangeCompetitionReward);
         GameObject ok = Obj("ExchangeRewardInputOKButton", prize);
@@ -75,7 +75,7 @@ public static partial class Scenes
         form.inpQQ = Input(prize, "QQ");
         form.inpAddress = Input(prize, "Address");
         form.labTipInfo = Label(prize, "TipInfo");
-        Obj("ExchangeRewardCloseButton", prize).AddComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
+        Obj("ExchangeRewardCloseButton", prize).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
 
         GameObject lobby = MenuOf(MenuType.MUILTY_PLAYER, top);
         MuiltyplayerBoard board = Fill<MuiltyplayerBoard>(lobby, "MuiltyplayerBoard");

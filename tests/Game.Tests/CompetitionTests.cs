@@ -8,12 +8,12 @@ using Xunit;
 
 public class CompetitionTests
 {
-    /// <summary> A guest whose name the server knows (the nickname dialog is another area's). </summary>
+    /// <summary> A guest who names himself when the hall first asks. </summary>
     static void Named(Play game)
     {
         game.Guest();
-        game.Do("key Escape");
-        Server("User", "ChangeNickname", "[\"Rider\",0]");
+        Assert.Contains("dialog: EditUserNickname", game.Do("key Escape", "click CompetitionButton"));
+        game.Do("type NickNameInput Rider", "click NickNameOKButton");
     }
 
     static JObject Server(string m, string a, string p)
