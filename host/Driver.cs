@@ -145,6 +145,9 @@ public static class Driver
             case "drag":
                 Drag(Find(w[1]), w[2].Split(' '));
                 break;
+            case "swipe":
+                Swipe(Find(w[1]), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture));
+                break;
             case "touch":
                 Find(w[1]).SendMessage("OnTriggerEnter", w.Length > 2 ? Find(w[2]).GetComponent<Collider>() : null, SendMessageOptions.DontRequireReceiver);
                 break;
@@ -171,6 +174,18 @@ public static class Driver
         Input.SetKey(KeyCode.Mouse0, false);
         Engine.Frame(1f / 30);
         c.hitTest = null;
+    }
+
+    /// <summary> A finger goes down on the object, moves dx across the screen over a frame and lifts: a press, no click. </summary>
+    static void Swipe(GameObject go, float dx)
+    {
+        UICamera.Press(go, true);
+        Input.SetKey(KeyCode.Mouse0, true);
+        Engine.Frame(1f / 30);
+        Input.mousePosition += new Vector3(dx, 0, 0);
+        Engine.Frame(1f / 30);
+        Input.SetKey(KeyCode.Mouse0, false);
+        UICamera.Press(go, false);
     }
 
     /// <summary> The top menu, the top dialog and the text of every active label; then what the scripts threw. </summary>

@@ -19,5 +19,9 @@ public static partial class Scenes
         DiamondBuyQueue queue = Fill<DiamondBuyQueue>(ui, "DiamondBuyQueue");
         queue.seasonController = ui.GetComponentInChildren<SeasonShowController>(true);
         menuRoot.buyQueue = queue;
+        // What the garage's purchases open; plain until the store's own dialogs are built here.
+        DialogOf(DialogType.BuySuccess);
+        DialogOf(DialogType.GoldDeficiency);
+        DialogOf(DialogType.DiamondDeficiency);
     }
 }

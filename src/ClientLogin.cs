@@ -215,6 +215,8 @@ namespace Client
             Sync("LoginDayOfWeek", ref user.getrwdday, isSave);
             Sync("LastGoldLotteryTime", ref user.lastGoldLotteryTime, isSave);
             Sync("LastDiamondLotteryTime", ref user.lastDiamondLotteryTime, isSave);
+            Sync("MotorShowIndex", ref user.motorShowIndex, isSave);
+            Sync("WeaponShowIndex", ref user.weaponShowIndex, isSave);
             foreach (KeyValuePair<int, PropDatas> prop in user.propDatas)
             {
                 Sync("Prop" + prop.Key + "Count", ref prop.Value.propCount, isSave);

@@ -54,9 +54,8 @@ public class MotorShowController : MonoBehaviour {
 		{
 			GetMotorData(i).Update();
 		}
-		// Shows the bike whose motorIndex matches the slot number of the selected bike, so this
-		// treats motorIndex as an array slot here.
-		ShowByIndex(instance.SelectedMotor().motorIndex);
+		// Shows the bike chosen last time (GameData.motorShowIndex, loaded from the save).
+		ShowByIndex(GameData.motorShowIndex);
 	}
 
 	public int ShowCount()
@@ -182,8 +181,8 @@ public class MotorShowController : MonoBehaviour {
 	{
 		foreach(GameObject motor in instance.Motors)
 		{
-			// Returns false as soon as one bike is neither locked nor hired.
-			if(!motor.GetComponent<MotorData>().isLock && !motor.GetComponent<MotorData>().isHired)
+			// Returns false as soon as one bike is still locked (a hired bike is locked too).
+			if(motor.GetComponent<MotorData>().isLock)
 			{
 				return false;
 			}

@@ -42,7 +42,7 @@ public class PropShowController : MonoBehaviour
 	}
 	private void ShowNum()
 	{
-		if(propData.propInfo.type == PropType.Coin)
+		if(propData.propInfo.type == PropType.Roll)
 		{
 			numTag.SetActive(false);
 		}
@@ -105,7 +105,7 @@ public class PropShowController : MonoBehaviour
 	{
 		TalkingDataAnalytics.ItemPurchase(propData.propInfo.type, 1, propData.buyCost);
 		//use draw prop immediately
-		if(propData.propInfo.type == PropType.Coin)
+		if(propData.propInfo.type == PropType.Roll)
 		{
 			TalkingDataAnalytics.ItemUse(propData.propInfo.type);
 			RandomProp.instance.GetRandomProp();

@@ -119,6 +119,7 @@ public class UpdateUnitButton : MonoBehaviour {
 			TalkingDataAnalytics.ItemPurchase("升级部件M:"+motorData.motorIndex,1,motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].buyCost);
 			TalkingDataAnalytics.ItemUse("升级部件M:"+motorData.motorIndex);
 		}
+		motorData.Update();
 		UI.StartBoard.instance.UpdateMotorUpdateBoard();
 	}
 }

@@ -1,0 +1,264 @@
+using UnityEngine;
+using Xunit;
+
+public class GarageTests
+{
+    /// <summary> A guest whose device already holds this gold and these diamonds, on MAIN with no dialog. </summary>
+    static string Guest(Play game, int gold, int diamonds)
+    {
+        CommonUtil.SetDataInt("GoldCount", gold, true);
+        CommonUtil.SetDataInt("DiamondCount", diamonds, true);
+        game.Guest();
+        return game.Do("key Escape");
+    }
+
+    [Fact]
+    public void J12_SwipeToABikeAndUnlockItWithGold()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 1000, 0);
+            string screen = game.Do("click GarageButton", "swipe MotorView -100");
+            Assert.Contains("TopMotorInfo/nameLabel: D-grade Lifan Fire blade", screen);
+            Assert.Contains("Point1/Dot", screen);
+            Assert.Contains("MotorLock/LockIcon: Locked", screen);
+            Assert.Contains("BuyMotorButton/costLabel: 800", screen);
+
+            Assert.Contains("dialog: BuySuccess", game.Do("click BuyMotorButton"));
+            Assert.True(GameData.isPlayAnimation);
+            screen = game.Do("wait 1", "key Escape");
+            Assert.Contains("menu: MOTOR_VIEW", screen);
+            Assert.Contains("dialog: None", screen);
+            Assert.False(GameData.isPlayAnimation);
+            screen = game.Do("click BackButton", "wait 1");
+            Assert.Contains("GoldLabel: 200", screen);
+            Assert.DoesNotContain("LockIcon", screen);
+
+            game.Restart();
+            game.Guest();
+            screen = game.Do("key Escape", "click GarageButton", "wait 1");
+            Assert.Contains("TopMotorInfo/nameLabel: D-grade Lifan Fire blade", screen);
+            Assert.Contains("GoldLabel: 200", screen);
+            Assert.DoesNotContain("LockIcon", screen);
+            Assert.Contains(" StartButton", screen);
+            Assert.Contains(" UpdateMotorButton", screen);
+        }
+    }
+
+    [Fact]
+    public void SwipesWrapAroundAndATapOpensTheFullView()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 0, 0);
+            string screen = game.Do("click GarageButton", "swipe MotorView 100");
+            Assert.Contains("Point14/Dot", screen);
+            Assert.Contains("TopMotorInfo/nameLabel: R-level Lotus", screen);
+            // A bike won in the lottery: the lottery button, and the upgrade button greyed.
+            Assert.Contains(" LotteryButton", screen);
+            Assert.False(Driver.Find("UpdateMotorButton").GetComponent<UIButton>().isEnabled);
+            Assert.Contains("Point0/Dot", game.Do("swipe MotorView -100"));
+            Assert.Equal(0, CommonUtil.GetDataInt("MotorShowIndex", -1));
+
+            Assert.Contains("menu: MOTOR_VIEW", game.Do("click MotorView"));
+            Assert.False(MotorShowController.instance.planeFrame.GetComponent<RotationAnimation>().enabled);
+            Assert.Contains("menu: GARAGE", game.Do("click BackButton"));
+            Assert.True(MotorShowController.instance.planeFrame.GetComponent<RotationAnimation>().enabled);
+        }
+    }
+
+    [Fact]
+    public void TooLittleGoldOpensGoldDeficiencyAndChargesNothing()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 500, 0);
+            string screen = game.Do("click GarageButton", "swipe MotorView -100", "click BuyMotorButton");
+            Assert.Contains("dialog: GoldDeficiency", screen);
+            Assert.Equal(300, UI.GoldDeficiencyDialog.ShortGold);
+            Assert.Contains("GoldLabel: 500", screen);
+            Assert.True(GameData.motorDatas[1].isLock);
+            Assert.Equal(500, CommonUtil.GetDataInt("GoldCount", 0));
+        }
+    }
+
+    [Fact]
+    public void HiringALockedBikeChargesItsHireAndShowsStart()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 1000, 0);
+            string screen = game.Do("click GarageButton", "swipe MotorView -100", "click HireMotorButton", "wait 1");
+            Assert.Contains("GoldLabel: 880", screen);
+            Assert.Contains(" OtherBuyMotorButton", screen);
+            Assert.Contains(" StartButton", screen);
+            Assert.DoesNotContain(" HireMotorButton", screen);
+            Assert.True(GameData.motorDatas[1].isLock);
+            Assert.Equal(1, CommonUtil.GetDataInt("Motor1HiredTimes", 0));
+            Assert.True(CommonUtil.GetDataBool("Motor1Hired", false));
+        }
+    }
+
+    [Fact]
+    public void J13_UpgradeOnePartShowsItsNewGradeAndValues()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 1000, 0);
+            string screen = game.Do("click GarageButton", "click UpdateMotorButton");
+            Assert.Contains("menu: MOTOR_UPDATE", screen);
+            Assert.Contains("EngineRow/Name: Speed", screen);
+            Assert.Contains("EngineRow/Before: 100", screen);
+            Assert.Contains("EngineRow/After: 108", screen);
+            Assert.Contains("NitrogenRow/Before: 5%", screen);
+            Assert.Contains("EngineUp/Cost: 100", screen);
+            Assert.DoesNotContain("EngineRow/Pip1", screen);
+            Assert.Contains(" AllUpdateMotorButton", screen);
+
+            screen = game.Do("click EngineUp", "wait 1");
+            Assert.Contains("GoldLabel: 900", screen);
+            Assert.Contains("EngineRow/Before: 108", screen);
+            Assert.Contains("EngineRow/After: 116", screen);
+            Assert.Contains("EngineRow/Pip1", screen);
+            Assert.Contains("EngineUp/Cost: 200", screen);
+            Assert.Equal(1, CommonUtil.GetDataInt("Motor0Unit0", 0));
+            Assert.Equal(1, UserAllInfo.allInfo.missionCount.updateMotorCount);
+        }
+    }
+
+    [Fact]
+    public void FullUpgradeChargesDiamondsAndMaxesEveryPart()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 0, 30);
+            string screen = game.Do("click GarageButton", "click UpdateMotorButton", "click AllUpdateMotorButton", "wait 1");
+            Assert.Contains("DiamondLabel: 20", screen);
+            Assert.Contains(" UpdateMaxMotorButton", screen);
+            Assert.DoesNotContain(" AllUpdateMotorButton", screen);
+            Assert.DoesNotContain(" TireUp", screen);
+            Assert.Contains("TireRow/MaxTag: MAX", screen);
+            Assert.Contains("EngineRow/Before: 140", screen);
+            Assert.Equal(5, CommonUtil.GetDataInt("Motor0Unit3", 0));
+            Assert.Equal(20, CommonUtil.GetDataInt("DiamondCount", 0));
+        }
+    }
+
+    [Fact]
+    public void TheUpgradeTipHidesForGood()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 0, 0);
+            Assert.Contains("UpdateTip/TipLabel", game.Do("click GarageButton"));
+            Assert.DoesNotContain("UpdateTip/TipLabel", game.Do("click UpdateTipNoSee"));
+            Assert.False(CommonUtil.GetDataBool("isUpdateTipSee", true));
+        }
+    }
+
+    [Fact]
+    public void J14_BuyAndSelectAWeaponThatStaysSelected()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 1000, 0);
+            string screen = game.Do("click WeaponButton");
+            Assert.Contains("menu: WEAPON", screen);
+            Assert.Contains("Weapon0/Selected: Selected", screen);
+            Assert.Contains("Weapon0/countLabel: Infinite", screen);
+            Assert.Contains("BuyWeapon1/Cost: 300", screen);
+
+            screen = game.Do("click Weapon1", "wait 1");
+            Assert.Contains("GoldLabel: 700", screen);
+            Assert.Contains("Weapon1/countLabel: 1", screen);
+            Assert.Contains("Weapon1/Selected: Selected", screen);
+            Assert.DoesNotContain("Weapon0/Selected", screen);
+
+            game.Restart();
+            game.Guest();
+            Assert.Contains("Weapon1/Selected: Selected", game.Do("key Escape", "click WeaponButton"));
+            Assert.Contains("Weapon0/Selected", game.Do("click Weapon0"));
+        }
+    }
+
+    [Fact]
+    public void ALotteryWeaponOpensTheLotteryOnItsDiamondTab()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 0, 0);
+            string screen = game.Do("click WeaponButton", "click Weapon2");
+            Assert.Contains("menu: LOTTERY", screen);
+            Assert.Contains("DiamondTab: on", screen);
+            Assert.Contains("GoldTab: off", screen);
+        }
+    }
+
+    [Fact]
+    public void ADiamondWeaponShortOfDiamondsOpensDiamondDeficiency()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 1000, 5);
+            string screen = game.Do("click WeaponButton", "click BuyWeapon3");
+            Assert.Contains("dialog: DiamondDeficiency", screen);
+            Assert.Equal(0, GameData.weaponDatas[3].weaponCount);
+            Assert.Contains("Weapon0/Selected", screen);
+        }
+    }
+
+    /// <summary> The garage as a picked level's Start opens it (the levels' own pages), then Start to the props. </summary>
+    static string ToProps(Play game)
+    {
+        game.Do("click GarageButton");
+        GameObject tile = new GameObject("Level");
+        tile.SetActive(false);
+        LevelData level = tile.AddComponent<LevelData>();
+        level.levelType = LevelType.Classic;
+        GameData.selectedLevel = level;
+        return game.Do("click StartButton");
+    }
+
+    [Fact]
+    public void J15_TakeAFreePropThenBuyIt()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 250, 0);
+            string screen = ToProps(game);
+            Assert.Contains("menu: PROP", screen);
+            Assert.Contains("BuyProp1/Label: Free", screen);
+            Assert.Contains("Prop1/descriptionLabel: Start the sprint 3 seconds", screen);
+
+            screen = game.Do("click BuyProp1");
+            Assert.Contains("Num/Count: 1", screen);
+            Assert.Contains("BuyProp1/Label: Buy", screen);
+            Assert.Contains("GoldLabel: 250", screen);
+
+            screen = game.Do("click BuyProp1", "wait 1");
+            Assert.Contains("GoldLabel: 50", screen);
+            Assert.Equal(2, CommonUtil.GetDataInt("Prop1Count", 0));
+
+            // Props check the balance themselves.
+            Assert.Contains("dialog: GoldDeficiency", game.Do("click BuyProp1"));
+            Assert.Equal(2, GameData.propDatas[1].propCount);
+        }
+    }
+
+    [Fact]
+    public void TheRandomPropIsDrawnAtOnceAndKeptForTheNextRace()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 0, 0);
+            ToProps(game);
+            Assert.DoesNotContain("RandomProp/Info", game.Do("screen"));
+            string screen = game.Do("click BuyProp0");
+            int drawn = CommonUtil.GetDataInt("RandomPropIndex", -1);
+            Assert.InRange(drawn, 0, 5);
+            Assert.Same(RandomProp.instance.randomPropInfos[drawn], GameData.randomProp);
+            Assert.Contains("RandomProp/Info: ", screen);
+            Assert.False(GameData.propDatas[0].isFree);
+        }
+    }
+}
