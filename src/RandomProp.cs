@@ -59,6 +59,7 @@ public class RandomProp : MonoBehaviour
 		if(GameData.randomPropIndex != -1)
 		{
 			GameData.randomProp = randomPropInfos[GameData.randomPropIndex];
+			UpdateLabel();
 		}
 		else
 		{

@@ -257,8 +257,15 @@ public class GarageTests
             int drawn = CommonUtil.GetDataInt("RandomPropIndex", -1);
             Assert.InRange(drawn, 0, 5);
             Assert.Same(RandomProp.instance.randomPropInfos[drawn], GameData.randomProp);
-            Assert.Contains("RandomProp/Info: ", screen);
+            string info = RandomProp.instance.infoLabel.text;
+            Assert.NotEmpty(info);
+            Assert.Contains("RandomProp/Info: " + info, screen);
             Assert.False(GameData.propDatas[0].isFree);
+
+            game.Restart();
+            game.Guest();
+            game.Do("key Escape");
+            Assert.Contains("RandomProp/Info: " + info + "\n", ToProps(game));
         }
     }
 }
