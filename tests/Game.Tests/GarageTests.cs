@@ -207,16 +207,10 @@ public class GarageTests
         }
     }
 
-    /// <summary> The garage as a picked level's Start opens it (the levels' own pages), then Start to the props. </summary>
+    /// <summary> From MAIN: the first level, its Start to the garage, then Start to the props. </summary>
     static string ToProps(Play game)
     {
-        game.Do("click GarageButton");
-        GameObject tile = new GameObject("Level");
-        tile.SetActive(false);
-        LevelData level = tile.AddComponent<LevelData>();
-        level.levelType = LevelType.Classic;
-        GameData.selectedLevel = level;
-        return game.Do("click StartButton");
+        return game.Do("click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton");
     }
 
     [Fact]
