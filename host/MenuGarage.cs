@@ -190,7 +190,7 @@ public static partial class Scenes
             props.propDatas[i] = p;
             PropShowController card = p.gameObject.AddComponent<PropShowController>();
             card.propData = p;
-            card.numTag = Obj("Num", p.gameObject);
+            card.numTag = Obj("Prop" + i + "Stock", p.gameObject);
             card.numLabel = Label(card.numTag, "Count");
             card.labBuyBtn = Label(Tap(p.gameObject, "BuyProp" + i, card, "BuyProp"), "Label");
             Fill(card);

@@ -225,7 +225,7 @@ public class GarageTests
             Assert.Contains("Prop1/descriptionLabel: Start the sprint 3 seconds", screen);
 
             screen = game.Do("click BuyProp1");
-            Assert.Contains("Num/Count: 1", screen);
+            Assert.Contains("Prop1Stock/Count: 1", screen);
             Assert.Contains("BuyProp1/Label: Buy", screen);
             Assert.Contains("GoldLabel: 250", screen);
 
