@@ -18,6 +18,8 @@ public static partial class Scenes
         // Skipping the tutorial (asked to confirm) lets the start-up dialogs that wait behind it come.
         GuideLevel guideLevel = Fill<GuideLevel>(ui, "GuideLevel");
         Obj("GuideSkipButton", tip.goNormal).AddComponent<UIButton>().onClick.Add(new EventDelegate(guideLevel, "ShowConfirm"));
-        Obj("GuideSkipOKButton", DialogOf(DialogType.GuideTipConfirm)).AddComponent<UIButton>().onClick.Add(new EventDelegate(guideLevel, "PassGuide"));
+        UIButton skip = Obj("GuideSkipOKButton", DialogOf(DialogType.GuideTipConfirm)).AddComponent<UIButton>();
+        skip.onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
+        skip.onClick.Add(new EventDelegate(guideLevel, "PassGuide"));
     }
 }
