@@ -95,12 +95,14 @@ public static class Driver
         }
     }
 
-    /// <summary> The active object whose path ends with the given name or path. </summary>
+    /// <summary> The active object whose path ends with the given name or path; "name#2" is the second of them. </summary>
     public static GameObject Find(string path)
     {
+        int hash = path.LastIndexOf('#'), n = hash > 0 ? int.Parse(path.Substring(hash + 1)) : 1;
+        path = hash > 0 ? path.Substring(0, hash) : path;
         foreach (GameObject go in Engine.AllObjects())
         {
-            if (go.activeInHierarchy && ("/" + Path(go)).EndsWith("/" + path))
+            if (go.activeInHierarchy && ("/" + Path(go)).EndsWith("/" + path) && --n == 0)
             {
                 return go;
             }

@@ -81,8 +81,7 @@ public class NoticeController : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings the notices up to date and shows them; the dialog swaps itself for the empty one
-    /// when there are none.
+    /// Brings the notices up to date and shows them, or the empty-notice dialog when there are none.
     /// </summary>
     public void GetNotice(bool isNeedWait)
     {
@@ -93,7 +92,7 @@ public class NoticeController : MonoBehaviour
         }
         LoadNotice(isNeedWait, (isSuccess) =>
         {
-            DialogRootController.instance.ShowDialog(isSuccess ? DialogType.NoticeInfo : DialogType.Timeout);
+            DialogRootController.instance.ShowDialog(!isSuccess ? DialogType.Timeout : GetNoticeCount() > 0 ? DialogType.NoticeInfo : DialogType.NoneOfNoticeInfo);
         });
     }
 

@@ -123,8 +123,8 @@ namespace UI
         }
 
         /// <summary>
-        /// Brings the events up to date and shows the events centre; the dialog swaps itself for
-        /// the empty one when there are none.
+        /// Brings the events up to date and shows the events centre, or the empty-event dialog
+        /// when there are none.
         /// </summary>
         public void GetEvents(bool isNeedWait)
         {
@@ -135,7 +135,7 @@ namespace UI
             }
             LoadEvents(isNeedWait, (isSuccess) =>
             {
-                DialogRootController.instance.ShowDialog(isSuccess ? DialogType.EventCenter : DialogType.Timeout);
+                DialogRootController.instance.ShowDialog(!isSuccess ? DialogType.Timeout : GetEventCount() > 0 ? DialogType.EventCenter : DialogType.NoneOfEventInfo);
             });
         }
 

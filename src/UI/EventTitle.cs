@@ -15,6 +15,18 @@ namespace UI
         private static int selectedID;
         private EventData _data;
 
+        /// <summary>
+        /// The shown event's goals are redrawn each time the events centre opens, as their
+        /// progress may have changed meanwhile.
+        /// </summary>
+        void OnEnable()
+        {
+            if (_data != null && selectedID == _data.id)
+            {
+                EventCenterDialog.instance.SetInfo(_data);
+            }
+        }
+
         void Update()
         {
             goBG.SetActive(selectedID != _data.id);

@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using UnityEngine;
+using UI;
+using Xunit;
+
+public class EventTests
+{
+    /// <summary> The server takes these save entries for the player (short keys); the next login reads them. </summary>
+    static void Post(string save)
+    {
+        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
+        })).Result;
+        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
+    }
+
+    /// <summary> A guest who holds this gold and these diamonds, on MAIN with the guide tip closed. </summary>
+    static Play Rich(int gold, int diamond)
+    {
+        Play game = new Play();
+        game.Guest();
+        Post("{\"a0\":" + gold + ",\"a1\":" + diamond + "}");
+        game.Restart();
+        game.Guest();
+        game.Do("key Escape");
+        return game;
+    }
+
+    static int Props()
+    {
+        return GameData.propDatas.Sum(p => p.propCount);
+    }
+
+    [Fact]
+    public void AGoldDrawIsChargedAndItsPrizesAreAppliedShownAndKept()
+    {
+        using (Play game = Rich(3000, 0))
+        {
+            string screen = game.Do("click LotteryButton", "click GoldLottery5Button");
+            List<LotteryAwardData> awards = LotteryController.instance.lotteryAwardDatas;
+            Assert.Equal(5, awards.Count);
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.Contains("Award" + i + "/AwardLabel: " + UIInfo.GetPropWeaponLabelByLotteryType(awards[i].type) + " x" + awards[i].count, screen);
+            }
+            int gold = 1000 + awards.Where(a => a.type == LotteryAwardType.Coin).Sum(a => a.count);
+            int props = awards.Where(a => a.type != LotteryAwardType.Coin).Sum(a => a.count);
+            Assert.Contains("GoldLabel: " + gold, game.Do("click AwardShowOKButton", "wait 2"));
+            Assert.Equal(gold, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(props, Props());
+
+            // The server took the same totals.
+            game.Restart();
+            Assert.Contains("GoldLabel: " + gold, game.Guest());
+            Assert.Equal(props, Props());
+        }
+    }
+
+    [Fact]
+    public void TheLotteryNeedsItsSwitchTheNetworkTheBalanceAndTheServersAnswer()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            FunctionSwitchController.instance.IsLotteryOpened = false;
+            string screen = game.Do("key Escape", "click LotteryButton");
+            Assert.Contains("dialog: FunctionLock", screen);
+            Assert.Contains("menu: MAIN", screen);
+            FunctionSwitchController.instance.IsLotteryOpened = true;
+            game.Do("click FunctionLockOKButton", "click LotteryButton");
+
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.Contains("dialog: NoConnection", game.Do("click FreeGoldLotteryButton"));
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            game.Do("click NoConnectionOKButton");
+
+            Driver.Server.Stop();
+            screen = game.Do("click FreeGoldLotteryButton");
+            Assert.Contains("dialog: Timeout", screen);
+            Assert.DoesNotContain("AwardLabel", screen);
+            Assert.Equal(0, Props() + CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(0, UserAllInfo.allInfo.lastGoldLotteryTime);
+
+            game.Do("click TimeoutOKButton", "click GoldLotteryButton");
+            Assert.Equal(500, GoldDeficiencyDialog.ShortGold);
+            Assert.Empty(LotteryController.instance.lotteryAwardDatas);
+        }
+    }
+
+    [Fact]
+    public void AFreeDrawComesBackOnlyAfterItsCoolDown()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            Assert.Contains("LotteryButton/RedPoint", game.Do("key Escape"));
+            string screen = game.Do("click LotteryButton", "click FreeGoldLotteryButton", "click AwardShowOKButton", "click FreeDiamondLotteryButton", "click AwardShowOKButton");
+            Assert.DoesNotContain("FreeGoldLotteryButton", screen);
+            Assert.DoesNotContain("FreeDiamondLotteryButton", screen);
+            Assert.DoesNotContain("RedPoint", game.Do("click BackButton"));
+
+            // 23 hours later the gold draw (24 hours) is still not free; 25 hours later it is.
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Post("{\"t1\":" + (now - 23 * 3600) + "}");
+            Assert.DoesNotContain("FreeGoldLotteryButton", game.Do("click LotteryButton"));
+            Post("{\"t1\":" + (now - 25 * 3600) + "}");
+            screen = game.Do("click BackButton", "click LotteryButton");
+            Assert.Contains("FreeGoldLotteryButton/Cost: Free", screen);
+            Assert.DoesNotContain("FreeDiamondLotteryButton", screen);
+            Assert.Contains("LotteryButton/RedPoint", game.Do("click BackButton"));
+        }
+    }
+
+    [Fact]
+    public void APurchaseCountsTowardsAnEventWhoseRewardIsClaimedOnce()
+    {
+        using (Play game = Rich(0, 300))
+        {
+            Assert.Contains("Number/EventCount: 2", game.Do("screen"));
+            game.Do("click LotteryButton", "click DiamondLottery5Button", "click AwardShowOKButton", "click BackButton");
+            int diamonds = CommonUtil.GetDataInt("DiamondCount", 20), missiles = GameData.propDatas[6].propCount;
+            string screen = game.Do("click EventCenterButton");
+            Assert.Contains("dialog: EventCenter", screen);
+            Assert.Contains("EventDesc: Log in and spend diamonds to earn prizes.", screen);
+            Assert.Contains("Progress: 100/100", screen);
+            Assert.Contains("Number/EventCount: 1", screen);
+            // Once both events are read, the badge turns into the tag for a reward to claim.
+            screen = game.Do("click EventTitle(Clone)#2");
+            Assert.Contains("Desc: Spend 2000 gold", screen);
+            Assert.Contains("EventCenterButton/NeedReceive: Get!", screen);
+            Assert.DoesNotContain("EventCount", screen);
+
+            screen = game.Do("click EventTitle(Clone)", "click ReceiveButton#2");
+            Assert.Contains("EventRewardDialog/RewardLabel: Diamond 20\nMissile 3", screen);
+            Assert.Equal(diamonds + 20, CommonUtil.GetDataInt("DiamondCount", 20));
+            Assert.Equal(missiles + 3, GameData.propDatas[6].propCount);
+            Assert.False(Driver.Find("ReceiveButton#2").GetComponent<UIButton>().isEnabled);
+            Assert.DoesNotContain("NeedReceive", screen);
+            game.Do("click EventRewardOKButton", "click ReceiveButton#2");
+            Assert.Equal(diamonds + 20, CommonUtil.GetDataInt("DiamondCount", 20));
+
+            game.Restart();
+            game.Guest();
+            screen = game.Do("key Escape", "click EventCenterButton");
+            Assert.Contains("Progress: 100/100\nEventContentItem(Clone)/Reward: Diamond 20, Missile 3\nReceiveButton/ReceiveLabel: Got", screen);
+            Assert.Equal(diamonds + 20, CommonUtil.GetDataInt("DiamondCount", 20));
+        }
+    }
+
+    [Fact]
+    public void ALoginCountsOnceADayAndAMissedDayStartsTheRunAgain()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            Assert.Contains("Progress: 1/3", game.Do("key Escape", "click EventCenterButton"));
+            game.Restart();
+            game.Guest();
+            Assert.Contains("Progress: 1/3", game.Do("key Escape", "click EventCenterButton"));
+
+            CommonUtil.SetDataString("EventContinuousLoginDay", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+            game.Restart();
+            game.Guest();
+            Assert.Contains("Progress: 2/3", game.Do("key Escape", "click EventCenterButton"));
+            CommonUtil.SetDataString("EventContinuousLoginDay", DateTime.Now.AddDays(-2).ToString("yyyyMMdd"));
+            game.Restart();
+            game.Guest();
+            Assert.Contains("Progress: 1/3", game.Do("key Escape", "click EventCenterButton"));
+        }
+    }
+
+    [Fact]
+    public void ANoticeReadLosesItsMarkAndTheBadgeStaysGoneAfterARestart()
+    {
+        using (Play game = new Play())
+        {
+            Assert.Contains("Number/NoticeCount: 2", game.Guest());
+            string screen = game.Do("key Escape", "click ShowNoticeInfoButton");
+            Assert.Contains("dialog: NoticeInfo", screen);
+            Assert.Contains("NoticeContent: Welcome, rider! New seasons are open.", screen);
+            Assert.Contains("Number/NoticeCount: 1", screen);
+            screen = game.Do("click NoticeInfoTitle(Clone)#2");
+            Assert.Contains("NoticeContent: Servers rest every Monday at 04:00.", screen);
+            Assert.DoesNotContain("NEW", screen);
+            Assert.DoesNotContain("NoticeCount", screen);
+            Assert.Contains("dialog: None", game.Do("click CloseNoticeInfoButton"));
+
+            game.Restart();
+            Assert.DoesNotContain("NoticeCount", game.Guest());
+            Assert.False(CommonUtil.GetDataBool("Notice2New", true));
+        }
+    }
+}
