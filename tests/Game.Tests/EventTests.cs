@@ -118,36 +118,42 @@ public class EventTests
     [Fact]
     public void APurchaseCountsTowardsAnEventWhoseRewardIsClaimedOnce()
     {
-        using (Play game = Rich(0, 300))
+        using (Play game = new Play())
         {
-            Assert.Contains("Number/EventCount: 2", game.Do("screen"));
-            game.Do("click LotteryButton", "click DiamondLottery5Button", "click AwardShowOKButton", "click BackButton");
-            int diamonds = CommonUtil.GetDataInt("DiamondCount", 20), missiles = GameData.propDatas[6].propCount;
-            string screen = game.Do("click EventCenterButton");
+            Assert.Contains("Number/EventCount: 2", game.Guest());
+            string screen = game.Do("key Escape", "click EventCenterButton");
             Assert.Contains("dialog: EventCenter", screen);
             Assert.Contains("EventDesc: Log in and spend diamonds to earn prizes.", screen);
-            Assert.Contains("Progress: 100/100", screen);
+            Assert.Contains("Desc: Log in today\nEventContentItem(Clone)/Progress: 1/1", screen);
             Assert.Contains("Number/EventCount: 1", screen);
-            // Once both events are read, the badge turns into the tag for a reward to claim.
+            Assert.Contains("RewardLabel: Coin 500", game.Do("click ReceiveButton#3"));
+            Assert.Equal(500, CommonUtil.GetDataInt("GoldCount", 500));
+
+            // 500 gold spent on a draw reaches the other event's goal; once both events are read, the badge
+            // turns into the tag for a reward to claim.
+            game.Do("click EventRewardOKButton", "click EventCenterCloseButton", "click LotteryButton", "click GoldLotteryButton",
+                "click AwardShowOKButton", "click BackButton", "click EventCenterButton");
+            int gold = CommonUtil.GetDataInt("GoldCount", 500), nitrogen = GameData.propDatas[7].propCount;
             screen = game.Do("click EventTitle(Clone)#2");
-            Assert.Contains("Desc: Spend 2000 gold", screen);
+            Assert.Contains("Desc: Spend 500 gold\nEventContentItem(Clone)/Progress: 500/500", screen);
             Assert.Contains("EventCenterButton/NeedReceive: Get!", screen);
             Assert.DoesNotContain("EventCount", screen);
 
-            screen = game.Do("click EventTitle(Clone)", "click ReceiveButton#2");
-            Assert.Contains("EventRewardDialog/RewardLabel: Diamond 20\nMissile 3", screen);
-            Assert.Equal(diamonds + 20, CommonUtil.GetDataInt("DiamondCount", 20));
-            Assert.Equal(missiles + 3, GameData.propDatas[6].propCount);
-            Assert.False(Driver.Find("ReceiveButton#2").GetComponent<UIButton>().isEnabled);
+            screen = game.Do("click ReceiveButton");
+            Assert.Contains("RewardLabel: Nitrogen bottle2", screen);
             Assert.DoesNotContain("NeedReceive", screen);
-            game.Do("click EventRewardOKButton", "click ReceiveButton#2");
-            Assert.Equal(diamonds + 20, CommonUtil.GetDataInt("DiamondCount", 20));
+            Assert.Equal(nitrogen + 2, GameData.propDatas[7].propCount);
+            Assert.Equal(gold, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.False(Driver.Find("ReceiveButton").GetComponent<UIButton>().isEnabled);
+            game.Do("click EventRewardOKButton", "click ReceiveButton");
+            Assert.Equal(nitrogen + 2, GameData.propDatas[7].propCount);
 
+            // After a restart the claimed goals stay claimed.
             game.Restart();
             game.Guest();
-            screen = game.Do("key Escape", "click EventCenterButton");
-            Assert.Contains("Progress: 100/100\nEventContentItem(Clone)/Reward: Diamond 20, Missile 3\nReceiveButton/ReceiveLabel: Got", screen);
-            Assert.Equal(diamonds + 20, CommonUtil.GetDataInt("DiamondCount", 20));
+            screen = game.Do("key Escape", "click EventCenterButton", "click EventTitle(Clone)#2");
+            Assert.Contains("Progress: 500/500\nEventContentItem(Clone)/Reward: Nitrogen bottle2\nReceiveButton/ReceiveLabel: Got", screen);
+            Assert.Equal(nitrogen + 2, GameData.propDatas[7].propCount);
         }
     }
 
