@@ -18,18 +18,6 @@ public class EventTests
         Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
     }
 
-    /// <summary> A guest who holds this gold and these diamonds, on MAIN with the guide tip closed. </summary>
-    static Play Rich(int gold, int diamond)
-    {
-        Play game = new Play();
-        game.Guest();
-        Post("{\"a0\":" + gold + ",\"a1\":" + diamond + "}");
-        game.Restart();
-        game.Guest();
-        game.Do("key Escape");
-        return game;
-    }
-
     static int Props()
     {
         return GameData.propDatas.Sum(p => p.propCount);
@@ -38,9 +26,13 @@ public class EventTests
     [Fact]
     public void AGoldDrawIsChargedAndItsPrizesAreAppliedShownAndKept()
     {
-        using (Play game = Rich(3000, 0))
+        using (Play game = new Play())
         {
-            string screen = game.Do("click LotteryButton", "click GoldLottery5Button");
+            game.Guest();
+            Post("{\"a0\":3000}");
+            game.Restart();
+            game.Guest();
+            string screen = game.Do("key Escape", "click LotteryButton", "click GoldLottery5Button");
             List<LotteryAwardData> awards = LotteryController.instance.lotteryAwardDatas;
             Assert.Equal(5, awards.Count);
             for (int i = 0; i < 5; i++)
