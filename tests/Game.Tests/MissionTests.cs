@@ -76,7 +76,8 @@ public class MissionTests
         {
             Driver.Server.Today = Wednesday;
             SkipGuide(game);
-            game.Do("click Day1", "key Escape");
+            game.Do("click Day1");
+            game.CloseDialogs();
             // Enough of everything for any three of the six daily missions, not for a lifetime one.
             MissionDataCollector.CollectCoinGet(300);
             MissionDataCollector.CollectRoller(3);

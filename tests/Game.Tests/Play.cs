@@ -47,6 +47,17 @@ public class Play : IDisposable
         return Do("click QuickLoginButton", "wait 2");
     }
 
+    /// <summary> Escape until the start-up dialogs are all closed. </summary>
+    public string CloseDialogs()
+    {
+        string screen = Do("screen");
+        for (int i = 0; i < 8 && !screen.Contains("dialog: None"); i++)
+        {
+            screen = Do("key Escape");
+        }
+        return screen;
+    }
+
     public void Dispose()
     {
         Driver.Server.Stop();
