@@ -25,7 +25,7 @@ public static partial class Scenes
         rename.labCount = Label(confirm, "RenameCost");
         Fill(rename);
         Tap(confirm, "RenameOKButton", rename, "ChangeName");
-        Obj("RenameCancelButton", confirm).AddComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
+        Obj("RenameCancelButton", confirm).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
 
         GameObject picture = DialogOf(DialogType.EditUserPicture);
         for (int i = 0; i < 8; i++)
@@ -41,7 +41,7 @@ public static partial class Scenes
         // The OK button also closes the dialog (its inspector onClick).
         GameObject pictureOK = Obj("PictureOKButton", picture);
         pictureOK.AddComponent<EditUserPictureOKButton>();
-        pictureOK.AddComponent<UIButton>().onClick.Add(new EventDelegate(CloseDialog));
+        pictureOK.AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
 
         Add<RankController>(ui, "RankController");
         Button<RankButton>(menus.Find(m => m.type == MenuType.MAIN).menuItems[0]);

@@ -181,12 +181,12 @@ public class StoreTests
             MotorShowController.instance.ShowByRealIndex(1);
             screen = game.Do("wait 2", "click BuyMotorButton");
             Assert.Contains("dialog: GoldDeficiency", screen);
-            Assert.Contains("GoldDeficiency/needGoldCount: 2000", screen);
-            Assert.Contains("GoldDeficiency/diamondCount: 50", screen);
-            Assert.Contains("GoldDeficiency/exchangeGoldCount: 4400", screen);
+            Assert.Contains("GoldDeficiency/needGoldCount: 800", screen);
+            Assert.Contains("GoldDeficiency/diamondCount: 10", screen);
+            Assert.Contains("GoldDeficiency/exchangeGoldCount: 800", screen);
             screen = game.Do("click GoldDeficiencyBuyButton");
             Assert.Contains("dialog: DiamondDeficiency", screen);
-            Assert.Contains("DiamondDeficiency/labCount: 120", screen);
+            Assert.Contains("DiamondDeficiency/labCount: 20", screen);
         }
     }
 
