@@ -8,7 +8,7 @@ public static partial class Scenes
 {
     static void BuildCompetition(MenuRootController menuRoot)
     {
-        Add<CompetitionController>(ui, "CompetitionController");
+        // CompetitionController, which holds the server's lists, is made with the store (exchange codes use it too).
         Add<MuiltyplayerController>(ui, "MuiltyplayerController");
         PlayExeMessage play = ui.GetComponentInChildren<PlayExeMessage>(true);
         GameObject main = menus.Find(m => m.type == MenuType.MAIN).menuItems[0];

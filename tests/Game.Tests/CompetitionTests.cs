@@ -31,7 +31,7 @@ public class CompetitionTests
     }
 
     /// <summary>
-    /// The end of a race as LevelLoad and the race code leave it (bike, weapon and props taken, place and
+    /// The end of a race as LevelLoad and the race code leave it (bike, weapon and props chosen, place and
     /// time set, for multiplayer every rider placed), then the menu EndBoard.OverGame shows for the level type.
     /// </summary>
     static string Finish(Play game, int rank, float time, MenuType board)
@@ -60,10 +60,7 @@ public class CompetitionTests
     /// <summary> From the lobby through a mode to the matching screen, until the last seat is taken. </summary>
     static string Match(Play game)
     {
-        game.Do("click ClassicModeButton");
-        // PROP's StartButton opens the matching screen for a multiplayer level.
-        MenuRootController.instance.ShowMenu(MenuType.PROP);
-        MenuRootController.instance.ShowMenu(MenuType.MATCH_PALYER);
+        Assert.Contains("menu: MATCH_PALYER", game.Do("click ClassicModeButton", "click StartButton", "click StartButton"));
         for (int i = 0; i < 30 && !GameData.isStartToPlay; i++)
         {
             game.Do("wait 1");
