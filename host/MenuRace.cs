@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UI;
 using static Scene;
@@ -5,11 +7,278 @@ using static Scene;
 // The race: its menus in the NGUI root and the level scenes.
 public static partial class Scenes
 {
+    /// <summary> The level scenes: one track per map (LevelData.levelScene names one of them). </summary>
+    static readonly string[] tracks = { "Bridge_1", "Bridge_2", "Bridge_3", "City_1", "City_2", "City_3", "Snow_1", "Snow_2", "Snow_3",
+        "Dust_1", "Dust_2", "Dust_3", "Mountain_1", "Mountain_2", "Mountain_3", "Space_1", "Space_2", "Space_3" };
+
     static void BuildRace(MenuRootController menuRoot)
     {
+        if (ui.GetComponentInChildren<MotorCameraController>(true) == null)
+        {
+            Add<MotorCameraController>(ui, "MotorCamera");
+        }
+        // Start in the garage and in the prop menu (the level info has its own).
+        GameObject start = menuRoot.startBoard.goStartButton;
+        if (start.GetComponent<StartButton>() == null)
+        {
+            start.AddComponent<UIButton>();
+            start.AddComponent<StartButton>();
+        }
+        Button<StartButton>(menus.Find(m => m.type == MenuType.PROP).menuItems[0]);
+
+        // START_LOAD: the level board of LEVEL_INFO in its loading view, which turns LevelLoad on.
+        LevelInfo info = ui.GetComponentInChildren<LevelInfo>(true) ?? PlainLevels();
+        GameObject load = MenuOf(MenuType.START_LOAD, info.gameObject);
+        LevelLoad loader = info.goLevelLoad.AddComponent<LevelLoad>();
+        loader.selectedProp = menuRoot.propInfo;
+        loader.guideBoard = Obj("GuideBoard", load, false);
+
+        CountDownBoard countDown = MenuOf(MenuType.COUNT_DOWN).AddComponent<CountDownBoard>();
+        string[] steps = { "3", "2", "1", "GO" };
+        GameObject[] sprites = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            sprites[i] = Add<UISprite>(countDown.gameObject, "CountDown" + steps[i], false).gameObject;
+            Label(sprites[i], "Label", steps[i]);
+        }
+        countDown.countDownThree = sprites[0];
+        countDown.countDownTwo = sprites[1];
+        countDown.countDownOne = sprites[2];
+        countDown.countDownGO = sprites[3];
+
+        Hud(MenuOf(MenuType.PLAY), false);
+        Hud(MenuOf(MenuType.BUTTON_PLAY), true);
+
+        GameObject pause = MenuOf(MenuType.PAUSE);
+        Button<ResumeButton>(pause);
+        RaceButton<RestartButton>(pause);
+        Button<BackMainButton>(pause);
+        Button<OptionButton>(pause).rootController = menuRoot;
+
+        RaceButton<EndBoard>(MenuOf(MenuType.END));
+
+        GameObject over = MenuOf(MenuType.OVER);
+        EndLevelInfo result = over.AddComponent<EndLevelInfo>();
+        result.nextLevelButton = Button<NextLevelButton>(over).gameObject;
+        ShowVideosButton videos = Add<ShowVideosButton>(over, "ReceiveDouble");
+        videos.goVideosBtn = Obj("VideosButton", videos.gameObject);
+        videos.goVideosBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(videos, "ShowVideos"));
+        result.goReceiveDouble = videos.gameObject;
+        Fill(result);
+        Label(result.successGO, "SuccessLabel", "Victory");
+        Label(result.failGO, "FailLabel", "Failed");
+        Label(result.goNewRecord, "NewRecordLabel", "New record");
+        RaceButton<RestartButton>(over);
+        Button<BackMainButton>(over);
+    }
+
+    /// <summary> The race HUD: tilt mode (PLAY) or steering buttons (BUTTON_PLAY). </summary>
+    static void Hud(GameObject menu, bool buttons)
+    {
+        RaceInfoShow info = menu.AddComponent<RaceInfoShow>();
+        info.resetButton = Button<ResetButton>(menu).gameObject;
+        info.addNitroButton = RaceButton<UseAddNitroButton>(menu).gameObject;
+        info.modeButton = buttons ? Button<ButtonModeButton>(menu).gameObject : Button<GravityModeButton>(menu).gameObject;
+        Fill(info);
+        info.collectInfoLabel.gameObject.AddComponent<TweenPosition>();
+        Button<NitrogenButton>(menu);
+        Button<BrakeButton>(menu);
+        Button<CameraButton>(menu);
+        Button<PauseButton>(menu);
+        if (buttons)
+        {
+            Button<TurnLeftButton>(menu);
+            Button<TurnRightButton>(menu);
+        }
+    }
+
+    /// <summary> A button whose script holds its own UIButton in a field. </summary>
+    static T RaceButton<T>(GameObject parent) where T : Component
+    {
+        GameObject go = Obj(typeof(T).Name, parent);
+        UIButton button = go.AddComponent<UIButton>();
+        T script = go.AddComponent<T>();
+        foreach (FieldInfo f in typeof(T).GetFields())
+        {
+            if (f.FieldType == typeof(UIButton))
+            {
+                f.SetValue(script, button);
+            }
+        }
+        return Fill(script);
+    }
+
+    /// <summary>
+    /// Until the level menus build the seasons: season 0 with a Classic, a Fence and a Knockout level on the first
+    /// tracks with their tiles, and the level board of LEVEL_INFO.
+    /// </summary>
+    static LevelInfo PlainLevels()
+    {
+        SeasonShowController seasons = ui.GetComponentInChildren<SeasonShowController>(true);
+        SeasonData season = Add<SeasonData>(seasons.gameObject, "Season0");
+        season.seasonName = "Bridge";
+        season.seasonController = seasons;
+        season.lockButton = Add<UnLockSeasonButton>(season.gameObject, "UnLockSeasonButton", false);
+        LevelType[] types = { LevelType.Classic, LevelType.Fence, LevelType.Knockout };
+        season.levelDatas = new LevelData[types.Length];
+        for (int l = 0; l < types.Length; l++)
+        {
+            LevelData level = Add<LevelData>(season.gameObject, "Level" + l);
+            level.levelIndex = l;
+            level.levelScene = tracks[l];
+            level.levelName = tracks[l];
+            level.levelMap = "Icon_Map_" + tracks[l];
+            level.levelType = types[l];
+            level.lapCount = types[l] == LevelType.Knockout ? 0 : 2;
+            level.playerCount = new[] { 4, 4, 4 };
+            level.positionTimes = new[] { 60f, 70f, 80f };
+            level.lockNeedStarNum = 3 * l;
+            level.unLockCost = Cost(CostType.Diamond, 30);
+            level.tasks = new[] { new LevelTask { type = TaskType.NoDamage }, new LevelTask { type = TaskType.Roller, exeCount = 2 } };
+            level.aiInfos = new[] { new LevelAIInfo { motorType = (MotorType)1 }, new LevelAIInfo { motorType = (MotorType)2 }, new LevelAIInfo { motorType = (MotorType)3 } };
+            season.levelDatas[l] = level;
+            GameObject tile = Obj("Level" + l + "Button", season.gameObject);
+            tile.AddComponent<UISprite>();
+            LevelSelectButton select = tile.AddComponent<LevelSelectButton>();
+            select.uiButton = tile.AddComponent<UIButton>();
+            select.seasonData = season;
+            select.leveData = level;
+        }
+        seasons.seasonDatas = new[] { season };
+
+        GameObject board = Obj("LevelInfo", menusRoot, false);
+        LevelInfo info = board.AddComponent<LevelInfo>();
+        info.goStartButton = Button<StartButton>(board).gameObject;
+        info.goLevelLoad = Obj("LevelLoad", board, false);
+        info.goTaskInfo = Obj("TaskInfo", board);
+        for (int i = 0; i < 2; i++)
+        {
+            Fill<TaskInfo>(info.goTaskInfo, "Task" + i).taskIndex = i;
+        }
+        info.unLockLevelButton = Button<UnLockLevelButton>(board);
+        info.unLockLevelButton.levelInfo = info;
+        Fill(info);
+        menus.Add(new MenuContainer { type = MenuType.LEVEL_INFO, menuItems = new[] { Obj("LEVEL_INFO", menusRoot, false), board } });
+        return info;
     }
 
     static void RegisterLevels()
     {
+        for (int i = 0; i < tracks.Length; i++)
+        {
+            Application.RegisterScene(2 + i, tracks[i], Track);
+        }
+    }
+
+    /// <summary>
+    /// A track: the race manager and its driver, the player's bike and five AI bikes (the level's player count
+    /// races), a finish line for every level (only the selected level's stays on), stunt ramps, coins, a magnet,
+    /// a launch pad and a rival's missile.
+    /// </summary>
+    static void Track()
+    {
+        GameObject race = Obj("Race");
+        RaceObjects objects = race.AddComponent<RaceObjects>();
+        objects.raceManager = race.AddComponent<RacingGameKit.Race_Manager>();
+        objects.classic = Obj("Classic", race, false);
+        objects.obstacle = Obj("Obstacle", race, false);
+        objects.eliminate = Obj("Eliminate", race, false);
+        objects.competition = Obj("Competition", race, false);
+        Fill<ArrowOnWallManager>(race, "ArrowOnWall");
+        Add<DefaultStartPos>(race, "DefaultStartPos").pos = Add<StartPos>(race, "StartPos");
+
+        RaceController controller = race.AddComponent<RaceController>();
+        controller.raceManager = objects.raceManager;
+        GameObject raceInfo = RaceInfoPrefab(race);
+        controller.player = Bike("PlayerBike", "Player", 0, raceInfo);
+        controller.aiRacers = new MotorInput[5];
+        for (int i = 0; i < 5; i++)
+        {
+            controller.aiRacers[i] = Bike("AIBike" + (i + 1), "AI", i + 1, raceInfo);
+            controller.aiRacers[i].gameObject.AddComponent<CollectTrigger>().type = TaskType.Knocked;
+        }
+
+        for (int s = 0; s < GameData.seasonCount; s++)
+        {
+            for (int l = 0; l < GameData.levelCount; l++)
+            {
+                FinishTrigger finish = Trigger(race, "FinishTrigger").AddComponent<FinishTrigger>();
+                finish.season = s;
+                finish.level = l;
+            }
+        }
+        Trigger(race, "RollerRamp").AddComponent<CollectTrigger>().type = TaskType.Roller;
+        Trigger(race, "SpiralRamp").AddComponent<CollectTrigger>().type = TaskType.Spiral;
+        for (int i = 1; i <= 5; i++)
+        {
+            Trigger(race, "Coin" + i).AddComponent<CollectTrigger>().type = TaskType.GetCoin;
+        }
+        Magnet magnet = Trigger(race, "Magnet").AddComponent<Magnet>();
+        magnet.render = Obj("Render", magnet.gameObject);
+        magnet.effect = Add<FollowTrans>(magnet.gameObject, "Effect");
+        Trigger(race, "LaunchPad").AddComponent<StartSprintCollider>();
+        Trigger(race, "Missile").AddComponent<MissileChild>().explosionEffect = Obj("Explosion", Obj("Prefabs", race, false));
+    }
+
+    static GameObject Trigger(GameObject parent, string name)
+    {
+        GameObject go = Obj(name, parent);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        return go;
+    }
+
+    /// <summary> A racer: the bike (body, collider, input, state machine, racer entry) and the rider with weapons and shield. </summary>
+    static MotorInput Bike(string name, string tag, int index, GameObject raceInfo)
+    {
+        GameObject bike = Obj(name);
+        bike.tag = tag;
+        bike.AddComponent<Rigidbody>();
+        bike.AddComponent<BoxCollider>();
+        MotorInput input = bike.AddComponent<MotorInput>();
+        input.index = index;
+        input.fsm = bike.AddComponent<MotorFSM>();
+        bike.AddComponent<RacingGameKit.Racer_Register>();
+        bike.AddComponent<AddPlayerRaceInfo>().raceInfo = raceInfo;
+
+        GameObject rider = Obj("Rider", bike);
+        rider.AddComponent<Animation>();
+        MotorPlayerSkin skin = rider.AddComponent<MotorPlayerSkin>();
+        skin.motorAnimations = new MotorAnimations();
+        foreach (FieldInfo f in typeof(MotorAnimations).GetFields())
+        {
+            f.SetValue(skin.motorAnimations, new AnimationClip { name = f.Name });
+        }
+        skin.ragdollRigdbodys = new Rigidbody[0];
+        skin.ragdollColliders = new List<Collider>();
+        skin.weaponObjects = new WeaponObjects();
+        foreach (FieldInfo f in typeof(WeaponObjects).GetFields())
+        {
+            GameObject weapon = Obj(f.Name, rider, false);
+            weapon.AddComponent<BoxCollider>().isTrigger = true;
+            weapon.AddComponent<WeaponTrigger>().isLeft = f.Name.StartsWith("left");
+            f.SetValue(skin.weaponObjects, weapon);
+        }
+        input.fsm.skin = skin;
+
+        ShieldTrigger shield = Obj("Shield", bike, false).AddComponent<ShieldTrigger>();
+        shield.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        shield.EffectPrefab = Obj("ShieldEffect", Obj("Prefabs", bike, false));
+        input.shieldTrigger = shield;
+        return input;
+    }
+
+    /// <summary> The rank and name tags AddPlayerRaceInfo spawns over each racer (a prefab: kept inactive). </summary>
+    static GameObject RaceInfoPrefab(GameObject race)
+    {
+        GameObject prefab = Obj("RaceInfo", Obj("Prefabs", race, false));
+        RankLabel rank = prefab.AddComponent<RankLabel>();
+        rank.rankRenderer = Add<Renderer>(prefab, "Rank");
+        rank.rankMats = new Material[6];
+        for (int i = 0; i < 6; i++)
+        {
+            rank.rankMats[i] = new Material();
+        }
+        prefab.AddComponent<NickNameLabel>().nameText = Add<TextMesh>(prefab, "Name");
+        return prefab;
     }
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// The menus MenuRootController stacks; NONE is what an empty stack reports.
+/// The menus MenuRootController stacks; NONE is what an empty stack reports. COUNT_DOWN (CountDownBoard)
+/// and END (EndBoard) are the race's own menus, shown only by RaceController.
 /// </summary>
 public enum MenuType
 {
@@ -30,5 +31,7 @@ public enum MenuType
     MUILTY_PLAYER,
     MATCH_PALYER,
     MUITYPLAY_RANK,
-    MUITYPLAY_RECORD
+    MUITYPLAY_RECORD,
+    COUNT_DOWN,
+    END
 }

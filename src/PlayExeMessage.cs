@@ -169,7 +169,7 @@ public class PlayExeMessage : MonoBehaviour {
 	
 	#region Race controls
 	/// <summary>
-	/// Puts the player back at the start position when the reset button shows.
+	/// Puts the fallen player back on the bike where it fell when the reset button shows.
 	/// </summary>
 	public void ResetGame()
 	{
@@ -177,10 +177,7 @@ public class PlayExeMessage : MonoBehaviour {
 			return;
 		}
 		GameData.selectedLevel.isResetGame = false;
-		if(GameStaticData.inputPlayer != null && DefaultStartPos.defaultStartPos != null){
-			GameStaticData.inputPlayer.transform.position = DefaultStartPos.defaultStartPos.transform.position;
-			GameStaticData.inputPlayer.transform.rotation = DefaultStartPos.defaultStartPos.transform.rotation;
-		}
+		RaceController.instance.Revive();
 	}
 	
 	public void ChangeCamera()

@@ -1,0 +1,292 @@
+using UnityEngine;
+using UI;
+
+/// <summary>
+/// Runs the race of the loaded level on the engine clock: the countdown (CountDownTime 4 to 0,
+/// one step a second, on the COUNT_DOWN menu), then every racer's distance from its speed, the
+/// laps, the standings, the knockout rounds and the counters, until the race manager is
+/// finished (FinishTrigger, the last lap, or the knockout) and the END menu shows the rank.
+/// Nothing is simulated physically: the player's bike drives at its engine value, boosts at its
+/// nitrogen value, brakes to half speed and stops while hurt; the AI drive at the engine value
+/// of their LevelAIInfo motor and grade. Speeds are km/h and distances metres.
+/// </summary>
+public class RaceController : MonoBehaviour {
+
+	public static RaceController instance;
+
+	public RacingGameKit.Race_Manager raceManager;
+	public MotorInput player;
+	public MotorInput[] aiRacers;
+	public float lapLength = 1000f;
+	// 一次加速每秒消耗的氮气
+	public float nitrogenUseSpeed = 25f;
+
+	MotorInput[] racers;
+	float[] speeds;
+	float[] distances;
+	// 0 while racing, otherwise the place taken at the finish or the knockout
+	int[] places;
+	int finishedCount;
+	float countDownTimer;
+	float sprintTime;
+	bool wasHurt;
+	bool isOver;
+
+	void Awake () {
+		instance = this;
+	}
+
+	void OnDestroy () {
+		instance = null;
+	}
+
+	void Start () {
+		GameStaticData.magnet = false;
+		int count = GameData.selectedLevel.GetPlayerCount();
+		racers = new MotorInput[count];
+		speeds = new float[count];
+		distances = new float[count];
+		places = new int[count];
+		racers[0] = player;
+		for (int i = 0; i < aiRacers.Length; i++) {
+			if (i + 1 < count) {
+				racers[i + 1] = aiRacers[i];
+				speeds[i + 1] = i < GameData.selectedLevel.aiInfos.Length ? AISpeed(GameData.selectedLevel.aiInfos[i]) : GameData.selectedMotor.CurrentEngineValue;
+			} else {
+				aiRacers[i].gameObject.SetActive(false);
+			}
+		}
+	}
+
+	void Update () {
+		MenuType type = MenuRootController.instance.currentType();
+		if (isOver) {
+			return;
+		}
+		switch (raceManager.raceState) {
+		case RacingGameKit.RaceState.Waiting:
+			CountDown();
+			break;
+		case RacingGameKit.RaceState.Started:
+			// A restart loads the level again under START_LOAD: this race is over.
+			if (type != MenuType.START_LOAD) {
+				Drive(GameData.selectedLevel);
+			}
+			break;
+		}
+		// Waits for the HUD, so a finish during the countdown does not go under it.
+		if (raceManager.raceState == RacingGameKit.RaceState.Finished && (type == MenuType.PLAY || type == MenuType.BUTTON_PLAY)) {
+			EndRace(GameData.selectedLevel);
+		}
+	}
+
+	void CountDown () {
+		countDownTimer += Time.deltaTime;
+		int next = Mathf.Max(4 - (int)countDownTimer, 0);
+		if (next >= GameData.selectedLevel.CountDownTime) {
+			return;
+		}
+		if (GameData.selectedLevel.CountDownTime == 4) {
+			MenuRootController.instance.ShowMenu(MenuType.COUNT_DOWN);
+		}
+		GameData.selectedLevel.CountDownTime = next;
+		if (next == 0) {
+			raceManager.raceState = RacingGameKit.RaceState.Started;
+			if (GameData.selectedProp.isStartSprint) {
+				sprintTime = GameData.selectedProp.startSprintTime;
+				SoundManager.instance.PlayStartSprintVoices();
+			}
+			if (GameData.selectedProp.isShield && player.shieldTrigger != null) {
+				player.isShield = true;
+				player.shieldTrigger.Open(true);
+			}
+		}
+	}
+
+	void Drive (LevelData level) {
+		float dt = Time.deltaTime;
+		level.CurrentTime += dt;
+		bool isHurt = player.fsm.state == MotorFSM.State.Hurt;
+		if (isHurt && !wasHurt) {
+			level.DamageCount++;
+			RaceInfoShow hud = FindObjectOfType<RaceInfoShow>();
+			if (hud != null) {
+				hud.ShowCollectDamage();
+			}
+			SoundManager.instance.PlayDamageVoices();
+		}
+		wasHurt = isHurt;
+		level.isResetGame = isHurt;
+
+		if (player.useSpeedMotor) {
+			level.CurrentNitrogenCount -= nitrogenUseSpeed * dt;
+			if (level.CurrentNitrogenCount <= 0) {
+				level.CurrentNitrogenCount = 0;
+				player.useSpeedMotor = false;
+			}
+		} else if (GameData.selectedProp.isAutoNitrogen) {
+			AddNitrogen(GameData.selectedProp.nitrogenValue * dt);
+		}
+		sprintTime -= dt;
+		if (isHurt) {
+			speeds[0] = 0;
+		} else if (player.useSpeedMotor || sprintTime > 0) {
+			speeds[0] = GameData.selectedMotor.CurrentNitrogenValue;
+		} else if (player.isBrake) {
+			speeds[0] = GameData.selectedMotor.CurrentEngineValue / 2;
+		} else {
+			speeds[0] = GameData.selectedMotor.CurrentEngineValue;
+		}
+		level.CurrentSpeed = (int)speeds[0];
+
+		for (int i = 0; i < racers.Length; i++) {
+			if (places[i] > 0 || racers[i].fsm.state == MotorFSM.State.Hurt) {
+				continue;
+			}
+			distances[i] += speeds[i] * dt / 3.6f;
+			if (level.lapCount > 0 && distances[i] >= level.lapCount * lapLength) {
+				places[i] = ++finishedCount;
+				if (i == 0) {
+					raceManager.FinishGame();
+				}
+			}
+		}
+		if (level.levelType == LevelType.Knockout) {
+			Knockout(level);
+		}
+		for (int i = 0; i < racers.Length; i++) {
+			racers[i].GetComponent<RacingGameKit.Racer_Register>().RacerDetail.RacerStanding = Standing(i);
+		}
+		level.CurrentRank = Standing(0);
+		level.CurrentLap = level.lapCount > 0 ? Mathf.Min((int)(distances[0] / lapLength) + 1, level.lapCount) : 1;
+	}
+
+	/// <summary>
+	/// A warm-up of baseKnockoutWarnTime, then rounds of baseKnockoutTime: at the end of each the
+	/// last racer is out. The player wins as the last one left.
+	/// </summary>
+	void Knockout (LevelData level) {
+		if (level.isPrewarm) {
+			level.isPrewarm = level.CurrentTime < GameData.baseKnockoutWarnTime;
+			return;
+		}
+		level.CurrentCountDownTime -= Time.deltaTime;
+		if (level.CurrentCountDownTime > 0) {
+			return;
+		}
+		level.CurrentCountDownTime = GameData.baseKnockoutTime;
+		// The last one on the road; the player keeps a tie.
+		int last = -1;
+		for (int i = 0; i < racers.Length; i++) {
+			if (places[i] == 0 && (last < 0 || distances[i] <= distances[last])) {
+				last = i;
+			}
+		}
+		places[last] = level.CurrentPlayerCount;
+		RaceInfoShow hud = FindObjectOfType<RaceInfoShow>();
+		if (hud != null) {
+			hud.ShowEliminateTip(places[last], false);
+		}
+		if (last == 0) {
+			raceManager.FinishGame();
+		} else {
+			racers[last].gameObject.SetActive(false);
+		}
+		level.CurrentPlayerCount--;
+		if (level.CurrentPlayerCount == 1) {
+			raceManager.FinishGame();
+		}
+	}
+
+	/// <summary>
+	/// The place a racer holds or has taken: behind everyone who finished, and behind the racers
+	/// further on.
+	/// </summary>
+	int Standing (int index) {
+		if (places[index] > 0) {
+			return places[index];
+		}
+		int standing = finishedCount + 1;
+		for (int i = 0; i < racers.Length; i++) {
+			if (places[i] == 0 && distances[i] > distances[index]) {
+				standing++;
+			}
+		}
+		return standing;
+	}
+
+	void EndRace (LevelData level) {
+		isOver = true;
+		if (places[0] == 0) {
+			places[0] = ++finishedCount;
+		}
+		player.useSpeedMotor = false;
+		level.OverTime = level.CurrentTime;
+		level.OverRank = places[0];
+		level.GetRank(level.OverTime);
+		MenuRootController.instance.ShowMenu(MenuType.END);
+	}
+
+	/// <summary>
+	/// The engine value of the AI's motor at its grade.
+	/// </summary>
+	float AISpeed (LevelAIInfo info) {
+		foreach (GameObject motor in MotorShowController.instance.Motors) {
+			MotorData data = motor.GetComponent<MotorData>();
+			if (data.motorType == info.motorType) {
+				MotorUnitGradeInfo[] grades = data.motorUnits[0].unitGradeInfos;
+				return grades[Mathf.Min(info.aiLevel, grades.Length - 1)].unitValue;
+			}
+		}
+		return GameData.selectedMotor.CurrentEngineValue;
+	}
+
+	/// <summary>
+	/// The gauge holds one bar (100), two with the Reserve prop.
+	/// </summary>
+	void AddNitrogen (float value) {
+		float max = GameData.selectedProp.isReserve ? 200 : 100;
+		GameData.selectedLevel.CurrentNitrogenCount = Mathf.Max(GameData.selectedLevel.CurrentNitrogenCount, Mathf.Min(GameData.selectedLevel.CurrentNitrogenCount + value, max));
+	}
+
+	/// <summary>
+	/// A stunt, a coin or a knock by the player (CollectTrigger); stunts and knocks add nitrogen.
+	/// </summary>
+	public void Collect (TaskType type) {
+		LevelData level = GameData.selectedLevel;
+		RaceInfoShow hud = FindObjectOfType<RaceInfoShow>();
+		switch (type) {
+		case TaskType.Roller:
+			level.RollerCount++;
+			if (hud != null) hud.ShowCollectRoller();
+			SoundManager.instance.PlayStuntVoices();
+			break;
+		case TaskType.Spiral:
+			level.SpiralCount++;
+			if (hud != null) hud.ShowCollectSpiral();
+			SoundManager.instance.PlayStuntVoices();
+			break;
+		case TaskType.Knocked:
+			level.KnockedCount++;
+			if (hud != null) hud.ShowCollectKnocked();
+			SoundManager.instance.PlayKnockedVoices();
+			break;
+		case TaskType.GetCoin:
+			level.GetCoinCount++;
+			if (hud != null) hud.ShowCollectGetCoin();
+			SoundManager.instance.PlayEatGold();
+			return;
+		}
+		AddNitrogen(GameData.selectedProp.nitrogenValue);
+	}
+
+	/// <summary>
+	/// Back on the bike after a crash (ResetGame), with the RevivalSprint prop's boost.
+	/// </summary>
+	public void Revive () {
+		player.fsm.processEvent(MotorFSM.Event.RESET, null);
+		if (GameData.selectedProp.isRevivalSprint) {
+			sprintTime = GameData.selectedProp.revivalSprintTime;
+		}
+	}
+}
