@@ -7,17 +7,13 @@ using static Scene;
 // The race: its menus in the NGUI root and the level scenes.
 public static partial class Scenes
 {
-    /// <summary> The level scenes: one track per map (LevelData.levelScene names one of them). </summary>
-    static readonly string[] tracks = { "Bridge_1", "Bridge_2", "Bridge_3", "City_1", "City_2", "City_3", "Snow_1", "Snow_2", "Snow_3",
-        "Dust_1", "Dust_2", "Dust_3", "Mountain_1", "Mountain_2", "Mountain_3", "Space_1", "Space_2", "Space_3" };
-
     static void BuildRace(MenuRootController menuRoot)
     {
         if (ui.GetComponentInChildren<MotorCameraController>(true) == null)
         {
             Add<MotorCameraController>(ui, "MotorCamera");
         }
-        // Start in the garage and in the prop menu (the level info has its own).
+        // Start in the garage and in the prop menu (the level board has its own).
         GameObject start = menuRoot.startBoard.goStartButton;
         if (start.GetComponent<StartButton>() == null)
         {
@@ -26,12 +22,10 @@ public static partial class Scenes
         }
         Button<StartButton>(menus.Find(m => m.type == MenuType.PROP).menuItems[0]);
 
-        // START_LOAD: the level board of LEVEL_INFO in its loading view, which turns LevelLoad on.
-        LevelInfo info = ui.GetComponentInChildren<LevelInfo>(true) ?? PlainLevels();
-        GameObject load = MenuOf(MenuType.START_LOAD, info.gameObject);
-        LevelLoad loader = info.goLevelLoad.AddComponent<LevelLoad>();
+        // START_LOAD shows the level board (MenuLevels.cs) in its loading view, which turns LevelLoad on.
+        LevelLoad loader = levelInfo.goLevelLoad.AddComponent<LevelLoad>();
         loader.selectedProp = menuRoot.propInfo;
-        loader.guideBoard = Obj("GuideBoard", load, false);
+        loader.guideBoard = Obj("GuideBoard", menus.Find(m => m.type == MenuType.START_LOAD).menuItems[0], false);
 
         CountDownBoard countDown = MenuOf(MenuType.COUNT_DOWN).AddComponent<CountDownBoard>();
         string[] steps = { "3", "2", "1", "GO" };
@@ -108,72 +102,18 @@ public static partial class Scenes
         return Fill(script);
     }
 
-    /// <summary>
-    /// Until the level menus build the seasons: season 0 with a Classic, a Fence and a Knockout level on the first
-    /// tracks with their tiles, and the level board of LEVEL_INFO.
-    /// </summary>
-    static LevelInfo PlainLevels()
-    {
-        SeasonShowController seasons = ui.GetComponentInChildren<SeasonShowController>(true);
-        SeasonData season = Add<SeasonData>(seasons.gameObject, "Season0");
-        season.seasonName = "Bridge";
-        season.seasonController = seasons;
-        season.lockButton = Add<UnLockSeasonButton>(season.gameObject, "UnLockSeasonButton", false);
-        LevelType[] types = { LevelType.Classic, LevelType.Fence, LevelType.Knockout };
-        season.levelDatas = new LevelData[types.Length];
-        for (int l = 0; l < types.Length; l++)
-        {
-            LevelData level = Add<LevelData>(season.gameObject, "Level" + l);
-            level.levelIndex = l;
-            level.levelScene = tracks[l];
-            level.levelName = tracks[l];
-            level.levelMap = "Icon_Map_" + tracks[l];
-            level.levelType = types[l];
-            level.lapCount = types[l] == LevelType.Knockout ? 0 : 2;
-            level.playerCount = new[] { 4, 4, 4 };
-            level.positionTimes = new[] { 60f, 70f, 80f };
-            level.lockNeedStarNum = 3 * l;
-            level.unLockCost = Cost(CostType.Diamond, 30);
-            level.tasks = new[] { new LevelTask { type = TaskType.NoDamage }, new LevelTask { type = TaskType.Roller, exeCount = 2 } };
-            level.aiInfos = new[] { new LevelAIInfo { motorType = (MotorType)1 }, new LevelAIInfo { motorType = (MotorType)2 }, new LevelAIInfo { motorType = (MotorType)3 } };
-            season.levelDatas[l] = level;
-            GameObject tile = Obj("Level" + l + "Button", season.gameObject);
-            tile.AddComponent<UISprite>();
-            LevelSelectButton select = tile.AddComponent<LevelSelectButton>();
-            select.uiButton = tile.AddComponent<UIButton>();
-            select.seasonData = season;
-            select.leveData = level;
-        }
-        seasons.seasonDatas = new[] { season };
-
-        GameObject board = Obj("LevelInfo", menusRoot, false);
-        LevelInfo info = board.AddComponent<LevelInfo>();
-        info.goStartButton = Button<StartButton>(board).gameObject;
-        info.goLevelLoad = Obj("LevelLoad", board, false);
-        info.goTaskInfo = Obj("TaskInfo", board);
-        for (int i = 0; i < 2; i++)
-        {
-            Fill<TaskInfo>(info.goTaskInfo, "Task" + i).taskIndex = i;
-        }
-        info.unLockLevelButton = Button<UnLockLevelButton>(board);
-        info.unLockLevelButton.levelInfo = info;
-        Fill(info);
-        menus.Add(new MenuContainer { type = MenuType.LEVEL_INFO, menuItems = new[] { Obj("LEVEL_INFO", menusRoot, false), board } });
-        return info;
-    }
-
     static void RegisterLevels()
     {
-        for (int i = 0; i < tracks.Length; i++)
+        for (int i = 0; i < places.Length; i++)
         {
-            Application.RegisterScene(2 + i, tracks[i], Track);
+            Application.RegisterScene(2 + i, "Level_" + places[i], Track);
         }
     }
 
     /// <summary>
-    /// A track: the race manager and its driver, the player's bike and five AI bikes (the level's player count
+    /// A level scene: the race manager and its driver, the player's bike and five AI bikes (the level's player count
     /// races), a finish line for every level (only the selected level's stays on), stunt ramps, coins, a magnet,
-    /// a launch pad and a rival's missile.
+    /// a launch pad and two rivals' missiles.
     /// </summary>
     static void Track()
     {
@@ -217,7 +157,11 @@ public static partial class Scenes
         magnet.render = Obj("Render", magnet.gameObject);
         magnet.effect = Add<FollowTrans>(magnet.gameObject, "Effect");
         Trigger(race, "LaunchPad").AddComponent<StartSprintCollider>();
-        Trigger(race, "Missile").AddComponent<MissileChild>().explosionEffect = Obj("Explosion", Obj("Prefabs", race, false));
+        GameObject explosion = Obj("Explosion", Obj("Prefabs", race, false));
+        for (int i = 1; i <= 2; i++)
+        {
+            Trigger(race, "Missile" + i).AddComponent<MissileChild>().explosionEffect = explosion;
+        }
     }
 
     static GameObject Trigger(GameObject parent, string name)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 /// <summary>
 /// Runs the race of the loaded level on the engine clock: the countdown (CountDownTime 4 to 0,
@@ -144,7 +143,7 @@ public class RaceController : MonoBehaviour {
 				continue;
 			}
 			distances[i] += speeds[i] * dt / 3.6f;
-			if (level.lapCount > 0 && distances[i] >= level.lapCount * lapLength) {
+			if (level.levelType != LevelType.Knockout && distances[i] >= level.lapCount * lapLength) {
 				places[i] = ++finishedCount;
 				if (i == 0) {
 					raceManager.FinishGame();
@@ -158,7 +157,7 @@ public class RaceController : MonoBehaviour {
 			racers[i].GetComponent<RacingGameKit.Racer_Register>().RacerDetail.RacerStanding = Standing(i);
 		}
 		level.CurrentRank = Standing(0);
-		level.CurrentLap = level.lapCount > 0 ? Mathf.Min((int)(distances[0] / lapLength) + 1, level.lapCount) : 1;
+		level.CurrentLap = Mathf.Min((int)(distances[0] / lapLength) + 1, level.lapCount);
 	}
 
 	/// <summary>

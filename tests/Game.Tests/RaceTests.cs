@@ -1,0 +1,246 @@
+using System;
+using System.Net.Http;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests : IDisposable
+{
+    // A level's racer count follows the CPU count (EquipmentRate): the middle rating, five racers, so four AI
+    // at 115, 125, 135 and 145 km/h finish two laps after 62.6, 57.6, 53.3 and 49.7 s; the player drives at 100.
+    public RaceTests() { SystemInfo.processorCount = 2; }
+
+    public void Dispose() { SystemInfo.processorCount = Environment.ProcessorCount; }
+
+    /// <summary> The player's save on the server changes (as from another device), then the game starts again on it. </summary>
+    static void ServerSave(Play game, string save)
+    {
+        game.Guest();
+        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
+        })).Result;
+        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
+        game.Restart();
+        game.Guest();
+    }
+
+    /// <summary> From MAIN through the level info, the garage and the props to the race HUD, about 2.4 s after GO. </summary>
+    static string Race(Play game, string level)
+    {
+        Assert.Contains("menu: START_LOAD", game.Do("key Escape", "click NormalModeButton", "click " + level, "click StartButton", "click goStartButton", "click StartButton"));
+        return game.Do("wait 7");
+    }
+
+    static string Over(Play game, params string[] commands)
+    {
+        game.Do(commands);
+        Assert.Contains("menu: END", game.Do("touch FinishTrigger PlayerBike"));
+        return game.Do("wait 3");
+    }
+
+    [Fact]
+    public void AClassicRaceRunsFromStartToItsSavedResult()
+    {
+        using (Play game = new Play())
+        {
+            ServerSave(game, "{\"a7\":{\"7\":{\"a8\":1}}}");
+            string screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click goStartButton", "click StartButton", "wait 2");
+            Assert.Contains("menu: COUNT_DOWN", screen);
+            Assert.Contains("CountDown3/Label: 3", screen);
+            Assert.Contains("CountDown1/Label: 1", game.Do("wait 2"));
+            screen = game.Do("wait 3");
+            Assert.Contains("menu: BUTTON_PLAY", screen);
+            Assert.Contains("lapInfoLabel:  / 2 LAPS", screen);
+            Assert.Contains("rankInfoLabel:  / 5 POS", screen);
+            Assert.Contains("speedLabel: 100", screen);
+
+            Assert.Contains("speedLabel: 50", game.Do("press BrakeButton"));
+            Assert.Contains("speedLabel: 100", game.Do("release BrakeButton", "press TurnLeftButton"));
+            Assert.Equal(MotorFSM.State.TurnLeft, GameStaticData.inputPlayer.fsm.state);
+            game.Do("release TurnLeftButton");
+            screen = game.Do("click UseAddNitroButton", "click NitrogenButton");
+            Assert.Contains("UseAddNitroButton/labCount: 0", screen);
+            Assert.Contains("speedLabel: 200", screen);
+            Assert.Contains("Barrel roll [00FFFF]x1[-]", game.Do("touch RollerRamp PlayerBike"));
+            Assert.Contains("Coin [00FFFF]x1[-]", game.Do("touch Coin1 PlayerBike"));
+            Assert.Contains("KO [00FFFF]x1[-]", game.Do("touch AIBike1 PlayerBike"));
+
+            // 100 rank, 100 record, 7 roller, 1 coin, 5 knock, 25 no damage; rank 3 stars and both tasks.
+            screen = Over(game);
+            Assert.Contains("menu: OVER", screen);
+            Assert.Contains("labRank: Rank 1", screen);
+            Assert.Contains("coinCountLabel: 238", screen);
+            Assert.Contains("labStarCount: 5 / 5", screen);
+            Assert.Contains("NewRecordLabel", screen);
+            Assert.Contains("NextLevelButton", screen);
+            Assert.Equal(238, CommonUtil.GetDataInt("GoldCount", 0));
+            Assert.Equal(1, CommonUtil.GetDataInt("Season0Level0Rank", 0));
+            Assert.Equal(0, CommonUtil.GetDataInt("Prop7Count", 1));
+
+            game.Restart();
+            game.Guest();
+            screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1");
+            Assert.Contains("StarInfo: Rank 1", screen);
+            Assert.Contains("RecordTime: [A3A3A3]Best Record[-] [FFFF00]00:", screen);
+            Assert.Contains("StarLabel: 5", screen);
+        }
+    }
+
+    [Fact]
+    public void PauseResumeRestartNextLevelAndBack()
+    {
+        using (Play game = new Play())
+        {
+            // Two shields, and the menu guides done, so a race goes back to the menus without them.
+            ServerSave(game, "{\"a7\":{\"3\":{\"a8\":2}},\"a32\":{\"a33\":false,\"a34\":false,\"a39\":true}}");
+            Race(game, "Level1_1");
+            Assert.Equal(1, GameData.propDatas[3].propCount);
+            string screen = game.Do("click PauseButton");
+            Assert.Contains("menu: PAUSE", screen);
+            float time = GameData.selectedLevel.CurrentTime;
+            game.Do("wait 2");
+            Assert.Equal(time, GameData.selectedLevel.CurrentTime);
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("key P"));
+            Assert.True(GameData.selectedLevel.CurrentTime > time);
+
+            // A restart loads the level again and spends another shield.
+            Assert.Contains("menu: START_LOAD", game.Do("click PauseButton", "click RestartButton"));
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("wait 7"));
+            Assert.Equal(0, GameData.propDatas[3].propCount);
+            Assert.True(GameData.selectedLevel.CurrentTime < 3);
+
+            screen = Over(game);
+            Assert.Contains("labRank: Rank 1", screen);
+            screen = game.Do("click NextLevelButton");
+            Assert.Contains("menu: LEVEL_INFO", screen);
+            Assert.Contains("LevelName: City Rookie", screen);
+
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("click StartButton", "click goStartButton", "click StartButton", "wait 7"));
+            screen = game.Do("click PauseButton", "click BackMainButton");
+            Assert.Contains("menu: LEVEL", screen);
+            Assert.False(GameData.isStartToPlay);
+            Assert.Equal("Menu", Application.loadedLevelName);
+            Assert.Equal(1, CommonUtil.GetDataInt("Season0Level0Rank", 0));
+            Assert.Equal(0, CommonUtil.GetDataInt("Season0Level1Rank", 0));
+        }
+    }
+
+    [Fact]
+    public void AMissileCrashesTheBikeUnlessTheShieldTakesIt()
+    {
+        using (Play game = new Play())
+        {
+            ServerSave(game, "{\"a7\":{\"3\":{\"a8\":1}}}");
+            Race(game, "Level1_1");
+            Assert.True(GameStaticData.inputPlayer.shieldTrigger.gameObject.activeSelf);
+            string screen = game.Do("touch Missile1 PlayerBike");
+            Assert.DoesNotContain("Damage", screen);
+            Assert.Contains("speedLabel: 100", screen);
+            // The hit makes the shield blink for 3 s, then it is gone.
+            game.Do("wait 3");
+            Assert.False(GameStaticData.inputPlayer.shieldTrigger.gameObject.activeSelf);
+
+            screen = game.Do("touch Missile2 PlayerBike");
+            Assert.Contains("Damage [00FFFF]x1[-]", screen);
+            Assert.Contains("speedLabel: 0", screen);
+            Assert.Contains("ResetButton", screen);
+            screen = game.Do("click ResetButton");
+            Assert.Contains("speedLabel: 100", screen);
+            Assert.DoesNotContain("ResetButton", screen);
+            Assert.Contains("Damage [00FFFF]x2[-]", game.Do("touch LaunchPad PlayerBike"));
+
+            // No damage bonus and no no-damage task: 100 rank, 100 record; rank 3 stars only.
+            screen = Over(game, "wait 2");
+            Assert.Contains("coinCountLabel: 200", screen);
+            Assert.Contains("labStarCount: 3 / 5", screen);
+        }
+    }
+
+    [Fact]
+    public void SecondAndThirdPlacesPayLessAndTheBestRankStays()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            Race(game, "Level1_1");
+            // Only the 145 km/h rival is in: 80 rank, 100 record, 8 spiral, 25 no damage.
+            string screen = Over(game, "touch SpiralRamp PlayerBike", "wait 50");
+            Assert.Contains("labRank: Rank 2", screen);
+            Assert.Contains("coinCountLabel: 213", screen);
+            Assert.Contains("labStarCount: 3 / 5", screen);
+
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("click RestartButton", "wait 7"));
+            // Slower, so no record: 60 rank, 25 no damage.
+            screen = Over(game, "wait 53");
+            Assert.Contains("labRank: Rank 3", screen);
+            Assert.Contains("coinCountLabel: 85", screen);
+            Assert.DoesNotContain("NewRecordLabel", screen);
+            Assert.Equal(2, CommonUtil.GetDataInt("Season0Level0Rank", 0));
+            Assert.Equal(298, CommonUtil.GetDataInt("GoldCount", 0));
+        }
+    }
+
+    [Fact]
+    public void AFenceRankComesFromItsTime()
+    {
+        using (Play game = new Play())
+        {
+            ServerSave(game, "{\"a20\":{\"0\":{\"a22\":{\"3\":{\"a14\":false}}}}}");
+            Assert.Contains("rankInfoLabel:  / 1 POS", Race(game, "Level1_4"));
+            // Alone on the track, but 64 s is past the 60 s of rank 1.
+            string screen = Over(game, "press BrakeButton", "wait 62");
+            Assert.Contains("labRank: Rank 2", screen);
+            Assert.Contains("coinCountLabel: 205", screen);
+        }
+    }
+
+    [Fact]
+    public void ALastPlaceFailsAndSavesNoStars()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            Race(game, "Level1_1");
+            // Every rival is in before the player finishes the two laps.
+            string screen = game.Do("wait 70");
+            Assert.Contains("menu: END", screen);
+            screen = game.Do("wait 3");
+            Assert.Contains("FailLabel: Failed", screen);
+            Assert.Contains("labRank: Rank 5", screen);
+            Assert.Contains("coinCountLabel: 25", screen);
+            Assert.Contains("labStarCount: 0 / 5", screen);
+            Assert.DoesNotContain("NextLevelButton", screen);
+            Assert.Equal(0, CommonUtil.GetDataInt("Season0Level0Rank", 0));
+            Assert.False(CommonUtil.GetDataBool("Season0Level0Task1", false));
+            Assert.Equal(25, CommonUtil.GetDataInt("GoldCount", 0));
+        }
+    }
+
+    [Fact]
+    public void AKnockoutPutsTheLastRacerOutEveryRound()
+    {
+        using (Play game = new Play())
+        {
+            ServerSave(game, "{\"a20\":{\"0\":{\"a22\":{\"2\":{\"a14\":false}}}}}");
+            string screen = Race(game, "Level1_3");
+            Assert.Contains("onlyTimeLabel: Warm-up", screen);
+            // Three knocks keep the slowest rival down for 6 s, so it is last when the first round ends.
+            game.Do("touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike");
+            Assert.Contains("countDownLabel: 5 S", game.Do("wait 22"));
+            screen = game.Do("wait 6");
+            Assert.Contains("eliminateTipCountLabel: No.5", screen);
+            Assert.Contains("eliminateTipLabel: Knockout", screen);
+            Assert.Contains("rankInfoLabel:  / 4 POS", screen);
+            Assert.DoesNotContain("AIBike1", string.Join(" ", Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<MotorInput>(), m => m.name)));
+
+            // The next round puts the player out in fourth place.
+            screen = game.Do("wait 25");
+            Assert.Contains("menu: END", screen);
+            screen = game.Do("wait 3");
+            Assert.Contains("labRank: Rank 4", screen);
+            Assert.Contains("FailLabel: Failed", screen);
+            Assert.Contains("coinCountLabel: 40", screen);
+        }
+    }
+}
