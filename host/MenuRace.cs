@@ -13,14 +13,19 @@ public static partial class Scenes
         {
             Add<MotorCameraController>(ui, "MotorCamera");
         }
-        // Start in the garage and in the prop menu (the level board has its own).
+        // Start in the garage and in the prop menu (the level board has its own), unless the garage has them.
         GameObject start = menuRoot.startBoard.goStartButton;
         if (start.GetComponent<StartButton>() == null)
         {
+            start.name = "StartButton";
             start.AddComponent<UIButton>();
             start.AddComponent<StartButton>();
         }
-        Button<StartButton>(menus.Find(m => m.type == MenuType.PROP).menuItems[0]);
+        GameObject props = menus.Find(m => m.type == MenuType.PROP).menuItems[0];
+        if (props.GetComponentInChildren<StartButton>(true) == null)
+        {
+            Button<StartButton>(props);
+        }
 
         // START_LOAD shows the level board (MenuLevels.cs) in its loading view, which turns LevelLoad on.
         LevelLoad loader = levelInfo.goLevelLoad.AddComponent<LevelLoad>();

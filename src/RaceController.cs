@@ -17,7 +17,7 @@ public class RaceController : MonoBehaviour {
 	public MotorInput player;
 	public MotorInput[] aiRacers;
 	public float lapLength = 1000f;
-	// 一次加速每秒消耗的氮气
+	// the nitrogen a boost burns each second
 	public float nitrogenUseSpeed = 25f;
 
 	MotorInput[] racers;

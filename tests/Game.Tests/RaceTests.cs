@@ -28,7 +28,7 @@ public class RaceTests : IDisposable
     /// <summary> From MAIN through the level info, the garage and the props to the race HUD, about 2.4 s after GO. </summary>
     static string Race(Play game, string level)
     {
-        Assert.Contains("menu: START_LOAD", game.Do("key Escape", "click NormalModeButton", "click " + level, "click StartButton", "click goStartButton", "click StartButton"));
+        Assert.Contains("menu: START_LOAD", game.Do("key Escape", "click NormalModeButton", "click " + level, "click StartButton", "click StartButton", "click StartButton"));
         return game.Do("wait 7");
     }
 
@@ -45,7 +45,7 @@ public class RaceTests : IDisposable
         using (Play game = new Play())
         {
             ServerSave(game, "{\"a7\":{\"7\":{\"a8\":1}}}");
-            string screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click goStartButton", "click StartButton", "wait 2");
+            string screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 2");
             Assert.Contains("menu: COUNT_DOWN", screen);
             Assert.Contains("CountDown3/Label: 3", screen);
             Assert.Contains("CountDown1/Label: 1", game.Do("wait 2"));
@@ -116,7 +116,7 @@ public class RaceTests : IDisposable
             Assert.Contains("menu: LEVEL_INFO", screen);
             Assert.Contains("LevelName: City Rookie", screen);
 
-            Assert.Contains("menu: BUTTON_PLAY", game.Do("click StartButton", "click goStartButton", "click StartButton", "wait 7"));
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("click StartButton", "click StartButton", "click StartButton", "wait 7"));
             screen = game.Do("click PauseButton", "click BackMainButton");
             Assert.Contains("menu: LEVEL", screen);
             Assert.False(GameData.isStartToPlay);
