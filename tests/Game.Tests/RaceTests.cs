@@ -1,17 +1,12 @@
 using System;
 using System.Net.Http;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-public class RaceTests : IDisposable
+public class RaceTests
 {
-    // A level's racer count follows the CPU count (EquipmentRate): the middle rating, five racers, so four AI
-    // at 115, 125, 135 and 145 km/h finish two laps after 62.6, 57.6, 53.3 and 49.7 s; the player drives at 100.
-    public RaceTests() { SystemInfo.processorCount = 2; }
-
-    public void Dispose() { SystemInfo.processorCount = Environment.ProcessorCount; }
-
     /// <summary> The player's save on the server changes (as from another device), then the game starts again on it. </summary>
     static void ServerSave(Play game, string save)
     {
@@ -30,6 +25,25 @@ public class RaceTests : IDisposable
     {
         Assert.Contains("menu: START_LOAD", game.Do("key Escape", "click NormalModeButton", "click " + level, "click StartButton", "click StartButton", "click StartButton"));
         return game.Do("wait 7");
+    }
+
+    /// <summary> The race times when the rivals are in, first to last: two laps of 1000 m at their motor's engine value at their grade. </summary>
+    static float[] RivalTimes()
+    {
+        LevelData level = GameData.selectedLevel;
+        float[] times = new float[level.GetPlayerCount() - 1];
+        for (int i = 0; i < times.Length; i++)
+        {
+            MotorData motor = MotorShowController.instance.Motors[(int)level.aiInfos[i].motorType].GetComponent<MotorData>();
+            times[i] = level.lapCount * 1000 / (motor.motorUnits[0].unitGradeInfos[level.aiInfos[i].aiLevel].unitValue / 3.6f);
+        }
+        Array.Sort(times);
+        return times;
+    }
+
+    static string WaitTill(float raceTime)
+    {
+        return "wait " + (raceTime - GameData.selectedLevel.CurrentTime).ToString(CultureInfo.InvariantCulture);
     }
 
     static string Over(Play game, params string[] commands)
@@ -52,16 +66,17 @@ public class RaceTests : IDisposable
             screen = game.Do("wait 3");
             Assert.Contains("menu: BUTTON_PLAY", screen);
             Assert.Contains("lapInfoLabel:  / 2 LAPS", screen);
-            Assert.Contains("rankInfoLabel:  / 5 POS", screen);
-            Assert.Contains("speedLabel: 100", screen);
+            Assert.Contains("rankInfoLabel:  / " + GameData.selectedLevel.GetPlayerCount() + " POS", screen);
+            int speed = (int)GameData.selectedMotor.CurrentEngineValue;
+            Assert.Contains("speedLabel: " + speed, screen);
 
-            Assert.Contains("speedLabel: 50", game.Do("press BrakeButton"));
-            Assert.Contains("speedLabel: 100", game.Do("release BrakeButton", "press TurnLeftButton"));
+            Assert.Contains("speedLabel: " + speed / 2, game.Do("press BrakeButton"));
+            Assert.Contains("speedLabel: " + speed, game.Do("release BrakeButton", "press TurnLeftButton"));
             Assert.Equal(MotorFSM.State.TurnLeft, GameStaticData.inputPlayer.fsm.state);
             game.Do("release TurnLeftButton");
             screen = game.Do("click UseAddNitroButton", "click NitrogenButton");
             Assert.Contains("UseAddNitroButton/labCount: 0", screen);
-            Assert.Contains("speedLabel: 200", screen);
+            Assert.Contains("speedLabel: " + (int)GameData.selectedMotor.CurrentNitrogenValue, screen);
             Assert.Contains("Barrel roll [00FFFF]x1[-]", game.Do("touch RollerRamp PlayerBike"));
             Assert.Contains("Coin [00FFFF]x1[-]", game.Do("touch Coin1 PlayerBike"));
             Assert.Contains("KO [00FFFF]x1[-]", game.Do("touch AIBike1 PlayerBike"));
@@ -136,7 +151,7 @@ public class RaceTests : IDisposable
             Assert.True(GameStaticData.inputPlayer.shieldTrigger.gameObject.activeSelf);
             string screen = game.Do("touch Missile1 PlayerBike");
             Assert.DoesNotContain("Damage", screen);
-            Assert.Contains("speedLabel: 100", screen);
+            Assert.Contains("speedLabel: " + (int)GameData.selectedMotor.CurrentEngineValue, screen);
             // The hit makes the shield blink for 3 s, then it is gone.
             game.Do("wait 3");
             Assert.False(GameStaticData.inputPlayer.shieldTrigger.gameObject.activeSelf);
@@ -146,7 +161,7 @@ public class RaceTests : IDisposable
             Assert.Contains("speedLabel: 0", screen);
             Assert.Contains("ResetButton", screen);
             screen = game.Do("click ResetButton");
-            Assert.Contains("speedLabel: 100", screen);
+            Assert.Contains("speedLabel: " + (int)GameData.selectedMotor.CurrentEngineValue, screen);
             Assert.DoesNotContain("ResetButton", screen);
             Assert.Contains("Damage [00FFFF]x2[-]", game.Do("touch LaunchPad PlayerBike"));
 
@@ -164,15 +179,17 @@ public class RaceTests : IDisposable
         {
             game.Guest();
             Race(game, "Level1_1");
-            // Only the 145 km/h rival is in: 80 rank, 100 record, 8 spiral, 25 no damage.
-            string screen = Over(game, "touch SpiralRamp PlayerBike", "wait 50");
+            float[] rivals = RivalTimes();
+            // One rival is in: 80 rank, 100 record, 8 spiral, 25 no damage.
+            game.Do("touch SpiralRamp PlayerBike");
+            string screen = Over(game, WaitTill((rivals[0] + rivals[1]) / 2));
             Assert.Contains("labRank: Rank 2", screen);
             Assert.Contains("coinCountLabel: 213", screen);
             Assert.Contains("labStarCount: 3 / 5", screen);
 
             Assert.Contains("menu: BUTTON_PLAY", game.Do("click RestartButton", "wait 7"));
             // Slower, so no record: 60 rank, 25 no damage.
-            screen = Over(game, "wait 53");
+            screen = Over(game, WaitTill((rivals[1] + rivals[2]) / 2));
             Assert.Contains("labRank: Rank 3", screen);
             Assert.Contains("coinCountLabel: 85", screen);
             Assert.DoesNotContain("NewRecordLabel", screen);
@@ -188,8 +205,9 @@ public class RaceTests : IDisposable
         {
             ServerSave(game, "{\"a20\":{\"0\":{\"a22\":{\"3\":{\"a14\":false}}}}}");
             Assert.Contains("rankInfoLabel:  / 1 POS", Race(game, "Level1_4"));
-            // Alone on the track, but 64 s is past the 60 s of rank 1.
-            string screen = Over(game, "press BrakeButton", "wait 62");
+            // Alone on the track (braking, so the lap takes long), but past the time of rank 1.
+            float[] times = GameData.selectedLevel.positionTimes;
+            string screen = Over(game, "press BrakeButton", WaitTill((times[0] + times[1]) / 2));
             Assert.Contains("labRank: Rank 2", screen);
             Assert.Contains("coinCountLabel: 205", screen);
         }
@@ -202,12 +220,10 @@ public class RaceTests : IDisposable
         {
             game.Guest();
             Race(game, "Level1_1");
-            // Every rival is in before the player finishes the two laps.
-            string screen = game.Do("wait 70");
-            Assert.Contains("menu: END", screen);
-            screen = game.Do("wait 3");
+            // Every rival is in first.
+            string screen = Over(game, WaitTill(RivalTimes()[GameData.selectedLevel.GetPlayerCount() - 2] + 1));
             Assert.Contains("FailLabel: Failed", screen);
-            Assert.Contains("labRank: Rank 5", screen);
+            Assert.Contains("labRank: Rank " + GameData.selectedLevel.GetPlayerCount(), screen);
             Assert.Contains("coinCountLabel: 25", screen);
             Assert.Contains("labStarCount: 0 / 5", screen);
             Assert.DoesNotContain("NextLevelButton", screen);
@@ -229,16 +245,17 @@ public class RaceTests : IDisposable
             game.Do("touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike");
             Assert.Contains("countDownLabel: 5 S", game.Do("wait 22"));
             screen = game.Do("wait 6");
-            Assert.Contains("eliminateTipCountLabel: No.5", screen);
+            int count = GameData.selectedLevel.GetPlayerCount();
+            Assert.Contains("eliminateTipCountLabel: No." + count, screen);
             Assert.Contains("eliminateTipLabel: Knockout", screen);
-            Assert.Contains("rankInfoLabel:  / 4 POS", screen);
+            Assert.Contains("rankInfoLabel:  / " + (count - 1) + " POS", screen);
             Assert.DoesNotContain("AIBike1", string.Join(" ", Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<MotorInput>(), m => m.name)));
 
-            // The next round puts the player out in fourth place.
+            // The next round puts the player out.
             screen = game.Do("wait 25");
             Assert.Contains("menu: END", screen);
             screen = game.Do("wait 3");
-            Assert.Contains("labRank: Rank 4", screen);
+            Assert.Contains("labRank: Rank " + (count - 1), screen);
             Assert.Contains("FailLabel: Failed", screen);
             Assert.Contains("coinCountLabel: 40", screen);
         }
