@@ -100,12 +100,14 @@ public static class Driver
         }
     }
 
-    /// <summary> The active object whose path ends with the given name or path. </summary>
+    /// <summary> The active object whose path ends with the given name or path; "name#2" is the second such object. </summary>
     public static GameObject Find(string path)
     {
+        string[] nth = path.Split('#');
+        int n = nth.Length > 1 ? int.Parse(nth[1]) : 1;
         foreach (GameObject go in Engine.AllObjects())
         {
-            if (go.activeInHierarchy && ("/" + Path(go)).EndsWith("/" + path))
+            if (go.activeInHierarchy && ("/" + Path(go)).EndsWith("/" + nth[0]) && --n == 0)
             {
                 return go;
             }
@@ -150,6 +152,9 @@ public static class Driver
             case "drag":
                 Drag(Find(w[1]), w[2].Split(' '));
                 break;
+            case "swipe":
+                Swipe(Find(w[1]), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture));
+                break;
             case "touch":
                 Find(w[1]).SendMessage("OnTriggerEnter", w.Length > 2 ? Find(w[2]).GetComponent<Collider>() : null, SendMessageOptions.DontRequireReceiver);
                 break;
@@ -176,6 +181,18 @@ public static class Driver
         Input.SetKey(KeyCode.Mouse0, false);
         Engine.Frame(1f / 30);
         c.hitTest = null;
+    }
+
+    /// <summary> A finger goes down on the object, moves dx across the screen over a frame and lifts: a press, no click. </summary>
+    static void Swipe(GameObject go, float dx)
+    {
+        UICamera.Press(go, true);
+        Input.SetKey(KeyCode.Mouse0, true);
+        Engine.Frame(1f / 30);
+        Input.mousePosition += new Vector3(dx, 0, 0);
+        Engine.Frame(1f / 30);
+        Input.SetKey(KeyCode.Mouse0, false);
+        UICamera.Press(go, false);
     }
 
     /// <summary> The top menu, the top dialog and the text of every active label; then what the scripts threw. </summary>

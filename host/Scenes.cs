@@ -36,6 +36,15 @@ public static partial class Scenes
         client.AddComponent<FunctionSwitchController>();
         client.AddComponent<EventController>();
         client.AddComponent<NoticeController>();
+        // ClientLogin hands these the server's gift packs, show points and popup ads at login.
+        DynamicSpreeController spree = client.AddComponent<DynamicSpreeController>();
+        spree.localSpreeDatas = new List<DynamicSpreeData>();
+        spree.spreeShowInfos = new DynamicSpreeShowInfo[6];
+        for (int i = 0; i < 6; i++)
+        {
+            spree.spreeShowInfos[i] = new DynamicSpreeShowInfo { showPointIndex = i + 1 };
+        }
+        client.AddComponent<PopupAdsController>();
         BuildLogin(Obj("LoginUI"));
     }
 
@@ -54,22 +63,20 @@ public static partial class Scenes
         data.UI = ui;
         data.billingManager = Add<BillingManager>(ui, "BillingManager");
         Add<InputController>(ui, "InputController").uiCamera = camera;
-        GameObject dialogRootObject = Obj("DialogRoot", ui);
+        DialogRootController dialogRoot = Add<DialogRootController>(ui, "DialogRoot");
         MenuRootController menuRoot = Add<MenuRootController>(ui, "MenuRoot");
         menusRoot = Obj("Menus", ui);
         dialogsRoot = Obj("Dialogs", ui);
-        menuRoot.NGUICamera = camera;
-        menuRoot.ClickLayer = camera.eventReceiverMask = 1 << MenuLayer;
+        dialogRoot.NGUICamera = menuRoot.NGUICamera = camera;
+        menuRoot.ClickLayer = camera.eventReceiverMask = dialogRoot.MenuLayer = 1 << MenuLayer;
         menuRoot.UnClickLayer = 0;
+        dialogRoot.DialogLayer = 1 << DialogLayer;
 
         Fill<SoundManager>(ui, "SoundManager");
         Add<PlayExeMessage>(ui, "PlayExeMessage");
-        DynamicSpreeController spree = Add<DynamicSpreeController>(ui, "DynamicSpreeController");
-        spree.localSpreeDatas = new List<DynamicSpreeData>();
-        spree.spreeShowInfos = new DynamicSpreeShowInfo[0];
-        Add<PopupAdsController>(ui, "PopupAdsController");
         MenuUIManager manager = Add<MenuUIManager>(ui, "MenuUIManager");
         manager.menuRoot = menuRoot;
+        manager.dialogRoot = dialogRoot;
         manager.loadRoot = Obj("LoadRoot", ui);
         Fill(manager.loadRoot.AddComponent<LoadRootProgressBarController>());
 
@@ -84,12 +91,6 @@ public static partial class Scenes
         BuildGuide(menuRoot);
 
         menuRoot.Menus = menus.ToArray();
-        // Added last, so its Update runs after the menus': the Escape that closes a dialog is not taken
-        // again by the menu underneath in the same frame.
-        DialogRootController dialogRoot = manager.dialogRoot = dialogRootObject.AddComponent<DialogRootController>();
-        dialogRoot.NGUICamera = camera;
-        dialogRoot.MenuLayer = 1 << MenuLayer;
-        dialogRoot.DialogLayer = 1 << DialogLayer;
         dialogRoot.Dialogs = dialogs.ToArray();
         NGUITools.SetLayer(menusRoot, MenuLayer);
         NGUITools.SetLayer(dialogsRoot, DialogLayer);
