@@ -9,24 +9,6 @@ public static partial class Scenes
 {
     static void BuildRace(MenuRootController menuRoot)
     {
-        if (ui.GetComponentInChildren<MotorCameraController>(true) == null)
-        {
-            Add<MotorCameraController>(ui, "MotorCamera");
-        }
-        // Start in the garage and in the prop menu (the level board has its own), unless the garage has them.
-        GameObject start = menuRoot.startBoard.goStartButton;
-        if (start.GetComponent<StartButton>() == null)
-        {
-            start.name = "StartButton";
-            start.AddComponent<UIButton>();
-            start.AddComponent<StartButton>();
-        }
-        GameObject props = menus.Find(m => m.type == MenuType.PROP).menuItems[0];
-        if (props.GetComponentInChildren<StartButton>(true) == null)
-        {
-            Button<StartButton>(props);
-        }
-
         // START_LOAD shows the level board (MenuLevels.cs) in its loading view, which turns LevelLoad on.
         LevelLoad loader = levelInfo.goLevelLoad.AddComponent<LevelLoad>();
         loader.selectedProp = menuRoot.propInfo;
@@ -54,14 +36,13 @@ public static partial class Scenes
         Button<BackMainButton>(pause);
         Button<OptionButton>(pause).rootController = menuRoot;
 
-        RaceButton<EndBoard>(MenuOf(MenuType.END));
+        Button<EndBoard>(MenuOf(MenuType.END));
 
         GameObject over = MenuOf(MenuType.OVER);
         EndLevelInfo result = over.AddComponent<EndLevelInfo>();
         result.nextLevelButton = Button<NextLevelButton>(over).gameObject;
         ShowVideosButton videos = Add<ShowVideosButton>(over, "ReceiveDouble");
-        videos.goVideosBtn = Obj("VideosButton", videos.gameObject);
-        videos.goVideosBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(videos, "ShowVideos"));
+        videos.goVideosBtn = Tap(videos.gameObject, "VideosButton", videos, "ShowVideos");
         result.goReceiveDouble = videos.gameObject;
         Fill(result);
         Label(result.successGO, "SuccessLabel", "Victory");
@@ -91,7 +72,7 @@ public static partial class Scenes
         }
     }
 
-    /// <summary> A button whose script holds its own UIButton in a field. </summary>
+    /// <summary> A button whose script holds its own UIButton in a field (RestartButton, UseAddNitroButton). </summary>
     static T RaceButton<T>(GameObject parent) where T : Component
     {
         GameObject go = Obj(typeof(T).Name, parent);
