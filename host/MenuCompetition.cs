@@ -111,6 +111,7 @@ public static partial class Scenes
             row.Rank = i;
             Fill(row);
             Label(row.PlayerBG, "YouLabel", "You");
+            row.PlayerBG.SetActive(false);
         }
         Button<EnterMuityplayRecordButton>(rank);
 

@@ -127,10 +127,8 @@ public class CompetitionTests
         using (Play game = new Play())
         {
             Named(game);
-            game.Do("click CompetitionButton");
-            ShowCompetitionDetailButton fence = Object.FindObjectsOfType<ShowCompetitionDetailButton>().First(b => b._data.actName == "City Fence");
-            UICamera.Click(fence.gameObject);
-            Assert.Contains("menu: GARAGE", game.Do("wait 1", "click StartCompetitionButton"));
+            Assert.Contains("labName: City Fence", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)#2"));
+            Assert.Contains("menu: GARAGE", game.Do("click StartCompetitionButton"));
             Assert.Equal(new[] { 0, 1 }, MotorShowController.instance.Motors.Select(m => m.GetComponent<MotorData>().motorIndex));
             Assert.Equal(LevelType.CompetitionFence, GameData.selectedLevel.levelType);
             string screen = Finish(game, 1, 55f, MenuType.END_COMP);
@@ -159,7 +157,7 @@ public class CompetitionTests
             screen = Finish(game, 1, 75f, MenuType.MUITYPLAY_RANK);
             Assert.Contains("Rank1/Nickname: Rider", screen);
             Assert.Contains("Rank1/RecordTime: 01:15.000", screen);
-            Assert.Contains("PlayerBG/YouLabel: You", screen);
+            Assert.Equal(1, screen.Split("PlayerBG/YouLabel: You").Length - 1);
             screen = game.Do("click EnterMuityplayRecordButton", "wait 2");
             Assert.Contains("menu: MUITYPLAY_RECORD", screen);
             Assert.Contains("MultiplayRewardItem(Clone)/Name: Coin", screen);
