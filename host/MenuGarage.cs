@@ -141,7 +141,7 @@ public static partial class Scenes
     static void BuildWeapons(MenuRootController menuRoot, GameObject top)
     {
         GameObject main = menus.Find(m => m.type == MenuType.MAIN).menuItems[0];
-        Obj("WeaponButton", main).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => menuRoot.ShowMenu(MenuType.WEAPON)));
+        Button<WeaponButton>(main);
 
         GameObject weaponMenu = MenuOf(MenuType.WEAPON, top);
         WeaponSelectController weapons = Add<WeaponSelectController>(weaponMenu, "WeaponSelectController");

@@ -12,7 +12,8 @@ public static partial class Scenes
 {
     public static string ServerUrl = string.Empty;
 
-    public const int MenuLayer = 8, DialogLayer = 9, GuideLayer = 10;
+    // The project's layer names, in the order that gives them the user layers 8, 9 and 10.
+    public static readonly int MenuLayer = LayerMask.NameToLayer("Menu"), DialogLayer = LayerMask.NameToLayer("Dialog"), GuideLayer = LayerMask.NameToLayer("Guide");
 
     static GameObject ui, menusRoot, dialogsRoot;
     static List<MenuContainer> menus;
@@ -23,6 +24,7 @@ public static partial class Scenes
         Application.RegisterScene(0, "Login", Login);
         Application.RegisterScene(1, "Menu", Menu);
         RegisterLevels();
+        Application.RegisterScene(8, "Level_Guide", GuideTrack);
     }
 
     static void Login()

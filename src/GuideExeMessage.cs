@@ -38,7 +38,6 @@ public class GuideExeMessage : MonoBehaviour {
 			if (GameData.hasGetGuideReward == false) {
 				GameData.hasGetGuideReward = true;
 				CommonUtil.SetDataBool("hasGetGuideReward", GameData.hasGetGuideReward);
-				Interface.GetGuideRewardChange(true, GameData.goldCount + 500, GameData.diamondCount + 20, null);
 				
 				if (Reward.activeInHierarchy == false) {
 					Reward.SetActive(true);
@@ -48,7 +47,7 @@ public class GuideExeMessage : MonoBehaviour {
 				GoldLabel.text = 500.ToString();
 				
 				// Reloads the balances from storage before adding 500 gold and 20 gems, so the
-				// amounts written back are the stored values plus the reward.
+				// amounts written back, kept in allInfo and posted are the stored values plus the reward.
 				GameData.goldCount = CommonUtil.GetDataInt("GoldCount",0);
 				GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount",0);
 				
@@ -58,6 +57,9 @@ public class GuideExeMessage : MonoBehaviour {
 				TalkingDataAnalytics.CurrencyReward(20,false,"S:"+GameData.selectedLevel.seasonIndex + ",L:"+  GameData.selectedLevel.levelIndex + ",T:"+ GameData.selectedLevel.levelType.ToString()+",N:"+GameData.selectedLevel.levelName);
 				CommonUtil.SetDataInt("GoldCount",GameData.goldCount,true);
 				CommonUtil.SetDataInt("DiamondCount",GameData.diamondCount,true);
+				UserAllInfo.allInfo.gold = GameData.goldCount;
+				UserAllInfo.allInfo.diamond = GameData.diamondCount;
+				Interface.GetGuideRewardChange(true, GameData.goldCount, GameData.diamondCount, null);
 			} else {
 				
 				if (Reward.activeInHierarchy) {

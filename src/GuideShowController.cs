@@ -107,8 +107,6 @@ public class GuideShowController : MonoBehaviour {
 		}
 		
 		
-		// Stops every iTween in the scene, not only the pulses of this guide.
-		iTween.Stop();
 		for (int i=0;i<guide.ShowItems.Length;i++)
 		{
 			if (guide.ShowItems[i].GetComponent<UISprite>() !=null)
@@ -146,6 +144,8 @@ public class GuideShowController : MonoBehaviour {
 			
 			if (guide.ShowItems[i].GetComponent<UIButton>() !=null)
 			{
+				// Stops this button's pulse only: other tweens (the top bar's counting) go on.
+				iTween.Stop(guide.ShowItems[i]);
 				// Clears any scale left from a stopped pulse before the next pulse starts or the
 				// button goes back to normal.
 				if (guide.ShowItems[i].gameObject.transform.localScale != Vector3.one){

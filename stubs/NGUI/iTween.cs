@@ -43,6 +43,14 @@ public class iTween : MonoBehaviour
 		foreach (iTween tween in tweens.ToArray()) tween.Kill();
 	}
 
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween tween in tweens.ToArray())
+		{
+			if (tween.gameObject == target) tween.Kill();
+		}
+	}
+
 	public static void StopByName(string name)
 	{
 		foreach (iTween tween in tweens.ToArray())
