@@ -110,7 +110,7 @@ public class UpdateUnitButton : MonoBehaviour {
 		SoundManager.instance.PlayUpGrade ();
 		MotorShowController.instance.ShowUpdateGlow();
 		//新手引导
-		if (GameData.isNeedUpdateGuide && motorData.motorIndex==0 && motorData.motorUnits [0].unitGrade >= 1) {
+		if (GameData.isNeedUpdateGuide && motorData.motorIndex==0 && GameData.motorDatas[0].motorUnits[0].unitGrade >= 1) {
 			GameData.isNeedUpdateGuide = false;
 			CommonUtil.SetDataBool("isNeedUpdateGuide",false);
 			Interface.NeedUpdateGuideChange(false, null);
