@@ -92,6 +92,8 @@ public class LevelLoad : MonoBehaviour
         if (GameData.selectedLevel.levelType != LevelType.Guide)
         {
             InitWeaponInfo();
+            // The random prop is spent (its saved index was cleared): a restart has none.
+            GameData.randomProp = null;
         }
         Time.timeScale = 1;
 

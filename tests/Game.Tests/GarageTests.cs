@@ -262,4 +262,45 @@ public class GarageTests
             Assert.Contains("RandomProp/Info: " + info + "\n", ToProps(game));
         }
     }
+
+    [Fact]
+    public void AHireIsSpentByARaceAndThenRunsOut()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 1000, 0);
+            game.Do("click NormalModeButton", "click Level1_1", "click StartButton", "swipe MotorView -100", "click HireMotorButton", "click StartButton", "click StartButton", "wait 7");
+            Assert.Equal(1, GameData.selectedMotor.motorIndex);
+            Assert.Equal(0, CommonUtil.GetDataInt("Motor1HiredTimes", -1));
+            Assert.False(CommonUtil.GetDataBool("Motor1Hired", true));
+            string screen = game.Do("touch FinishTrigger PlayerBike", "wait 3", "click NextLevelButton", "click StartButton", "wait 1");
+            Assert.Contains("TopMotorInfo/nameLabel: D-grade Lifan Fire blade", screen);
+            Assert.Contains(" HireMotorButton", screen);
+            Assert.DoesNotContain(" StartButton", screen);
+        }
+    }
+
+    [Fact]
+    public void OneOwnedPropOfEachTypeIsSpentAtTheStartAndTheRandomPropOnce()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 0, 0);
+            ToProps(game);
+            game.Do("click BuyProp1", "click BuyProp5");
+            // This draw is the random performance boost (10 %): the owned one is kept.
+            Random.InitState(13);
+            Assert.Contains("RandomProp/Info: Promoting all attributes 10%", game.Do("click BuyProp0"));
+            // The owned start sprint drives at nitrogen speed for 3 s.
+            string screen = game.Do("click StartButton", "wait 7");
+            Assert.Contains("speedLabel: " + (int)GameData.selectedMotor.CurrentNitrogenValue, screen);
+            Assert.Contains("speedLabel: 110", game.Do("wait 1"));
+            Assert.Equal(0, CommonUtil.GetDataInt("Prop1Count", -1));
+            Assert.Equal(1, CommonUtil.GetDataInt("Prop5Count", -1));
+            Assert.Equal(-1, CommonUtil.GetDataInt("RandomPropIndex", 0));
+            // A restart has no random prop left: the owned boost is spent.
+            Assert.Contains("speedLabel: 110", game.Do("click PauseButton", "click RestartButton", "wait 7"));
+            Assert.Equal(0, CommonUtil.GetDataInt("Prop5Count", -1));
+        }
+    }
 }
