@@ -70,7 +70,7 @@ public class EndLevelInfo : MonoBehaviour
 
         Interface.MissionCountChange(null);
         DynamicSpreeController.instance.ShowSpreeByPointIndex(3);
-        BillingManager.ShowInterAds();
+        // The board's video button (ShowVideosButton) shows the interstitial until the first pack is bought.
     }
 
     /// <summary>

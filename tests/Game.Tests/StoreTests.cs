@@ -238,4 +238,47 @@ public class StoreTests
             Assert.False(UI.DynamicSpreeController.instance.ShowSpree(1));
         }
     }
+
+    /// <summary> The first level run after the commands and won: the result board. </summary>
+    static string Won(Play game, params string[] commands)
+    {
+        game.Do(commands);
+        return game.Do("wait 7", "touch FinishTrigger PlayerBike", "wait 3");
+    }
+
+    [Fact]
+    public void RaceGoldIsDoubledOnceAndOnlyAfterAVideoSuccess()
+    {
+        using (Play game = NewGuest())
+        {
+            SdkStandIn.Answers["isVideoAdsReady"] = true;
+            string screen = Won(game, "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton");
+            Assert.Contains("coinCountLabel: 225", screen);
+            screen = game.Do("click VideosButton", "wait 2");
+            Assert.Contains("coinCountLabel: 225", screen);
+            Assert.DoesNotContain("VideosButton", screen);
+            Assert.Equal(225, Saved("GoldCount"));
+
+            SdkStandIn.VideoAnswer = AdsResultCode.AdsVideoSuccess;
+            Assert.Contains("coinCountLabel: 225", Won(game, "click RestartButton"));
+            screen = game.Do("click VideosButton", "wait 2");
+            Assert.Contains("coinCountLabel: 450", screen);
+            Assert.Equal(675, Saved("GoldCount"));
+        }
+    }
+
+    [Theory]
+    [InlineData(false, "showBannerAds,hideBannerAds,showInterAds")]
+    [InlineData(true, "")]
+    public void ARaceShowsBannersAndInterstitialsUntilTheFirstPackIsBought(bool bought, string ads)
+    {
+        using (Play game = new Play())
+        {
+            CommonUtil.SetDataBool("hasBuyFirstSpree", bought);
+            game.Guest();
+            SdkStandIn.Calls.Clear();
+            Won(game, "key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton");
+            Assert.Equal(ads, string.Join(",", SdkStandIn.Calls.FindAll(c => c.EndsWith("Ads"))));
+        }
+    }
 }
