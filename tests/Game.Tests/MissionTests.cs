@@ -213,4 +213,18 @@ public class MissionTests
             Assert.Equal(DateTime.Now.Year, CommonUtil.GetDataInt("LoginYear", 0));
         }
     }
+
+    [Fact]
+    public void AWonRaceMovesTheLifetimeWinMissions()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 7");
+            string screen = game.Do("touch FinishTrigger PlayerBike", "wait 3", "click NextLevelButton", "click BackButton", "click BackButton", "click MissionButton");
+            Assert.Contains("Mission1Get/Label: Get", screen);
+            Assert.Contains("Mission8Progress/Count: 1/20", screen);
+            Assert.Equal(1, CommonUtil.GetDataInt("PassLevelCount", 0));
+        }
+    }
 }
