@@ -1,23 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using UI;
 using Xunit;
 
 public class EventTests
 {
-    /// <summary> The server takes these save entries for the player (short keys); the next login reads them. </summary>
-    static void Post(string save)
-    {
-        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-        {
-            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
-        })).Result;
-        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
-    }
-
     static int Props()
     {
         return GameData.propDatas.Sum(p => p.propCount);
@@ -29,7 +18,7 @@ public class EventTests
         using (Play game = new Play())
         {
             game.Guest();
-            Post("{\"a0\":3000}");
+            Play.PostSave("{\"a0\":3000}");
             game.Restart();
             game.Guest();
             string screen = game.Do("key Escape", "click LotteryButton", "click GoldLottery5Button");
@@ -97,9 +86,9 @@ public class EventTests
 
             // 23 hours later the gold draw (24 hours) is still not free; 25 hours later it is.
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            Post("{\"t1\":" + (now - 23 * 3600) + "}");
+            Play.PostSave("{\"t1\":" + (now - 23 * 3600) + "}");
             Assert.DoesNotContain("FreeGoldLotteryButton", game.Do("click LotteryButton"));
-            Post("{\"t1\":" + (now - 25 * 3600) + "}");
+            Play.PostSave("{\"t1\":" + (now - 25 * 3600) + "}");
             screen = game.Do("click BackButton", "click LotteryButton");
             Assert.Contains("FreeGoldLotteryButton/Cost: Free", screen);
             Assert.DoesNotContain("FreeDiamondLotteryButton", screen);

@@ -113,10 +113,7 @@ public class GuideTests
         {
             // A player already paid (on another device) sees the tip again: the tutorial pays nothing.
             game.Guest();
-            new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[{\"a0\":500,\"a1\":20,\"a32\":{\"a35\":true,\"a39\":true}}]", ["U"] = UserAllInfo.allInfo.username
-            })).Wait();
+            Play.PostSave("{\"a0\":500,\"a1\":20,\"a32\":{\"a35\":true,\"a39\":true}}");
             game.Restart();
             Assert.Contains("dialog: GuideTip", game.Guest());
             string screen = Tutorial(game);

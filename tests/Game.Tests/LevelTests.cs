@@ -1,4 +1,3 @@
-using System.Net.Http;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -8,11 +7,7 @@ public class LevelTests
     /// <summary> The player's save on the server changes (as from another device), then the game starts again on it. </summary>
     static void ServerSave(Play game, string save)
     {
-        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-        {
-            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
-        })).Result;
-        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
+        Play.PostSave(save);
         game.Restart();
         game.Guest();
     }

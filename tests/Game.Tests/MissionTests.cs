@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -120,7 +119,7 @@ public class MissionTests
         using (Play game = new Play())
         {
             game.Guest();
-            PostSave("{\"a13\":{\"3\":{\"a14\":false},\"5\":{\"a14\":false}},"
+            Play.PostSave("{\"a13\":{\"3\":{\"a14\":false},\"5\":{\"a14\":false}},"
                 + "\"a20\":{\"0\":{\"a22\":{\"0\":{\"a25\":false,\"a26\":{\"0\":{\"a27\":true},\"1\":{\"a27\":true}}},\"1\":{\"a25\":false,\"a26\":{\"0\":{\"a27\":true}}}}}},"
                 + "\"a28\":{\"0\":{\"a29\":2,\"a31\":2},\"4\":{\"a29\":1,\"a31\":0}}}");
             game.Restart();
@@ -134,15 +133,6 @@ public class MissionTests
             Assert.Contains("UserCenter/labAccountID: " + UserAllInfo.allInfo.username, screen);
             Assert.Contains("menu: OPTION", game.Do("click EnterOptionButton"));
         }
-    }
-
-    static void PostSave(string save)
-    {
-        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-        {
-            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
-        })).Result;
-        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
     }
 
     [Fact]

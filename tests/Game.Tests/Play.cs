@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -45,6 +47,16 @@ public class Play : IDisposable
     public string Guest()
     {
         return Do("click QuickLoginButton", "wait 2");
+    }
+
+    /// <summary> The player's save on the server changes (short keys, as from another device); the next login reads it. </summary>
+    public static void PostSave(string save)
+    {
+        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
+        })).Result;
+        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
     }
 
     /// <summary> Escape until the start-up dialogs are all closed. </summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Net.Http;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
@@ -11,11 +10,7 @@ public class RaceTests
     static void ServerSave(Play game, string save)
     {
         game.Guest();
-        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-        {
-            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
-        })).Result;
-        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
+        Play.PostSave(save);
         game.Restart();
         game.Guest();
     }

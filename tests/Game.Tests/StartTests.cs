@@ -1,4 +1,3 @@
-using System.Net.Http;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -47,12 +46,7 @@ public class StartTests
         using (Play game = new Play())
         {
             game.Guest();
-            string uid = UserAllInfo.allInfo.username;
-            HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[{\"a0\":1234,\"a1\":56}]", ["U"] = uid
-            })).Result;
-            Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
+            Play.PostSave("{\"a0\":1234,\"a1\":56}");
             game.Restart();
             string screen = game.Guest();
             Assert.Contains("GoldLabel: 1234", screen);
