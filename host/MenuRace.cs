@@ -97,8 +97,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A level scene: the race manager and its driver, the player's bike and five AI bikes (the level's player count
-    /// races), a finish line for every level (only the selected level's stays on), stunt ramps, coins, a magnet,
+    /// A level scene: the race manager and its driver, the player's bike and seven AI bikes (the level's player count
+    /// races, up to the eight of a competition or a match), a finish line for every level (only the selected level's stays on), stunt ramps, coins, a magnet,
     /// a launch pad and two rivals' missiles.
     /// </summary>
     static void Track()
@@ -117,8 +117,8 @@ public static partial class Scenes
         controller.raceManager = objects.raceManager;
         GameObject raceInfo = RaceInfoPrefab(race);
         controller.player = Bike("PlayerBike", "Player", 0, raceInfo);
-        controller.aiRacers = new MotorInput[5];
-        for (int i = 0; i < 5; i++)
+        controller.aiRacers = new MotorInput[7];
+        for (int i = 0; i < 7; i++)
         {
             controller.aiRacers[i] = Bike("AIBike" + (i + 1), "AI", i + 1, raceInfo);
             controller.aiRacers[i].gameObject.AddComponent<CollectTrigger>().type = TaskType.Knocked;
@@ -203,8 +203,8 @@ public static partial class Scenes
         GameObject prefab = Obj("RaceInfo", Obj("Prefabs", race, false));
         RankLabel rank = prefab.AddComponent<RankLabel>();
         rank.rankRenderer = Add<Renderer>(prefab, "Rank");
-        rank.rankMats = new Material[6];
-        for (int i = 0; i < 6; i++)
+        rank.rankMats = new Material[8];
+        for (int i = 0; i < 8; i++)
         {
             rank.rankMats[i] = new Material();
         }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// Runs the race of the loaded level on the engine clock: the countdown (CountDownTime 4 to 0,
 /// one step a second, on the COUNT_DOWN menu), then every racer's distance from its speed, the
 /// laps, the standings, the knockout rounds and the counters, until the race manager is
-/// finished (FinishTrigger, the last lap, or the knockout) and the END menu shows the rank.
+/// finished (FinishTrigger, the last lap, or the knockout) and the END menu shows the rank; a
+/// match also places every rider in GameData.MuityplayerInfos.
 /// Nothing is simulated physically: the player's bike drives at its engine value, boosts at its
 /// nitrogen value, brakes to half speed and stops while hurt; the AI drive at the engine value
 /// of their LevelAIInfo motor and grade. Speeds are km/h and distances metres.
@@ -25,6 +26,8 @@ public class RaceController : MonoBehaviour {
 	float[] distances;
 	// 0 while racing, otherwise the place taken at the finish or the knockout
 	int[] places;
+	// the race time at each place taken
+	float[] times;
 	int finishedCount;
 	float countDownTimer;
 	float sprintTime;
@@ -46,6 +49,7 @@ public class RaceController : MonoBehaviour {
 		speeds = new float[count];
 		distances = new float[count];
 		places = new int[count];
+		times = new float[count];
 		racers[0] = player;
 		for (int i = 0; i < aiRacers.Length; i++) {
 			if (i + 1 < count) {
@@ -137,20 +141,22 @@ public class RaceController : MonoBehaviour {
 			speeds[0] = GameData.selectedMotor.CurrentEngineValue;
 		}
 		level.CurrentSpeed = (int)speeds[0];
+		bool knockout = level.levelType == LevelType.Knockout || level.levelType == LevelType.MultiplayerKnockout;
 
 		for (int i = 0; i < racers.Length; i++) {
 			if (places[i] > 0 || racers[i].fsm.state == MotorFSM.State.Hurt) {
 				continue;
 			}
 			distances[i] += speeds[i] * dt / 3.6f;
-			if (level.levelType != LevelType.Knockout && distances[i] >= level.lapCount * lapLength) {
+			if (!knockout && distances[i] >= level.lapCount * lapLength) {
 				places[i] = ++finishedCount;
+				times[i] = level.CurrentTime;
 				if (i == 0) {
 					raceManager.FinishGame();
 				}
 			}
 		}
-		if (level.levelType == LevelType.Knockout) {
+		if (knockout) {
 			Knockout(level);
 		}
 		for (int i = 0; i < racers.Length; i++) {
@@ -182,6 +188,7 @@ public class RaceController : MonoBehaviour {
 			}
 		}
 		places[last] = level.CurrentPlayerCount;
+		times[last] = level.CurrentTime;
 		RaceInfoShow hud = FindObjectOfType<RaceInfoShow>();
 		if (hud != null) {
 			hud.ShowEliminateTip(places[last], false);
@@ -218,12 +225,44 @@ public class RaceController : MonoBehaviour {
 		isOver = true;
 		if (places[0] == 0) {
 			places[0] = ++finishedCount;
+			times[0] = level.CurrentTime;
 		}
 		player.useSpeedMotor = false;
 		level.OverTime = level.CurrentTime;
 		level.OverRank = places[0];
 		level.GetRank(level.OverTime);
+		if (level.levelType == LevelType.MultiplayerClassic || level.levelType == LevelType.MultiplayerKnockout) {
+			PlaceRiders(level);
+		}
 		MenuRootController.instance.ShowMenu(MenuType.END);
+	}
+
+	/// <summary>
+	/// Every rider's place and time, for the rank list and the record board. The riders still on
+	/// the road take the next places in the order they would finish at their speed; in a knockout,
+	/// the furthest first, at the time it ends.
+	/// </summary>
+	void PlaceRiders (LevelData level) {
+		for (int i = 1; i < racers.Length; i++) {
+			if (places[i] == 0) {
+				times[i] = level.levelType == LevelType.MultiplayerKnockout ? level.CurrentTime : level.CurrentTime + (level.lapCount * lapLength - distances[i]) * 3.6f / speeds[i];
+			}
+		}
+		for (int n = 1; n < racers.Length; n++) {
+			int next = -1;
+			for (int i = 1; i < racers.Length; i++) {
+				if (places[i] == 0 && (next < 0 || times[i] < times[next] || times[i] == times[next] && distances[i] > distances[next])) {
+					next = i;
+				}
+			}
+			if (next > 0) {
+				places[next] = ++finishedCount;
+			}
+		}
+		for (int i = 0; i < racers.Length; i++) {
+			GameData.MuityplayerInfos[racers[i].index].Rank = places[i];
+			GameData.MuityplayerInfos[racers[i].index].Time = times[i];
+		}
 	}
 
 	/// <summary>

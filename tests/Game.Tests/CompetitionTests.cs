@@ -58,9 +58,9 @@ public class CompetitionTests
     }
 
     /// <summary> From the lobby through a mode to the matching screen, until the last seat is taken. </summary>
-    static string Match(Play game)
+    static string Match(Play game, string mode = "ClassicModeButton")
     {
-        Assert.Contains("menu: MATCH_PALYER", game.Do("click ClassicModeButton", "click StartButton", "click StartButton"));
+        Assert.Contains("menu: MATCH_PALYER", game.Do("click " + mode, "click StartButton", "click StartButton"));
         for (int i = 0; i < 30 && !GameData.isStartToPlay; i++)
         {
             game.Do("wait 1");
@@ -86,14 +86,19 @@ public class CompetitionTests
             Assert.Equal(LevelType.CompetitionClassic, GameData.selectedLevel.levelType);
             Assert.Equal("Level_Bridge", GameData.selectedLevel.levelScene);
 
-            screen = Finish(game, 1, 80.5f, MenuType.END_COMP);
-            Assert.Contains("EndCompInfo/Coins: 125", screen);
-            Assert.Contains("Classic/Time: 01:20.500", screen);
+            // Two laps of 1000 m at 100 km/h behind seven faster riders: 72 s, eighth. The menu guides that
+            // follow a first race are done (GuideTests).
+            GameData.isNeedMenuGuide = GameData.isNeedUpdateGuide = false;
+            Assert.Contains("rankInfoLabel:  / 8 POS", game.Do("click StartButton", "click StartButton", "wait 7"));
+            screen = game.Do("wait 80");
+            Assert.Contains("menu: END_COMP", screen);
+            Assert.Contains("EndCompInfo/Coins: 25", screen);
+            Assert.Contains("Classic/Time: 01:12.0", screen);
             Assert.DoesNotContain("DoubleGoldButton", screen);
-            Assert.Equal(125, CommonUtil.GetDataInt("GoldCount", 500));
-            Assert.Equal(125, (int)Save()["a0"]);
-            Leave();
-            Assert.Contains("Number/newCompNumLabel: 2", game.Do("screen"));
+            Assert.Equal(25, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(25, (int)Save()["a0"]);
+            Assert.Contains("dialog: GuideTip", game.Do("click BackMainButton", "wait 1"));
+            Assert.Contains("Number/newCompNumLabel: 2", game.Do("key Escape"));
             Assert.Contains("labRanking: Ranking: 1", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)"));
             screen = game.Do("click ShowCompetitionListButton");
             Assert.Contains("menu: COMPETITIONLIST", screen);
@@ -109,13 +114,14 @@ public class CompetitionTests
             Assert.Contains("dialog: GetReward", screen);
             Assert.Contains("FinishedRewardItem(Clone)/Reward: Coin 3000", screen);
             Assert.Contains("FinishedRewardItem(Clone)/Reward: Diamond 50", screen);
+            int events = TalkingDataGA.Events.Count;
             Assert.Contains("HaveGetLabel: Claimed", game.Do("click GetRewardButton"));
-            Assert.Equal(3125, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(3025, CommonUtil.GetDataInt("GoldCount", 500));
             Assert.Equal(50, CommonUtil.GetDataInt("DiamondCount", 20));
-            Assert.DoesNotContain(TalkingDataGA.Events, e => e.Contains("Haojuelang"));
+            Assert.DoesNotContain(TalkingDataGA.Events.Skip(events), e => e.Contains("Haojuelang"));
 
             game.Do("click CompetitionFinishSummary(Clone)");
-            Assert.Equal(3125, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(3025, CommonUtil.GetDataInt("GoldCount", 500));
             Leave();
             Assert.DoesNotContain("CompetitionFinishSummary", game.Do("click CompetitionButton"));
         }
@@ -154,24 +160,45 @@ public class CompetitionTests
             Assert.All(GameData.MuityplayerInfos.Skip(1), p => Assert.Contains(p.Nickname, riders));
             Assert.Equal(1, GameData.selectedLevel.lapCount);
 
-            screen = Finish(game, 1, 75f, MenuType.MUITYPLAY_RANK);
-            Assert.Contains("Rank1/Nickname: Rider", screen);
-            Assert.Contains("Rank1/RecordTime: 01:15.000", screen);
+            // One lap of 1000 m at 100 km/h, 36 s, behind seven faster riders.
+            Assert.Contains("rankInfoLabel:  / 8 POS", game.Do("wait 10"));
+            screen = game.Do("wait 40");
+            Assert.Contains("menu: MUITYPLAY_RANK", screen);
+            Assert.Contains("Rank8/Nickname: Rider", screen);
+            Assert.Contains("Rank8/RecordTime: 00:36.0", screen);
             Assert.Equal(1, screen.Split("PlayerBG/YouLabel: You").Length - 1);
+            Assert.Equal(Enumerable.Range(1, 8), GameData.MuityplayerInfos.Select(p => p.Rank).OrderBy(r => r));
             screen = game.Do("click EnterMuityplayRecordButton", "wait 2");
             Assert.Contains("menu: MUITYPLAY_RECORD", screen);
             Assert.Contains("MultiplayRewardItem(Clone)/Name: Coin", screen);
-            Assert.Contains("MultiplayRewardItem(Clone)/Count: x800", screen);
-            Assert.Contains("MultiplayRewardItem(Clone)/Count: x5", screen);
-            Assert.Contains("labExp: EXP + 8", screen);
-            Assert.Contains("labCoinCount: 125", screen);
-            Assert.Equal(925, CommonUtil.GetDataInt("GoldCount", 500));
-            Assert.Equal(5, CommonUtil.GetDataInt("DiamondCount", 20));
-            Assert.Equal(8f, CommonUtil.GetDataFloat("Player_Level", 0));
+            Assert.Contains("MultiplayRewardItem(Clone)/Count: x50", screen);
+            Assert.Contains("labExp: EXP + 1", screen);
+            Assert.Contains("labCoinCount: 25", screen);
+            Assert.Equal(75, CommonUtil.GetDataInt("GoldCount", 500));
+            Assert.Equal(1f, CommonUtil.GetDataFloat("Player_Level", 0));
             JObject save = Save();
-            Assert.Equal(925, (int)save["a0"]);
-            Assert.Equal(5, (int)save["a1"]);
-            Assert.Equal(8, (int)save["a41"]);
+            Assert.Equal(75, (int)save["a0"]);
+            Assert.Equal(1, (int)save["a41"]);
+            screen = game.Do("click NextButton");
+            Assert.Contains("menu: MATCH_PALYER", screen);
+            Assert.Contains("Ready/Nickname: Rider", screen);
+        }
+    }
+
+    [Fact]
+    public void AKnockoutMatchEndsForThePlayerWhenARoundPutsHimOut()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            game.Do("click MuityplayerButton");
+            Match(game, "KnockoutModeButton");
+            // 10 s of warm-up and a round of 25 s: the slowest rider is out first.
+            string screen = game.Do("wait 50");
+            Assert.Contains("menu: MUITYPLAY_RANK", screen);
+            Assert.Contains("Rank8/Nickname: Rider", screen);
+            Assert.Contains("Rank8/RecordTime: 00:35.0", screen);
+            Assert.Equal(Enumerable.Range(1, 8), GameData.MuityplayerInfos.Select(p => p.Rank).OrderBy(r => r));
         }
     }
 
