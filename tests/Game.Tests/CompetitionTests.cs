@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UI;
@@ -16,18 +15,9 @@ public class CompetitionTests
         game.Do("type NickNameInput Rider", "click NickNameOKButton");
     }
 
-    static JObject Server(string m, string a, string p)
-    {
-        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-        {
-            ["M"] = m, ["A"] = a, ["P"] = p, ["U"] = UserAllInfo.allInfo.username
-        })).Result;
-        return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
-    }
-
     static JObject Save()
     {
-        return (JObject)Server("Login", "Login", "[]")["result"];
+        return (JObject)Play.Server("Login", "Login", "[]")["result"];
     }
 
     /// <summary>
@@ -208,7 +198,7 @@ public class CompetitionTests
         using (Play game = new Play())
         {
             Named(game);
-            Server("Activity", "PostCompetitionInfo", "[3,70.5,0,1]");
+            Play.Server("Activity", "PostCompetitionInfo", "[3,70.5,0,1]");
             Driver.Server.FinishCompetition(3);
             game.Do("click CompetitionButton");
             string screen = game.Do("click CompetitionFinishSummary(Clone)");
@@ -283,7 +273,7 @@ public class CompetitionTests
             Assert.Contains("Error address", game.Do("type QQ 123456", "type Address Short", "click ExchangeRewardInputOKButton"));
             screen = game.Do("type Address 12 High Street London", "click ExchangeRewardInputOKButton");
             Assert.Contains("dialog: None", screen);
-            JObject saved = (JObject)Server("Address", "GetTelAndAddress", "[]")["result"];
+            JObject saved = (JObject)Play.Server("Address", "GetTelAndAddress", "[]")["result"];
             Assert.Equal("13812345678", (string)saved["phone"]);
             Assert.Equal("12HighStreetLondon", (string)saved["address"]);
             Assert.Contains("AddressLabel: 12HighStreetLondon", game.Do("click ExchangeCompetitionRewardButton"));
@@ -302,7 +292,7 @@ public class CompetitionTests
             Assert.Contains("dialog: FunctionTip", game.Do("key Escape", "click MuityplayerButton"));
             FunctionSwitchController.instance.IsCompetitionModeOpened = true;
             FunctionSwitchController.instance.IsMultiplayerModeOpened = true;
-            Server("Activity", "PostCompetitionInfo", "[2,50,0,1]");
+            Play.Server("Activity", "PostCompetitionInfo", "[2,50,0,1]");
             Driver.Server.FinishCompetition(2);
             Assert.Contains("CompetitionFinishSummary(Clone)/Name: City Fence", game.Do("key Escape", "click CompetitionButton"));
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,11 +8,7 @@ public class GuideTests
     /// <summary> What the server holds for the player: its answer to a login. </summary>
     static JObject ServerSave()
     {
-        HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
-        {
-            ["M"] = "Login", ["A"] = "Login", ["P"] = "[\"" + UserAllInfo.allInfo.username + "\",0,0]", ["U"] = UserAllInfo.allInfo.username
-        })).Result;
-        return (JObject)JObject.Parse(answer.Content.ReadAsStringAsync().Result)["result"];
+        return (JObject)Play.Server("Login", "Login", "[\"" + UserAllInfo.allInfo.username + "\",0,0]")["result"];
     }
 
     /// <summary> The tutorial from the tip to its reward: both in-race steps, then the finish line. </summary>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net.Http;
 using System.Net;
 using System.Net.Sockets;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -49,14 +50,20 @@ public class Play : IDisposable
         return Do("click QuickLoginButton", "wait 2");
     }
 
-    /// <summary> The player's save on the server changes (short keys, as from another device); the next login reads it. </summary>
-    public static void PostSave(string save)
+    /// <summary> What the game-server stand-in answers this player to a call. </summary>
+    public static JObject Server(string m, string a, string p)
     {
         HttpResponseMessage answer = new HttpClient().PostAsync(Driver.Server.Url, new FormUrlEncodedContent(new Dictionary<string, string>
         {
-            ["M"] = "User", ["A"] = "PostAllInfo", ["P"] = "[" + save + "]", ["U"] = UserAllInfo.allInfo.username
+            ["M"] = m, ["A"] = a, ["P"] = p, ["U"] = UserAllInfo.allInfo.username
         })).Result;
-        Assert.Contains("10000", answer.Content.ReadAsStringAsync().Result);
+        return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
+    }
+
+    /// <summary> The player's save on the server changes (short keys, as from another device); the next login reads it. </summary>
+    public static void PostSave(string save)
+    {
+        Assert.Equal(10000, (int)Server("User", "PostAllInfo", "[" + save + "]")["Code"]);
     }
 
     /// <summary> Escape until the start-up dialogs are all closed. </summary>
