@@ -57,9 +57,7 @@ public static partial class Scenes
         end.goReceiveDouble = DoubleGold(end.gameObject);
         Fill(end);
 
-        GameObject none = DialogOf(DialogType.NoneOfComp);
-        Label(none, "NoneOfCompLabel", "No competition is open now");
-        Obj("NoneOfCompOKButton", none).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
+        Tip(DialogType.NoneOfComp, "No competition is open now");
         GameObject reward = DialogOf(DialogType.GetReward);
         GetRewardDialog got = Fill<GetRewardDialog>(reward, "GetRewardDialog");
         got.grid.AddComponent<UIBetterGrid>();

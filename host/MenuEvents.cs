@@ -90,13 +90,8 @@ public static partial class Scenes
         Fill(info);
         Button<CloseNoticeInfoButton>(notice);
 
-        string[] none = { "NoneOfEventInfo", "No events are running now", "NoneOfNoticeInfo", "There are no notices" };
-        for (int i = 0; i < none.Length; i += 2)
-        {
-            GameObject tip = DialogOf((DialogType)System.Enum.Parse(typeof(DialogType), none[i]));
-            Label(tip, none[i] + "Label", none[i + 1]);
-            Obj(none[i] + "OKButton", tip).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
-        }
+        Tip(DialogType.NoneOfEventInfo, "No events are running now");
+        Tip(DialogType.NoneOfNoticeInfo, "There are no notices");
     }
 
     /// <summary> A prize and its weight, then pairs of (count given, weight) for its levels. </summary>

@@ -83,15 +83,20 @@ public static partial class Scenes
         Obj("LogoutCancelButton", logout).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
 
         Label(DialogOf(DialogType.NetworkWaiting), "WaitingLabel", "Connecting...");
-        string[] tips = { "NoConnection", "No network connection", "Timeout", "The connection timed out", "FunctionTip", "This mode is not open yet", "FunctionLock", "This function is locked" };
-        for (int i = 0; i < tips.Length; i += 2)
-        {
-            GameObject tip = DialogOf((DialogType)System.Enum.Parse(typeof(DialogType), tips[i]));
-            Label(tip, tips[i] + "Label", tips[i + 1]);
-            Obj(tips[i] + "OKButton", tip).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
-        }
+        Tip(DialogType.NoConnection, "No network connection");
+        Tip(DialogType.Timeout, "The connection timed out");
+        Tip(DialogType.FunctionTip, "This mode is not open yet");
+        Tip(DialogType.FunctionLock, "This function is locked");
         GameObject exit = DialogOf(DialogType.Exit);
         Obj("ExitOKButton", exit).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "ExitGame"));
+    }
+
+    /// <summary> A message dialog: its text and an OK button that closes it. </summary>
+    static void Tip(DialogType type, string text)
+    {
+        GameObject tip = DialogOf(type);
+        Label(tip, type + "Label", text);
+        Obj(type + "OKButton", tip).AddComponent<UIButton>().onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
     }
 
     static DialogRootController dialogRootOf()
