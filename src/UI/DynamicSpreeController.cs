@@ -458,6 +458,10 @@ namespace UI
         	// The callback ignores isSuccess, so the award request is sent whenever Cost invokes
         	// the callback.
         	costInfo.Cost(null, (isSuccess) => {
+        		if (costInfo.type == CostType.Diamond)
+        		{
+        			Interface.DiamondChange(GameData.diamondCount - costInfo.value);
+        		}
         		this.CostSuccess();
         	});
         }

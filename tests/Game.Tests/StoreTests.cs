@@ -98,6 +98,10 @@ public class StoreTests
             Assert.Contains("SpreeSuccess/titleLabel: Buy success", screen);
             Assert.Contains("GoldLabel: 2000", screen);
             Assert.Equal(2000, Saved("GoldCount"));
+            // The pack's 30 diamonds are taken from the 120 bought, once, here and on the server.
+            Assert.Contains("DiamondLabel: 90", screen);
+            Assert.Equal(90, Saved("DiamondCount"));
+            Assert.Equal(90, (int)Play.Server("Login", "Login", "[\"" + UserAllInfo.allInfo.username + "\",0,0]")["result"]["a1"]);
             Assert.Equal(3, Saved("Prop1Count"));
             Assert.True(Application.isQuitting);
         }
