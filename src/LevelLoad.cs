@@ -167,7 +167,10 @@ public class LevelLoad : MonoBehaviour
 
     private void InitWeaponInfo()
     {
-        GameData.selectedWeapon = WeaponSelectController.instance.SelectedWeapon();
+        if (GameData.randomProp == null || GameData.randomProp.type != PropType.Weapon)
+        {
+            GameData.selectedWeapon = WeaponSelectController.instance.SelectedWeapon();
+        }
         if (!GameData.selectedWeapon.isForever)
         {
             if (GameData.randomProp == null || GameData.randomProp.type != PropType.Weapon)
@@ -176,6 +179,10 @@ public class LevelLoad : MonoBehaviour
                 GameData.weaponDatas[GameData.selectedWeapon.weaponIndex].weaponCount--;
                 UserAllInfo.allInfo.weaponDatas[GameData.selectedWeapon.weaponIndex].weaponCount = GameData.weaponDatas[GameData.selectedWeapon.weaponIndex].weaponCount;
                 CommonUtil.SetDataInt("Weapon" + GameData.selectedWeapon.weaponIndex + "Count", GameData.weaponDatas[GameData.selectedWeapon.weaponIndex].weaponCount, true);
+                if (GameData.weaponDatas[GameData.selectedWeapon.weaponIndex].weaponCount <= 0)
+                {
+                    WeaponSelectController.instance.UpdateSelectedWeapon();
+                }
                 TalkingDataAnalytics.ItemUse(GameData.selectedWeapon.type);
             }
         }

@@ -264,6 +264,27 @@ public class GarageTests
     }
 
     [Fact]
+    public void TheDrawnWeaponIsRacedAndASpentWeaponGivesWayToTheBoots()
+    {
+        using (Play game = new Play())
+        {
+            Guest(game, 300, 0);
+            game.Do("click WeaponButton", "click Weapon1", "key Escape");
+            ToProps(game);
+            // This draw is the Cactus: it fills the nitrogen by itself, and the owned Bat is kept.
+            Random.InitState(6);
+            Assert.Contains("RandomProp/Info: Free to use<Cactus>", game.Do("click BuyProp0"));
+            string screen = game.Do("click StartButton", "wait 14", "click NitrogenButton");
+            Assert.Contains("speedLabel: " + (int)GameData.selectedMotor.CurrentNitrogenValue, screen);
+            Assert.Equal(1, CommonUtil.GetDataInt("Weapon1Count", -1));
+            // The first restart spends the Bat, the second rides the Boots.
+            game.Do("click PauseButton", "click RestartButton", "wait 7", "click PauseButton", "click RestartButton", "wait 7");
+            Assert.Equal(0, CommonUtil.GetDataInt("Weapon1Count", -1));
+            Assert.Equal(0, CommonUtil.GetDataInt("WeaponShowIndex", -1));
+        }
+    }
+
+    [Fact]
     public void AHireIsSpentByARaceAndThenRunsOut()
     {
         using (Play game = new Play())
