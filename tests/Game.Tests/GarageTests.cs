@@ -23,6 +23,7 @@ public class GarageTests
             Assert.Contains("Point1/Dot", screen);
             Assert.Contains("MotorLock/LockIcon: Locked", screen);
             Assert.Contains("BuyMotorButton/costLabel: 800", screen);
+            Assert.Contains("PromoTips/TipsLabel: Car promotion", screen);
 
             Assert.Contains("dialog: BuySuccess", game.Do("click BuyMotorButton"));
             Assert.True(GameData.isPlayAnimation);
