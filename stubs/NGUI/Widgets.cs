@@ -1,6 +1,7 @@
 // Stand-in for NGUI's widgets and controls (UIWidget, UILabel, UISprite, UITexture, UIButton, UIButtonScale,
 // UIToggle, UIInput, UIProgressBar, UISlider, UIScrollBar, UIPanel, UIDrawCall, UIKeyNavigation, UICenterOnChild,
-// SpringPanel): they keep the values the game sets; nothing is drawn.
+// SpringPanel): they keep the values the game sets (UICenterOnChild springs its panel to the nearest page after a
+// swipe); nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -152,7 +153,32 @@ public class UIKeyNavigation : MonoBehaviour
 	}
 }
 
-public class UICenterOnChild : MonoBehaviour { }
+/// <summary>
+/// On the release of a swipe across its panel (the host's swipe), springs the panel to the nearest child page.
+/// </summary>
+public class UICenterOnChild : MonoBehaviour
+{
+	float pressX;
+
+	void OnPress(bool pressed)
+	{
+		if (pressed)
+		{
+			pressX = Input.mousePosition.x;
+			return;
+		}
+		if (!enabled) return;
+		float x = transform.localPosition.x + Input.mousePosition.x - pressX;
+		Transform nearest = null;
+		foreach (Transform child in transform)
+		{
+			if (nearest == null || Mathf.Abs(x + child.localPosition.x) < Mathf.Abs(x + nearest.localPosition.x)) nearest = child;
+		}
+		SpringPanel spring = GetComponent<SpringPanel>();
+		spring.target = -nearest.localPosition;
+		spring.enabled = true;
+	}
+}
 
 /// <summary>
 /// Moves its object to target on the next frame, then turns itself off and calls onFinished.

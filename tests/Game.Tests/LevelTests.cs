@@ -23,7 +23,8 @@ public class LevelTests
             Assert.Contains("menu: LEVEL", screen);
             Assert.Contains("SeasonName: Season 1: Rookie", screen);
             Assert.DoesNotContain("PreSeasonButton", screen);
-            screen = game.Do("click NextSeasonButton");
+            // A swipe of more than half a page centres the next one.
+            screen = game.Do("swipe SeasonPanel -600");
             Assert.Contains("SeasonName: Season 2: Street", screen);
             Assert.Contains("LockInfo/BuyTip", screen);
             Assert.Contains("UnLockSeasonButton/Cost: 30", screen);
