@@ -79,6 +79,8 @@ public static partial class Scenes
         GameObject confirm = DialogOf(DialogType.GuideTipConfirm);
         Label(confirm, "Text", "Skip the tutorial and its reward?");
         UIButton skip = Obj("GuideSkipOKButton", confirm).AddComponent<UIButton>();
+        // It closes the confirm and the tip under it.
+        skip.onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
         skip.onClick.Add(new EventDelegate(dialogRootOf(), "CloseDialog"));
         skip.onClick.Add(new EventDelegate(guideLevel, "PassGuide"));
     }

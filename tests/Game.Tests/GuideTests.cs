@@ -93,7 +93,9 @@ public class GuideTests
         {
             game.Guest();
             Assert.Contains("dialog: GuideTipConfirm", game.Do("click GuideSkipButton"));
-            Assert.DoesNotContain("GuideTip", game.Do("click GuideSkipOKButton"));
+            Assert.Contains("dialog: Reward", game.Do("click GuideSkipOKButton"));
+            // The tip went with the confirm: closing the daily reward leaves no dialog.
+            Assert.Contains("dialog: None", game.Do("key Escape"));
             Assert.False(GameData.isFirstIntoGame || GameData.isNeedMenuGuide || GameData.isNeedUpdateGuide);
             Assert.False(CommonUtil.GetDataBool("isFirstIntoGame", true) || CommonUtil.GetDataBool("isNeedMenuGuide", true) || CommonUtil.GetDataBool("isNeedUpdateGuide", true));
             JObject flags = (JObject)ServerSave()["a32"];
