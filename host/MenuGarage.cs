@@ -7,7 +7,7 @@ public static partial class Scenes
 {
     static readonly int[] motorGrades = { 0, 0, 1, 1, 1, 2, 2, 3, 3, 4, 4, 3, 4, 5, 5 };
     // Per unit (Engine, Brake, Nitrogen, Tire): the value at grade 0 and what each grade adds.
-    static readonly float[] unitBases = { 100, 200, 5, 30 }, unitSteps = { 8, 40, 3, 2 };
+    static readonly float[] unitBases = { 100, 200, 30, 30 }, unitSteps = { 8, 40, 3, 2 };
 
     static void BuildGarage(MenuRootController menuRoot)
     {

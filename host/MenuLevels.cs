@@ -167,7 +167,7 @@ public static partial class Scenes
         data.aiInfos = new LevelAIInfo[5];
         for (int i = 0; i < 5; i++)
         {
-            data.aiInfos[i] = new LevelAIInfo { motorType = (MotorType)((s + i) % 15), aiLevel = s + 1, weaponType = (WeaponType)(i % 4) };
+            data.aiInfos[i] = new LevelAIInfo { motorType = (MotorType)((s + 5 - i) % 15), aiLevel = s, weaponType = (WeaponType)(i % 4) };
         }
 
         LevelSelectButton select = tile.AddComponent<LevelSelectButton>();

@@ -59,6 +59,13 @@ public static partial class Scenes
         info.resetButton = Button<ResetButton>(menu).gameObject;
         info.addNitroButton = RaceButton<UseAddNitroButton>(menu).gameObject;
         info.modeButton = buttons ? Button<ButtonModeButton>(menu).gameObject : Button<GravityModeButton>(menu).gameObject;
+        // The lap and time labels inside the two panels that RaceInfoShow switches by level type.
+        info.lapAndTime = Obj("lapAndTime", menu);
+        info.lapLabel = Label(info.lapAndTime, "lapLabel");
+        info.lapInfoLabel = Label(info.lapAndTime, "lapInfoLabel");
+        info.timeWithLapLabel = Label(info.lapAndTime, "timeWithLapLabel");
+        info.onlyTime = Obj("onlyTime", menu);
+        info.onlyTimeLabel = Label(info.onlyTime, "onlyTimeLabel");
         Fill(info);
         info.collectInfoLabel.gameObject.AddComponent<TweenPosition>();
         Button<NitrogenButton>(menu);

@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Runs the race of the loaded level on the engine clock: the countdown (CountDownTime 4 to 0,
 /// one step a second, on the COUNT_DOWN menu), then every racer's distance from its speed, the
-/// laps, the standings, the knockout rounds and the counters, until the race manager is
-/// finished (FinishTrigger, the last lap, or the knockout) and the END menu shows the rank; a
-/// match also places every rider in GameData.MuityplayerInfos.
+/// laps, the standings, the knockout rounds and the counters, until the player has run the
+/// laps or the knockout is decided and the END menu shows the rank; a finish (FinishTrigger)
+/// before that changes nothing. A match also places every rider in GameData.MuityplayerInfos.
 /// Nothing is simulated physically: the player's bike drives at its engine value, boosts at its
 /// nitrogen value, brakes to half speed and stops while hurt; the AI drive at the engine value
 /// of their LevelAIInfo motor and grade. Speeds are km/h and distances metres.
@@ -66,6 +66,11 @@ public class RaceController : MonoBehaviour {
 		if (isOver) {
 			return;
 		}
+		// Only the race's own finish counts: a finish before the player has run the laps, or
+		// before the knockout is decided, puts the race back where it was.
+		if (raceManager.raceState == RacingGameKit.RaceState.Finished && places[0] == 0) {
+			raceManager.raceState = GameData.selectedLevel.CountDownTime > 0 ? RacingGameKit.RaceState.Waiting : RacingGameKit.RaceState.Started;
+		}
 		switch (raceManager.raceState) {
 		case RacingGameKit.RaceState.Waiting:
 			CountDown();
@@ -77,7 +82,7 @@ public class RaceController : MonoBehaviour {
 			}
 			break;
 		}
-		// Waits for the HUD, so a finish during the countdown does not go under it.
+		// Waits for the HUD, so the END menu never goes under the countdown or the pause menu.
 		if (raceManager.raceState == RacingGameKit.RaceState.Finished && (type == MenuType.PLAY || type == MenuType.BUTTON_PLAY)) {
 			EndRace(GameData.selectedLevel);
 		}
@@ -199,7 +204,9 @@ public class RaceController : MonoBehaviour {
 			racers[last].gameObject.SetActive(false);
 		}
 		level.CurrentPlayerCount--;
-		if (level.CurrentPlayerCount == 1) {
+		if (level.CurrentPlayerCount == 1 && places[0] == 0) {
+			places[0] = 1;
+			times[0] = level.CurrentTime;
 			raceManager.FinishGame();
 		}
 	}
@@ -223,10 +230,6 @@ public class RaceController : MonoBehaviour {
 
 	void EndRace (LevelData level) {
 		isOver = true;
-		if (places[0] == 0) {
-			places[0] = ++finishedCount;
-			times[0] = level.CurrentTime;
-		}
 		player.useSpeedMotor = false;
 		level.OverTime = level.CurrentTime;
 		level.OverRank = places[0];

@@ -110,7 +110,7 @@ public class GarageTests
             Assert.Contains("EngineRow/Name: Speed", screen);
             Assert.Contains("EngineRow/Before: 100", screen);
             Assert.Contains("EngineRow/After: 108", screen);
-            Assert.Contains("NitrogenRow/Before: 5%", screen);
+            Assert.Contains("NitrogenRow/Before: 30%", screen);
             Assert.Contains("EngineUp/Cost: 100", screen);
             Assert.DoesNotContain("EngineRow/Pip1", screen);
             Assert.Contains(" AllUpdateMotorButton", screen);
@@ -273,7 +273,8 @@ public class GarageTests
             Assert.Equal(1, GameData.selectedMotor.motorIndex);
             Assert.Equal(0, CommonUtil.GetDataInt("Motor1HiredTimes", -1));
             Assert.False(CommonUtil.GetDataBool("Motor1Hired", true));
-            string screen = game.Do("touch FinishTrigger PlayerBike", "wait 3", "click NextLevelButton", "click StartButton", "wait 1");
+            game.Win();
+            string screen = game.Do("click NextLevelButton", "click StartButton", "wait 1");
             Assert.Contains("TopMotorInfo/nameLabel: D-grade Lifan Fire blade", screen);
             Assert.Contains(" HireMotorButton", screen);
             Assert.DoesNotContain(" StartButton", screen);

@@ -11,7 +11,7 @@ public class GuideTests
         return (JObject)Play.Server("Login", "Login", "[\"" + UserAllInfo.allInfo.username + "\",0,0]")["result"];
     }
 
-    /// <summary> The tutorial from the tip to its reward: both in-race steps, then the finish line. </summary>
+    /// <summary> The tutorial from the tip to its reward: both in-race steps, then its lap. </summary>
     static string Tutorial(Play game)
     {
         Assert.Contains("menu: BUTTON_PLAY", game.Do("click GuideStartButton", "wait 8"));
@@ -22,7 +22,7 @@ public class GuideTests
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("GuideSHOOT_MISSILE/Text: Missiles are armed", game.Do("touch GuideMissileTrigger PlayerBike"));
         Assert.True(GameData.useMissileEnable);
-        return game.Do("click NitrogenButton", "touch FinishTrigger PlayerBike", "wait 3");
+        return game.Do("click NitrogenButton", "wait 35");
     }
 
     [Fact]
@@ -69,7 +69,7 @@ public class GuideTests
             Assert.DoesNotContain("GuideTip", screen);
             Assert.Contains("GoldLabel: 500", screen);
             game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 7");
-            game.Do("touch FinishTrigger PlayerBike", "wait 3");
+            game.Do("wait 75");
             int gold = GameData.goldCount;
             screen = game.Do("click BackMainButton", "wait 1");
             Assert.Contains("menu: GARAGE", screen);

@@ -211,7 +211,8 @@ public class MissionTests
         {
             game.Guest();
             game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 7");
-            string screen = game.Do("touch FinishTrigger PlayerBike", "wait 3", "click NextLevelButton", "click BackButton", "click BackButton", "click MissionButton");
+            game.Win();
+            string screen = game.Do("click NextLevelButton", "click BackButton", "click BackButton", "click MissionButton");
             Assert.Contains("Mission1Get/Label: Get", screen);
             Assert.Contains("Mission8Progress/Count: 1/20", screen);
             Assert.Equal(1, CommonUtil.GetDataInt("PassLevelCount", 0));

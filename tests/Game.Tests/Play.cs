@@ -66,6 +66,16 @@ public class Play : IDisposable
         Assert.Equal(10000, (int)Server("User", "PostAllInfo", "[" + save + "]")["Code"]);
     }
 
+    /// <summary>
+    /// On the race HUD of Level1_1, the race won by driving it: a knock on each rival, a ramp, a boost and a second knock,
+    /// then the laps; the result board.
+    /// </summary>
+    public string Win()
+    {
+        return Do("touch AIBike1 PlayerBike", "touch AIBike2 PlayerBike", "touch AIBike3 PlayerBike", "touch AIBike4 PlayerBike",
+            "touch RollerRamp PlayerBike", "click NitrogenButton", "touch AIBike1 PlayerBike", "wait 72");
+    }
+
     /// <summary> Escape until the start-up dialogs are all closed. </summary>
     public string CloseDialogs()
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -22,30 +21,15 @@ public class RaceTests
         return game.Do("wait 7");
     }
 
-    /// <summary> The race times when the rivals are in, first to last: two laps of 1000 m at their motor's engine value at their grade. </summary>
-    static float[] RivalTimes()
-    {
-        LevelData level = GameData.selectedLevel;
-        float[] times = new float[level.GetPlayerCount() - 1];
-        for (int i = 0; i < times.Length; i++)
-        {
-            MotorData motor = MotorShowController.instance.Motors[(int)level.aiInfos[i].motorType].GetComponent<MotorData>();
-            times[i] = level.lapCount * 1000 / (motor.motorUnits[0].unitGradeInfos[level.aiInfos[i].aiLevel].unitValue / 3.6f);
-        }
-        Array.Sort(times);
-        return times;
-    }
-
-    static string WaitTill(float raceTime)
-    {
-        return "wait " + (raceTime - GameData.selectedLevel.CurrentTime).ToString(CultureInfo.InvariantCulture);
-    }
-
+    /// <summary> The commands, then the race driven on until the player has run the laps: the result board. </summary>
     static string Over(Play game, params string[] commands)
     {
-        game.Do(commands);
-        Assert.Contains("menu: END", game.Do("touch FinishTrigger PlayerBike"));
-        return game.Do("wait 3");
+        string screen = game.Do(commands);
+        for (int i = 0; i < 20 && !screen.Contains("menu: OVER"); i++)
+        {
+            screen = game.Do("wait 5");
+        }
+        return screen;
     }
 
     [Fact]
@@ -57,7 +41,8 @@ public class RaceTests
             string screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 2");
             Assert.Contains("menu: COUNT_DOWN", screen);
             Assert.Contains("CountDown3/Label: 3", screen);
-            Assert.Contains("CountDown1/Label: 1", game.Do("wait 2"));
+            // A finish contact in the countdown changes nothing.
+            Assert.Contains("CountDown1/Label: 1", game.Do("touch FinishTrigger PlayerBike", "wait 1.5"));
             screen = game.Do("wait 3");
             Assert.Contains("menu: BUTTON_PLAY", screen);
             Assert.Contains("lapInfoLabel:  / 2 LAPS", screen);
@@ -75,16 +60,18 @@ public class RaceTests
             Assert.Contains("Barrel roll [00FFFF]x1[-]", game.Do("touch RollerRamp PlayerBike"));
             Assert.Contains("Coin [00FFFF]x1[-]", game.Do("touch Coin1 PlayerBike"));
             Assert.Contains("KO [00FFFF]x1[-]", game.Do("touch AIBike1 PlayerBike"));
+            // A finish contact on lap 1 changes nothing.
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("touch FinishTrigger PlayerBike"));
 
-            // 100 rank, 100 record, 7 roller, 1 coin, 5 knock, 25 no damage; rank 3 stars and both tasks.
-            screen = Over(game);
-            Assert.Contains("menu: OVER", screen);
+            // Won by driving: 100 rank, 100 record, 7 roller, 8 spiral, 1 coin, 25 knocks, 25 no damage; rank 3 stars and both tasks.
+            screen = Over(game, "wait 5", "touch AIBike1 PlayerBike", "touch AIBike2 PlayerBike", "touch AIBike3 PlayerBike",
+                "touch AIBike4 PlayerBike", "touch SpiralRamp PlayerBike", "click NitrogenButton");
             Assert.Contains("labRank: Rank 1", screen);
-            Assert.Contains("coinCountLabel: 238", screen);
+            Assert.Contains("coinCountLabel: 266", screen);
             Assert.Contains("labStarCount: 5 / 5", screen);
             Assert.Contains("NewRecordLabel", screen);
             Assert.Contains("NextLevelButton", screen);
-            Assert.Equal(238, CommonUtil.GetDataInt("GoldCount", 0));
+            Assert.Equal(266, CommonUtil.GetDataInt("GoldCount", 0));
             Assert.Equal(1, CommonUtil.GetDataInt("Season0Level0Rank", 0));
             Assert.Equal(0, CommonUtil.GetDataInt("Prop7Count", 1));
 
@@ -92,7 +79,7 @@ public class RaceTests
             game.Guest();
             screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1");
             Assert.Contains("StarInfo: Rank 1", screen);
-            Assert.Contains("RecordTime: [A3A3A3]Best Record[-] [FFFF00]00:", screen);
+            Assert.Contains("RecordTime: [A3A3A3]Best Record[-] [FFFF00]01:", screen);
             Assert.Contains("StarLabel: 5", screen);
         }
     }
@@ -120,8 +107,7 @@ public class RaceTests
             Assert.Equal(0, GameData.propDatas[3].propCount);
             Assert.True(GameData.selectedLevel.CurrentTime < 3);
 
-            screen = Over(game);
-            Assert.Contains("labRank: Rank 1", screen);
+            Assert.Contains("labRank: Rank 1", game.Win());
             screen = game.Do("click NextLevelButton");
             Assert.Contains("menu: LEVEL_INFO", screen);
             Assert.Contains("LevelName: City Rookie", screen);
@@ -160,10 +146,8 @@ public class RaceTests
             Assert.DoesNotContain("ResetButton", screen);
             Assert.Contains("Damage [00FFFF]x2[-]", game.Do("touch LaunchPad PlayerBike"));
 
-            // No damage bonus and no no-damage task: 100 rank, 100 record; rank 3 stars only.
-            screen = Over(game, "wait 2");
-            Assert.Contains("coinCountLabel: 200", screen);
-            Assert.Contains("labStarCount: 3 / 5", screen);
+            // Last, with no damage bonus: no coins.
+            Assert.Contains("coinCountLabel: 0", Over(game));
         }
     }
 
@@ -172,24 +156,24 @@ public class RaceTests
     {
         using (Play game = new Play())
         {
-            game.Guest();
+            // Two nitro bottles.
+            ServerSave(game, "{\"a7\":{\"7\":{\"a8\":2}}}");
             Race(game, "Level1_1");
-            float[] rivals = RivalTimes();
-            // One rival is in: 80 rank, 100 record, 8 spiral, 25 no damage.
-            game.Do("touch SpiralRamp PlayerBike");
-            string screen = Over(game, WaitTill((rivals[0] + rivals[1]) / 2));
+            // Only the fastest rival is not knocked: 80 rank, 100 record, 8 spiral, 15 knocks, 25 no damage.
+            string screen = Over(game, "touch AIBike2 PlayerBike", "touch AIBike3 PlayerBike", "touch AIBike4 PlayerBike", "touch SpiralRamp PlayerBike",
+                "click UseAddNitroButton", "click NitrogenButton");
             Assert.Contains("labRank: Rank 2", screen);
-            Assert.Contains("coinCountLabel: 213", screen);
+            Assert.Contains("coinCountLabel: 228", screen);
             Assert.Contains("labStarCount: 3 / 5", screen);
 
             Assert.Contains("menu: BUTTON_PLAY", game.Do("click RestartButton", "wait 7"));
-            // Slower, so no record: 60 rank, 25 no damage.
-            screen = Over(game, WaitTill((rivals[1] + rivals[2]) / 2));
+            // Two rivals not knocked, and slower, so no record: 60 rank, 10 knocks, 25 no damage.
+            screen = Over(game, "touch AIBike3 PlayerBike", "touch AIBike4 PlayerBike", "click UseAddNitroButton", "click NitrogenButton");
             Assert.Contains("labRank: Rank 3", screen);
-            Assert.Contains("coinCountLabel: 85", screen);
+            Assert.Contains("coinCountLabel: 95", screen);
             Assert.DoesNotContain("NewRecordLabel", screen);
             Assert.Equal(2, CommonUtil.GetDataInt("Season0Level0Rank", 0));
-            Assert.Equal(298, CommonUtil.GetDataInt("GoldCount", 0));
+            Assert.Equal(323, CommonUtil.GetDataInt("GoldCount", 0));
         }
     }
 
@@ -200,9 +184,8 @@ public class RaceTests
         {
             ServerSave(game, "{\"a20\":{\"0\":{\"a22\":{\"3\":{\"a14\":false}}}}}");
             Assert.Contains("rankInfoLabel:  / 1 POS", Race(game, "Level1_4"));
-            // Alone on the track (braking, so the lap takes long), but past the time of rank 1.
-            float[] times = GameData.selectedLevel.positionTimes;
-            string screen = Over(game, "press BrakeButton", WaitTill((times[0] + times[1]) / 2));
+            // Alone on the track, braking most of the lap: past the time of rank 1.
+            string screen = Over(game, "press BrakeButton", "wait 55", "release BrakeButton");
             Assert.Contains("labRank: Rank 2", screen);
             Assert.Contains("coinCountLabel: 205", screen);
         }
@@ -215,8 +198,8 @@ public class RaceTests
         {
             game.Guest();
             Race(game, "Level1_1");
-            // Every rival is in first.
-            string screen = Over(game, WaitTill(RivalTimes()[GameData.selectedLevel.GetPlayerCount() - 2] + 1));
+            // Driven without nitro or knocks: every rival is in first.
+            string screen = Over(game);
             Assert.Contains("FailLabel: Failed", screen);
             Assert.Contains("labRank: Rank " + GameData.selectedLevel.GetPlayerCount(), screen);
             Assert.Contains("coinCountLabel: 25", screen);
@@ -236,8 +219,11 @@ public class RaceTests
             ServerSave(game, "{\"a20\":{\"0\":{\"a22\":{\"2\":{\"a14\":false}}}}}");
             string screen = Race(game, "Level1_3");
             Assert.Contains("onlyTimeLabel: Warm-up", screen);
-            // Three knocks keep the slowest rival down for 6 s, so it is last when the first round ends.
-            game.Do("touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike");
+            Assert.DoesNotContain("LAPS", screen);
+            // Three knocks keep the fastest rival down for 6 s, so it is last when the first round ends; a finish contact
+            // changes nothing, a knockout ends by its rounds.
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("touch AIBike1 PlayerBike", "touch FinishTrigger PlayerBike", "wait 1.5"));
+            game.Do("touch AIBike1 PlayerBike", "wait 2", "touch AIBike1 PlayerBike");
             Assert.Contains("countDownLabel: 5 S", game.Do("wait 22"));
             screen = game.Do("wait 6");
             int count = GameData.selectedLevel.GetPlayerCount();

@@ -243,7 +243,8 @@ public class StoreTests
     static string Won(Play game, params string[] commands)
     {
         game.Do(commands);
-        return game.Do("wait 7", "touch FinishTrigger PlayerBike", "wait 3");
+        game.Do("wait 7");
+        return game.Win();
     }
 
     [Fact]
@@ -253,17 +254,18 @@ public class StoreTests
         {
             SdkStandIn.Answers["isVideoAdsReady"] = true;
             string screen = Won(game, "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton");
-            Assert.Contains("coinCountLabel: 225", screen);
+            Assert.Contains("coinCountLabel: 257", screen);
             screen = game.Do("click VideosButton", "wait 2");
-            Assert.Contains("coinCountLabel: 225", screen);
+            Assert.Contains("coinCountLabel: 257", screen);
             Assert.DoesNotContain("VideosButton", screen);
-            Assert.Equal(225, Saved("GoldCount"));
+            Assert.Equal(257, Saved("GoldCount"));
 
             SdkStandIn.VideoAnswer = AdsResultCode.AdsVideoSuccess;
-            Assert.Contains("coinCountLabel: 225", Won(game, "click RestartButton"));
+            // No new record this time: 100 less.
+            Assert.Contains("coinCountLabel: 157", Won(game, "click RestartButton"));
             screen = game.Do("click VideosButton", "wait 2");
-            Assert.Contains("coinCountLabel: 450", screen);
-            Assert.Equal(675, Saved("GoldCount"));
+            Assert.Contains("coinCountLabel: 314", screen);
+            Assert.Equal(571, Saved("GoldCount"));
         }
     }
 
