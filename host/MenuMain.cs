@@ -70,7 +70,8 @@ public static partial class Scenes
             dial.gameObject.AddComponent<BoxCollider>();
             dial.label.text = " ";
         }
-        Button<BackButton>(gameOption);
+        // In a race the options go back to the race.
+        Button<ResumeButton>(gameOption);
 
         GameObject user = MenuOf(MenuType.USER_CENTER, top);
         UserCenterController center = Fill<UserCenterController>(user, "UserCenter");

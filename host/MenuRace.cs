@@ -66,6 +66,12 @@ public static partial class Scenes
         info.timeWithLapLabel = Label(info.lapAndTime, "timeWithLapLabel");
         info.onlyTime = Obj("onlyTime", menu);
         info.onlyTimeLabel = Label(info.onlyTime, "onlyTimeLabel");
+        PlayExeMessage play = ui.GetComponentInChildren<PlayExeMessage>(true);
+        info.attackButton = Tap(menu, "AttackButton", play, "Attack");
+        ChangeButton change = Obj("ChangeButton", menu).AddComponent<ChangeButton>();
+        change.gameObject.AddComponent<UIButton>();
+        change.attackButton = info.attackButton;
+        Fill(change);
         Fill(info);
         info.collectInfoLabel.gameObject.AddComponent<TweenPosition>();
         Button<NitrogenButton>(menu);

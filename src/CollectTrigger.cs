@@ -3,7 +3,9 @@ using UnityEngine;
 /// <summary>
 /// What the player's bike collects on the track while the race runs: a stunt ramp (Roller,
 /// Spiral), a coin (GetCoin, taken once) or a rival (Knocked, on an AI bike: the player's
-/// weapon knocks it down, unless it is down already).
+/// weapon knocks it down, unless it is down already). With auto attack the rider swings at any
+/// contact; without it only the weapon of a swing started by the attack button knocks, once
+/// its WeaponTrigger has turned its collider on.
 /// </summary>
 public class CollectTrigger : MonoBehaviour
 {
@@ -22,7 +24,14 @@ public class CollectTrigger : MonoBehaviour
             {
                 return;
             }
-            GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, true);
+            if (GameData.isAutoAttack)
+            {
+                GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, true);
+            }
+            else if (other.GetComponent<WeaponTrigger>() == null || !other.enabled)
+            {
+                return;
+            }
             fsm.processEvent(MotorFSM.Event.CRASH, null);
         }
         else if (type == TaskType.GetCoin)

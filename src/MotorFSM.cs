@@ -28,7 +28,7 @@ public class MotorFSM : MonoBehaviour
 
     public MotorPlayerSkin skin;
     public float hurtTime = 2f;
-    public float attackTime = 0.5f;
+    public float attackTime = 1f;
 
     [System.NonSerialized]
     public State state = State.Stand;

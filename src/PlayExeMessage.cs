@@ -249,6 +249,16 @@ public class PlayExeMessage : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// The attack button (auto attack off): the rider swings the weapon, unless he is down.
+	/// </summary>
+	public void Attack()
+	{
+		if(GameStaticData.inputPlayer != null && GameStaticData.inputPlayer.fsm.state != MotorFSM.State.Hurt){
+			GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, true);
+		}
+	}
+	
+	/// <summary>
 	/// After a video: the result board on top adds its coins again.
 	/// </summary>
 	public void ReceiveDoubleGold()

@@ -51,6 +51,7 @@ public class RaceController : MonoBehaviour {
 		places = new int[count];
 		times = new float[count];
 		racers[0] = player;
+		player.fsm.skin.SetWeapon(GameData.selectedWeapon.type);
 		for (int i = 0; i < aiRacers.Length; i++) {
 			if (i + 1 < count) {
 				racers[i + 1] = aiRacers[i];

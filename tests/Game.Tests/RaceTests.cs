@@ -100,6 +100,9 @@ public class RaceTests
             Assert.Equal(time, GameData.selectedLevel.CurrentTime);
             Assert.Contains("menu: BUTTON_PLAY", game.Do("key P"));
             Assert.True(GameData.selectedLevel.CurrentTime > time);
+            // The options in a race go back to it.
+            Assert.Contains("menu: GAME_OPTION", game.Do("click PauseButton", "click OptionButton"));
+            Assert.Contains("menu: BUTTON_PLAY", game.Do("click ResumeButton"));
 
             // A restart loads the level again and spends another shield.
             Assert.Contains("menu: START_LOAD", game.Do("click PauseButton", "click RestartButton"));
@@ -148,6 +151,23 @@ public class RaceTests
 
             // Last, with no damage bonus: no coins.
             Assert.Contains("coinCountLabel: 0", Over(game));
+        }
+    }
+
+    [Fact]
+    public void WithAutoAttackOffOnlyTheSwingOfTheChosenWeaponKnocks()
+    {
+        using (Play game = new Play())
+        {
+            // A bat, chosen to race with.
+            ServerSave(game, "{\"a10\":{\"1\":{\"a11\":1}}}");
+            Assert.DoesNotContain("AttackButton", game.Do("key Escape", "click WeaponButton", "click Weapon1", "click BackButton", "click NormalModeButton",
+                "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 7"));
+            Assert.Contains(" AttackButton", game.Do("click ChangeButton"));
+            Assert.False(CommonUtil.GetDataBool("isAutoAttack", true));
+            Assert.DoesNotContain("KO", game.Do("touch AIBike1 PlayerBike"));
+            // The attack button swings the bat, whose collider is on 0.2 s into the swing.
+            Assert.Contains("KO [00FFFF]x1[-]", game.Do("click AttackButton", "touch AIBike1 leftBat"));
         }
     }
 
