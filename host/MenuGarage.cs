@@ -177,7 +177,8 @@ public static partial class Scenes
         GameObject propMenu = MenuOf(MenuType.PROP, top);
         PropSelectedInfo props = Add<PropSelectedInfo>(propMenu, "PropSelectedInfo");
         props.weaponController = menuRoot.weaponController;
-        props.propDatas = new PropData[8];
+        // Props 1 to 7 at propId - 1; the random draw (prop 0) is not among them.
+        props.propDatas = new PropData[7];
         float[] values = { 0, 3, 0, 0, 2, 10, 0, 0 };
         for (int i = 0; i < 8; i++)
         {
@@ -186,8 +187,11 @@ public static partial class Scenes
             p.propName = ((PropType)i).ToString();
             p.propIconName = "Icon_Prop_" + i;
             p.propInfo = new PropInfo { type = (PropType)i, value = values[i] };
-            p.buyCost = i == 2 || i == 5 ? Cost(CostType.Diamond, 2) : Cost(CostType.Gold, 200);
-            props.propDatas[i] = p;
+            p.buyCost = i == 2 || i >= 5 ? Cost(CostType.Diamond, 2) : Cost(CostType.Gold, 200);
+            if (i > 0)
+            {
+                props.propDatas[i - 1] = p;
+            }
             PropShowController card = p.gameObject.AddComponent<PropShowController>();
             card.propData = p;
             card.numTag = Obj("Prop" + i + "Stock", p.gameObject);

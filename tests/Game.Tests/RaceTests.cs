@@ -62,9 +62,13 @@ public class RaceTests
             Assert.Contains("KO [00FFFF]x1[-]", game.Do("touch AIBike1 PlayerBike"));
             // A finish contact on lap 1 changes nothing.
             Assert.Contains("menu: BUTTON_PLAY", game.Do("touch FinishTrigger PlayerBike"));
+            // No bottle left and no diamonds: the bottle is offered at its price in diamonds.
+            screen = game.Do("wait 5", "click UseAddNitroButton");
+            Assert.Contains("PropDeficiency/labTitle: Lack of AddNitrogen", screen);
+            Assert.Contains("PropDeficiency/labCostCount: 2", screen);
 
             // Won by driving: 100 rank, 100 record, 7 roller, 8 spiral, 1 coin, 25 knocks, 25 no damage; rank 3 stars and both tasks.
-            screen = Over(game, "wait 5", "touch AIBike1 PlayerBike", "touch AIBike2 PlayerBike", "touch AIBike3 PlayerBike",
+            screen = Over(game, "click PropDeficiencyCloseButton", "touch AIBike1 PlayerBike", "touch AIBike2 PlayerBike", "touch AIBike3 PlayerBike",
                 "touch AIBike4 PlayerBike", "touch SpiralRamp PlayerBike", "click NitrogenButton");
             Assert.Contains("labRank: Rank 1", screen);
             Assert.Contains("coinCountLabel: 266", screen);
