@@ -28,8 +28,8 @@ public static partial class Scenes
         GameObject[] hud = { Menu("BUTTON_PLAY/PauseButton"), Menu("BUTTON_PLAY/CameraButton") };
         Step(root, steps, GuideType.ATTACK, "Steer close to a rival: your rider strikes by himself. Press a steering button.", hud,
             Menu("BUTTON_PLAY/TurnLeftButton"), Menu("BUTTON_PLAY/TurnRightButton"));
-        Step(root, steps, GuideType.SHOOT_MISSILE, "Missiles are armed: they fly at the rival ahead. Tap Nitrogen to go on.", hud,
-            Menu("BUTTON_PLAY/NitrogenButton"));
+        Step(root, steps, GuideType.SHOOT_MISSILE, "Missiles are armed: tap the missile button to fire at the rivals ahead.", hud,
+            Menu("BUTTON_PLAY/MissileButton"));
         GameObject finish = Step(root, steps, GuideType.FINISH, "Tutorial complete!", new[] { Menu("END") });
         exe.Reward = Obj("Reward", finish);
         exe.GoldLabel = Label(exe.Reward, "GoldLabel");

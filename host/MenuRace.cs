@@ -38,6 +38,15 @@ public static partial class Scenes
 
         Button<EndBoard>(MenuOf(MenuType.END));
 
+        // A shot with no missile left: three missiles offered for real money.
+        GameObject missileShort = DialogOf(DialogType.MissileDeficiency);
+        Label(missileShort, "MissileDeficiencyLabel", "No missiles left. Buy more?");
+        MissileDeficiencyDialog missiles = Add<MissileDeficiencyDialog>(missileShort, "MissileDeficiency");
+        missiles.costInfo = Cost(CostType.Yuan, 2, "Missile3");
+        missiles.missileCount = 3;
+        Tap(missileShort, "MissileDeficiencyBuyButton", Fill(missiles), "BuyMissile");
+        Tap(missileShort, "MissileDeficiencyCloseButton", dialogRootOf(), "CloseDialog");
+
         GameObject over = MenuOf(MenuType.OVER);
         EndLevelInfo result = over.AddComponent<EndLevelInfo>();
         result.nextLevelButton = Button<NextLevelButton>(over).gameObject;
@@ -72,6 +81,7 @@ public static partial class Scenes
         change.gameObject.AddComponent<UIButton>();
         change.attackButton = info.attackButton;
         Fill(change);
+        Tap(menu, "MissileButton", play, "ShootMissile");
         Fill(info);
         info.collectInfoLabel.gameObject.AddComponent<TweenPosition>();
         Button<NitrogenButton>(menu);
@@ -112,7 +122,7 @@ public static partial class Scenes
     /// <summary>
     /// A level scene: the race manager and its driver, the player's bike and seven AI bikes (the level's player count
     /// races, up to the eight of a competition or a match), a finish line for every level (only the selected level's stays on), stunt ramps, coins, a magnet,
-    /// a launch pad and two rivals' missiles.
+    /// a launch pad, two rivals' missiles and the player's missile group with its waypoints.
     /// </summary>
     static void Track()
     {
@@ -156,10 +166,21 @@ public static partial class Scenes
         magnet.render = Obj("Render", magnet.gameObject);
         magnet.effect = Add<FollowTrans>(magnet.gameObject, "Effect");
         Trigger(race, "LaunchPad").AddComponent<StartSprintCollider>();
-        GameObject explosion = Obj("Explosion", Obj("Prefabs", race, false));
+        GameObject prefabs = Obj("Prefabs", race, false);
+        GameObject explosion = Obj("Explosion", prefabs);
         for (int i = 1; i <= 2; i++)
         {
             Trigger(race, "Missile" + i).AddComponent<MissileChild>().explosionEffect = explosion;
+        }
+        // The player's missile group and the waypoint loop around the track that it flies.
+        controller.missile = Add<MissleParent>(prefabs, "Missiles");
+        controller.missile.MissileChildren = new[] { Trigger(controller.missile.gameObject, "PlayerMissile").AddComponent<MissileChild>() };
+        controller.missile.MissileChildren[0].explosionEffect = explosion;
+        controller.waypoints = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            controller.waypoints[i] = Obj("Waypoint" + (i + 1), race);
+            controller.waypoints[i].transform.position = Quaternion.Euler(0, 90 * i, 0) * new Vector3(0, 0, 200);
         }
     }
 

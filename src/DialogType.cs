@@ -39,5 +39,6 @@ public enum DialogType
     EditUserNickname,
     ChangeNicknameConfirm,
     LogoutConfirmDialog,
-    RepeatLoginDialog
+    RepeatLoginDialog,
+    MissileDeficiency
 }

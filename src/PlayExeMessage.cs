@@ -15,6 +15,9 @@ public class PlayExeMessage : MonoBehaviour {
 	public int cameraCount = 2;
 	public int cameraIndex;
 	
+	// the race time when the next missile may leave
+	float missileTime;
+	
 	void Awake () {
 		instance = this;
 	}
@@ -256,6 +259,35 @@ public class PlayExeMessage : MonoBehaviour {
 		if(GameStaticData.inputPlayer != null && GameStaticData.inputPlayer.fsm.state != MotorFSM.State.Hurt){
 			GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, true);
 		}
+	}
+	
+	/// <summary>
+	/// The missile button: once missiles are enabled and the cool-down has passed, one missile
+	/// (prop 6) is spent and the race's missile group leaves the player's bike to fly the track,
+	/// sparing the shooter; with none left the missile offer opens. The guide's shot is free, as
+	/// its props are.
+	/// </summary>
+	public void ShootMissile()
+	{
+		if(GameData.isInGuideScene){
+			GuideExeMessage.instance.CloseGuide();
+		}
+		if(!GameData.isStartToPlay || !GameData.useMissileEnable || Time.time < missileTime){
+			return;
+		}
+		if(!GameData.isInGuideScene){
+			if(GameData.propDatas[6].propCount <= 0){
+				DialogRootController.instance.ShowDialog(DialogType.MissileDeficiency);
+				return;
+			}
+			Interface.PropCountChange(6, GameData.propDatas[6].propCount - 1, null);
+		}
+		missileTime = Time.time + GameData.missileCDTime;
+		RaceController race = RaceController.instance;
+		MissleParent missile = (MissleParent)Instantiate(race.missile, race.player.transform.position, race.player.transform.rotation);
+		missile.SetIgnore(race.player.GetComponent<Rigidbody>());
+		missile.SetWayPoints(new System.Collections.ArrayList(race.waypoints), 0);
+		SoundManager.instance.PlayUseMissileVoices();
 	}
 	
 	/// <summary>

@@ -18,6 +18,9 @@ public class RaceController : MonoBehaviour {
 	public MotorInput player;
 	public MotorInput[] aiRacers;
 	public float lapLength = 1000f;
+	// the player's missile group (MissleParent) and the waypoint loop it flies
+	public MissleParent missile;
+	public GameObject[] waypoints;
 	// the nitrogen a boost burns each second
 	public float nitrogenUseSpeed = 25f;
 

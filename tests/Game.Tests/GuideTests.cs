@@ -22,7 +22,8 @@ public class GuideTests
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("GuideSHOOT_MISSILE/Text: Missiles are armed", game.Do("touch GuideMissileTrigger PlayerBike"));
         Assert.True(GameData.useMissileEnable);
-        return game.Do("click NitrogenButton", "wait 35");
+        Assert.DoesNotContain("GuideSHOOT_MISSILE", game.Do("click MissileButton"));
+        return game.Do("wait 35");
     }
 
     [Fact]

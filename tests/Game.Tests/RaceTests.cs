@@ -134,7 +134,8 @@ public class RaceTests
     {
         using (Play game = new Play())
         {
-            ServerSave(game, "{\"a7\":{\"3\":{\"a8\":1}}}");
+            // A shield and a missile.
+            ServerSave(game, "{\"a7\":{\"3\":{\"a8\":1},\"6\":{\"a8\":1}}}");
             Race(game, "Level1_1");
             Assert.True(GameStaticData.inputPlayer.shieldTrigger.gameObject.activeSelf);
             string screen = game.Do("touch Missile1 PlayerBike");
@@ -151,7 +152,16 @@ public class RaceTests
             screen = game.Do("click ResetButton");
             Assert.Contains("speedLabel: " + (int)GameData.selectedMotor.CurrentEngineValue, screen);
             Assert.DoesNotContain("ResetButton", screen);
-            Assert.Contains("Damage [00FFFF]x2[-]", game.Do("touch LaunchPad PlayerBike"));
+
+            // The player's missile is spent; its group spares the shooter and crashes the rival it meets.
+            game.Do("click MissileButton", "touch PlayerMissile PlayerBike", "touch PlayerMissile AIBike1");
+            Assert.Equal(0, CommonUtil.GetDataInt("Prop6Count", 1));
+            Assert.Equal(MotorFSM.State.Hurt, Driver.Find("AIBike1").GetComponent<MotorFSM>().state);
+            Assert.NotEqual(MotorFSM.State.Hurt, GameStaticData.inputPlayer.fsm.state);
+            // None left: after the cool-down the button offers missiles.
+            Assert.Contains("dialog: None", game.Do("click MissileButton"));
+            Assert.Contains("dialog: MissileDeficiency", game.Do("wait 1", "click MissileButton"));
+            Assert.Contains("Damage [00FFFF]x2[-]", game.Do("click MissileDeficiencyCloseButton", "touch LaunchPad PlayerBike"));
 
             // Last, with no damage bonus: no coins.
             Assert.Contains("coinCountLabel: 0", Over(game));
