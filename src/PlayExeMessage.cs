@@ -15,6 +15,9 @@ public class PlayExeMessage : MonoBehaviour {
 	public int cameraCount = 2;
 	public int cameraIndex;
 	
+	// the race time when the next missile may leave
+	float missileTime;
+	
 	void Awake () {
 		instance = this;
 	}
@@ -246,6 +249,45 @@ public class PlayExeMessage : MonoBehaviour {
 		if(GameData.isStartToPlay){
 			GameData.selectedLevel.CurrentNitrogenCount = Mathf.Min(GameData.selectedLevel.CurrentNitrogenCount + 100, 200);
 		}
+	}
+	
+	/// <summary>
+	/// The attack button (auto attack off): the rider swings the weapon, unless he is down.
+	/// </summary>
+	public void Attack()
+	{
+		if(GameStaticData.inputPlayer != null && GameStaticData.inputPlayer.fsm.state != MotorFSM.State.Hurt){
+			GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, true);
+		}
+	}
+	
+	/// <summary>
+	/// The missile button: once missiles are enabled and the cool-down has passed, one missile
+	/// (prop 6) is spent and the race's missile group leaves the player's bike to fly the track,
+	/// sparing the shooter; with none left the missile offer opens. The guide's shot is free, as
+	/// its props are.
+	/// </summary>
+	public void ShootMissile()
+	{
+		if(GameData.isInGuideScene){
+			GuideExeMessage.instance.CloseGuide();
+		}
+		if(!GameData.isStartToPlay || !GameData.useMissileEnable || Time.time < missileTime){
+			return;
+		}
+		if(!GameData.isInGuideScene){
+			if(GameData.propDatas[6].propCount <= 0){
+				DialogRootController.instance.ShowDialog(DialogType.MissileDeficiency);
+				return;
+			}
+			Interface.PropCountChange(6, GameData.propDatas[6].propCount - 1, null);
+		}
+		missileTime = Time.time + GameData.missileCDTime;
+		RaceController race = RaceController.instance;
+		MissleParent missile = (MissleParent)Instantiate(race.missile, race.player.transform.position, race.player.transform.rotation);
+		missile.SetIgnore(race.player.GetComponent<Rigidbody>());
+		missile.SetWayPoints(new System.Collections.ArrayList(race.waypoints), 0);
+		SoundManager.instance.PlayUseMissileVoices();
 	}
 	
 	/// <summary>
