@@ -11,21 +11,16 @@ using UnityEngine;
 public static class Driver
 {
     public static GameServerStub.GameServer Server;
-    static int serverPort;
 
-    /// <summary> A fresh world: prefs in prefsFolder, the game-server stand-in on port, then scene 0. </summary>
+    /// <summary> A fresh world: prefs in prefsFolder, the game-server stand-in on port (its state in that folder), then scene 0. </summary>
     public static void Start(string prefsFolder, int port)
     {
-        if (Server == null || serverPort != port)
+        if (Server != null)
         {
-            serverPort = port;
-            if (Server != null)
-            {
-                Server.Stop();
-            }
-            Server = new GameServerStub.GameServer();
-            Server.Start(port);
+            Server.Stop();
         }
+        Server = new GameServerStub.GameServer();
+        Server.Start(port, System.IO.Path.Combine(prefsFolder, "game-server.json"));
         if (statics != null && Directory.Exists(PlayerPrefs.Folder))
         {
             // The last run quits: Unity writes the prefs at quit.

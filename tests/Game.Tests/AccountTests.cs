@@ -41,10 +41,13 @@ public class AccountTests
             Assert.Contains("menu: MAIN", game.Do("type Password secret1", "click OnlyLoginButton", "wait 2"));
             Assert.True(CommonUtil.GetDataBool("UserAllDataAutoLogin", false));
 
-            // An account login is remembered: the next start logs straight in.
+            // An account login is remembered: the next start logs straight in, and the server still knows the account.
             game.Restart();
             Assert.Contains("menu: MAIN", game.Do("screen"));
             Assert.Contains("rider@mail.com", CommonUtil.GetDataString("UserAllDataAccount", ""));
+            game.CloseDialogs();
+            Logout(game);
+            Assert.Contains("menu: MAIN", game.Do("type Password secret1", "click OnlyLoginButton", "wait 2"));
         }
     }
 

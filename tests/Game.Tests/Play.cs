@@ -27,7 +27,7 @@ public class Play : IDisposable
         Driver.Start(Prefs, Port);
     }
 
-    /// <summary> Quits and starts again on the same save and the same server. </summary>
+    /// <summary> Quits and starts again on the same save; the game-server stand-in starts again from its state file. </summary>
     public void Restart()
     {
         Driver.Start(Prefs, Port);
