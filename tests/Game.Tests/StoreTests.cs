@@ -151,16 +151,26 @@ public class StoreTests
     {
         using (Play game = NewGuest())
         {
+            // Five free diamonds first: the server's copy of the save has a balance.
+            SdkStandIn.Answers["isVideoAdsReady"] = true;
+            SdkStandIn.VideoAnswer = AdsResultCode.AdsVideoSuccess;
+            game.Do("click StoreButton", "click BackButton", "click btnGet", "wait 2");
             string screen = game.Do("click ExchangeButton", "type ExchangeCode WEL COME", "click ExchangeInputOKButton", "wait 2");
             Assert.Contains("dialog: ExchangeReward", screen);
             Assert.Contains("FinishedRewardItem(Clone)/Reward: Coin 1000", screen);
             Assert.Contains("FinishedRewardItem(Clone)/Reward: Diamond 10", screen);
             Assert.Contains("GoldLabel: 1000", screen);
-            Assert.Equal(10, Saved("DiamondCount"));
+            Assert.Equal(15, Saved("DiamondCount"));
             screen = game.Do("click ExchangeRewardOKButton", "click ExchangeButton", "type ExchangeCode WELCOME", "click ExchangeInputOKButton");
             Assert.Contains("ExchangeError: The code has been used!", screen);
             Assert.Contains("ExchangeError: Error code!", game.Do("type ExchangeCode NOPE", "click ExchangeInputOKButton"));
             Assert.Equal(1000, Saved("GoldCount"));
+
+            // The server's copy of the save has the rewards too: the next login keeps them.
+            game.Do("key Escape", "click UserInfo", "click ShowLogoutButton", "click LogoutOKButton", "wait 1");
+            screen = game.Guest();
+            Assert.Contains("GoldLabel: 1000", screen);
+            Assert.Contains("DiamondLabel: 15", screen);
         }
     }
 
