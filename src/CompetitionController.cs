@@ -51,6 +51,9 @@ public class CompetitionSummaryController : MonoBehaviour
             return;
         }
         for(int i = 0 ; i < CompetitionController.instance.competitions.Length ; i++){
+            // An ended competition is not raced again; its reward row follows below.
+            if(CompetitionController.instance.competitions[i].isFinish == 1)
+                continue;
             _gridItem = NGUITools.AddChild(Grid, Resources.Load("CompetitionSummary") as GameObject);
             tempCompDetail = _gridItem.GetComponent<ShowCompetitionDetailButton>();
             tempCompDetail.UpdateInfo(CompetitionController.instance.competitions[i]);

@@ -88,7 +88,7 @@ public class CompetitionTests
             Assert.Equal(25, CommonUtil.GetDataInt("GoldCount", 500));
             Assert.Equal(25, (int)Save()["a0"]);
             Assert.Contains("dialog: GuideTip", game.Do("click BackMainButton", "wait 1"));
-            Assert.Contains("Number/newCompNumLabel: 2", game.Do("key Escape"));
+            Assert.Contains("Number/newCompNumLabel: 3", game.Do("key Escape"));
             Assert.Contains("labRanking: Ranking: 1", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)"));
             screen = game.Do("click ShowCompetitionListButton");
             Assert.Contains("menu: COMPETITIONLIST", screen);
@@ -113,6 +113,36 @@ public class CompetitionTests
             game.Do("click CompetitionFinishSummary(Clone)");
             Assert.Equal(3025, CommonUtil.GetDataInt("GoldCount", 500));
             Leave();
+            Assert.DoesNotContain("CompetitionFinishSummary", game.Do("click CompetitionButton"));
+        }
+    }
+
+    [Fact]
+    public void AnEndedCompetitionIsNotRacedAndItsRewardIsClaimedOnceAfterANewLogin()
+    {
+        using (Play game = new Play())
+        {
+            Named(game);
+            Assert.Contains("labName: Quick Lap", game.Do("click CompetitionButton", "click CompetitionSummary(Clone)#4"));
+            Assert.Contains("menu: END_COMP", game.Do("click StartCompetitionButton", "click StartButton", "click StartButton", "wait 60"));
+            int gold = CommonUtil.GetDataInt("GoldCount", 500);
+            Driver.Server.FinishCompetition(4);
+
+            game.Restart();
+            game.Guest();
+            game.CloseDialogs();
+            string screen = game.Do("click CompetitionButton");
+            Assert.Contains("CompetitionFinishSummary(Clone)/Name: Quick Lap", screen);
+            Assert.DoesNotContain("CompetitionSummary(Clone)/Name: Quick Lap", screen);
+            Assert.Contains("Reward: Coin 1500", game.Do("click CompetitionFinishSummary(Clone)"));
+            game.Do("click GetRewardButton", "click CompetitionFinishSummary(Clone)");
+            Assert.Equal(gold + 1500, CommonUtil.GetDataInt("GoldCount", 500));
+
+            game.Restart();
+            screen = game.Guest();
+            Assert.Contains("GoldLabel: " + (gold + 1500), screen);
+            Assert.Contains("DiamondLabel: 30", screen);
+            game.CloseDialogs();
             Assert.DoesNotContain("CompetitionFinishSummary", game.Do("click CompetitionButton"));
         }
     }
