@@ -46,6 +46,7 @@ public class WeaponSelectController : MonoBehaviour {
 	}
 
 	public WeaponData SelectedWeapon(){
+		weapons[GameData.weaponShowIndex].UpdateValue();
 		return weapons[GameData.weaponShowIndex];
 	}
 

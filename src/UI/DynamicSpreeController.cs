@@ -461,6 +461,7 @@ namespace UI
         		if (costInfo.type == CostType.Diamond)
         		{
         			Interface.DiamondChange(GameData.diamondCount - costInfo.value);
+        			EventController.instance.CollectDataByType(EventContentType.AddUpCostDiamond, costInfo.value);
         		}
         		this.CostSuccess();
         	});

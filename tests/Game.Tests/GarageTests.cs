@@ -270,7 +270,14 @@ public class GarageTests
         using (Play game = new Play())
         {
             Guest(game, 300, 0);
-            game.Do("click WeaponButton", "click Weapon1", "key Escape");
+            // Raced before the Weapon page is opened, the permanent Boots are not spent and stay chosen.
+            ToProps(game);
+            game.Do("click StartButton", "wait 7");
+            Assert.Equal(0, CommonUtil.GetDataInt("Weapon0Count", -1));
+            Assert.Equal(0, CommonUtil.GetDataInt("WeaponShowIndex", -1));
+            game.Restart();
+            game.Guest();
+            game.Do("key Escape", "click WeaponButton", "click Weapon1", "key Escape");
             ToProps(game);
             // This draw is the Cactus: it fills the nitrogen by itself, and the owned Bat is kept.
             Random.InitState(6);

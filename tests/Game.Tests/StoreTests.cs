@@ -103,6 +103,8 @@ public class StoreTests
             Assert.Equal(90, Saved("DiamondCount"));
             Assert.Equal(90, (int)Play.Server("Login", "Login", "[\"" + UserAllInfo.allInfo.username + "\",0,0]")["result"]["a1"]);
             Assert.Equal(3, Saved("Prop1Count"));
+            // The pack's cost counts toward the "Spend 100 diamonds" event.
+            Assert.Equal(30, UI.EventController.instance.eventDatas[1].contents[2].progress);
             Assert.True(Application.isQuitting);
         }
     }
