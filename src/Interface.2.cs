@@ -1566,7 +1566,7 @@ public partial class Interface : MonoBehaviour
                                 }
                                 else
                                 {
-                                    CompetitionController.instance.hasReward = false;
+                                    callback.Success = false;
                                 }
                             }
                             if (isNeedWait)
@@ -1614,7 +1614,7 @@ public partial class Interface : MonoBehaviour
                         }
                         else
                         {
-                            CompetitionController.instance.hasReward = false;
+                            callback.Success = false;
                         }
                     }
                     if (isNeedWait)

@@ -110,13 +110,13 @@ public class NickNameOKButton : MonoBehaviour
             {
                 switch (code)
                 {
-                    // -1 means a timeout and 10005 a taken name; any other code is treated as
-                    // success.
-                    case -1: DialogRootController.instance.ShowDialog(DialogType.Timeout);
+                    // 10000 means success and 10005 a taken name; a timeout (-1) or any other
+                    // code is a failure.
+                    case -1: default: DialogRootController.instance.ShowDialog(DialogType.Timeout);
                         break;
                     case 10005: labError.text = "Nickname is exists.";
                         break;
-                    default:
+                    case 10000:
                         // Only renames are charged. The check runs before the nickname is set, so
                         // a first name stays free.
                         if (!string.IsNullOrEmpty(UserAllInfo.allInfo.nickname))

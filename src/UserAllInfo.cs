@@ -393,14 +393,11 @@ public class A28 : IToPatch<MissionDatas>, ISCDic
     public int a30;
     public MissionState a31;
 
-    /// <summary>
-    /// SCDic never sets a31, so it keeps its default until assigned elsewhere, and ToPatch compares
-    /// the live state against that.
-    /// </summary>
     public void SCDic(JObject json)
     {
         a29 = (int)SCHelper.Replace(json["missionLevel"]);
         a30 = (int)SCHelper.Replace(json["exeCount"]);
+        a31 = (MissionState)(int)SCHelper.Replace(json["state"]);
     }
 
     /// <summary>
