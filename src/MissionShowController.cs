@@ -323,8 +323,8 @@ public class MissionShowController : MonoBehaviour
 			CommonUtil.SetDataInt("DailyMission" + missionIndex + "State",(int)missionInfo.state,true);
 		}
 		
-		// Add_Up missions report as DAILY and the rest as ACHIEVEMENT.
-		UI.EventController.instance.CollectDataByType((missionData.type == MissionType.Add_Up) ? UI.EventContentType.DAILY : UI.EventContentType.ACHIEVEMENT, 1);
+		// Daily missions report as DAILY and the lifetime (Add_Up) ones as ACHIEVEMENT.
+		UI.EventController.instance.CollectDataByType((missionData.type == MissionType.Daily) ? UI.EventContentType.DAILY : UI.EventContentType.ACHIEVEMENT, 1);
 		
 		SoundManager.instance.PlayBuySuccess();
 	}

@@ -55,6 +55,8 @@ public class MissionTests
             Assert.Contains("Mission1Get/Label: Get", screen);
             screen = game.Do("click Mission1Get", "wait 1");
             Assert.Contains("DiamondLabel: 5", screen);
+            // A lifetime mission counts toward the event's achievement goal.
+            Assert.Equal(1, UI.EventController.instance.eventDatas[1].contents[4].progress);
             Assert.Contains("Mission1/Reward: x10", screen);
             Assert.Contains("Mission1Progress/Count: 1/5", screen);
             Assert.DoesNotContain("Mission1Get", screen);
