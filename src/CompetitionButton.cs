@@ -76,7 +76,7 @@ public class CompetitionButton : MonoBehaviour
                         }
                         else
                         {
-                            OnClick();
+                            EnterCompSummary(afterEnter);
                         }
                     }
                     else
@@ -99,6 +99,7 @@ public class CompetitionButton : MonoBehaviour
                                     Interface.GetCompetitionInfo(true, delegate(bool getCompInfo) {
                                         if (getCompInfo)
                                         {
+                                            CompetitionController.instance.tempComp = CompetitionController.instance.newComp;
                                             if (CompetitionController.instance.GetCompCount() > 0)
                                             {
                                                 MenuRootController.instance.ShowMenu(MenuType.COMPETITIONSUMMARY);
@@ -113,7 +114,6 @@ public class CompetitionButton : MonoBehaviour
                                         {
                                             DialogRootController.instance.ShowDialog(DialogType.Timeout);
                                         }
-                                        CompetitionController.instance.tempComp = CompetitionController.instance.newComp;
                                     });
                                 }
                                 else if (CompetitionController.instance.GetCompCount() > 0)

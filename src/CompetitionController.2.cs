@@ -125,7 +125,11 @@ public class CompetitionController : MonoBehaviour
     /// <returns>找不到时返回null</returns>
     public CompetitionDatas GetCompetitionById(int actId)
     {
-        // Returns the first match in array order, or null if no actId matches.
+        // Returns the first match in array order, or null if no actId matches or no list is loaded.
+        if (competitions == null)
+        {
+            return null;
+        }
         foreach (var data in competitions)
         {
             if (data.actId == actId)

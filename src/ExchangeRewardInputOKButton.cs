@@ -31,11 +31,10 @@ public class ExchangeRewardInputOKButton : MonoBehaviour
 
     void OnClick()
     {
-        // The landline patterns test the field value, but the mobile pattern (1 followed by ten
-        // digits) tests the label text instead.
+        // The value must match a landline pattern or the mobile one (1 followed by ten digits).
         if(inpTelNum.value.Equals(string.Empty)
             || (!Regex.IsMatch(inpTelNum.value,"^\\(0\\d{2}\\)[- ]?\\d{8}$|^0\\d{2}[- ]?\\d{8}$|^\\(0\\d{3}\\)[- ]?\\d{7}$|^0\\d{3}[- ]?\\d{7}$")
-            && !Regex.IsMatch(inpTelNum.label.text,"^1\\d{10}$")))
+            && !Regex.IsMatch(inpTelNum.value,"^1\\d{10}$")))
         {
             labTipInfo.text = "[FF0000]Error tel number[-]";
             return;

@@ -118,6 +118,23 @@ public class CompetitionTests
     }
 
     [Fact]
+    public void ANameKnownOnlyToTheServerIsFetchedAndTheEntryGoesOnToWhatFollows()
+    {
+        using (Play game = new Play())
+        {
+            game.Guest();
+            game.CloseDialogs();
+            // Named on another device; a popup ad's competition then asks for the hall and what follows it.
+            Play.Server("User", "ChangeNickname", "[\"Rider\",0]");
+            bool entered = false;
+            CompetitionButton.instance.EnterCompSummary(ok => entered = ok);
+            Assert.Contains("menu: COMPETITIONSUMMARY", game.Do("wait 2"));
+            Assert.Equal("Rider", UserAllInfo.allInfo.nickname);
+            Assert.True(entered);
+        }
+    }
+
+    [Fact]
     public void AnEndedCompetitionIsNotRacedAndItsRewardIsClaimedOnceAfterANewLogin()
     {
         using (Play game = new Play())
