@@ -162,7 +162,7 @@ public class LevelLoad : MonoBehaviour
         {
             TalkingDataAnalytics.ItemUse("购买摩托:" + GameData.selectedMotor.motorName);
         }
-        GameData.selectedMotor.CurrentTireValue = GameData.selectedMotor.motorUnits[3].unitGradeInfos[0].unitValue;
+        GameData.selectedMotor.CurrentTireValue = GameData.selectedMotor.motorUnits[3].unitGradeInfos[GameData.selectedMotor.motorUnits[3].unitGrade].unitValue;
     }
 
     private void InitWeaponInfo()

@@ -5,6 +5,9 @@ public class Magnet : MonoBehaviour
     public GameObject render;
     public FollowTrans effect;
 
+    // The pickup taken last, whose switch-off is the one pending.
+    static Magnet current;
+
     void OnTriggerEnter(Collider other)
     {
         if (render.activeSelf && other.transform.root.tag == "Player")
@@ -14,10 +17,11 @@ public class Magnet : MonoBehaviour
 
             // A second pickup while active cancels the pending switch-off, so the ten-second
             // window restarts.
-            if (IsInvoking("DisableMagnet"))
+            if (current != null && current.IsInvoking("DisableMagnet"))
             {
-                CancelInvoke("DisableMagnet");
+                current.CancelInvoke("DisableMagnet");
             }
+            current = this;
 
             // The magnet effect lasts 10 seconds and the pickup reappears after 15.
             Invoke("DisableMagnet", 10);

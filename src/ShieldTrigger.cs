@@ -41,7 +41,10 @@ public class ShieldTrigger : MonoBehaviour {
     {
         if (open)
         {
+            // A shield opened again stops the old blink and replaces the old effect.
+            StopAllCoroutines();
             blinking = false;
+            Destroy(EffectIns);
             EffectIns = Instantiate(EffectPrefab, transform.position, transform.rotation) as GameObject;
             EffectIns.transform.parent = transform;
 

@@ -33,6 +33,7 @@ public class WeaponTrigger : MonoBehaviour {
 
     void OnDisable()
     {
+        CancelInvoke("EnableCollider");
         collider.enabled = false;
     }
 }

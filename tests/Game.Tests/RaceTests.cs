@@ -37,8 +37,10 @@ public class RaceTests
     {
         using (Play game = new Play())
         {
-            ServerSave(game, "{\"a7\":{\"7\":{\"a8\":1}}}");
+            // A nitro bottle, and the first bike's tyres upgraded twice.
+            ServerSave(game, "{\"a7\":{\"7\":{\"a8\":1}},\"a13\":{\"0\":{\"a18\":{\"3\":{\"a19\":2}}}}}");
             string screen = game.Do("key Escape", "click NormalModeButton", "click Level1_1", "click StartButton", "click StartButton", "click StartButton", "wait 2");
+            Assert.Equal(GameData.selectedMotor.motorUnits[3].unitGradeInfos[2].unitValue, GameData.selectedMotor.CurrentTireValue);
             Assert.Contains("menu: COUNT_DOWN", screen);
             Assert.Contains("CountDown3/Label: 3", screen);
             // A finish contact in the countdown changes nothing.
@@ -165,6 +167,37 @@ public class RaceTests
 
             // Last, with no damage bonus: no coins.
             Assert.Contains("coinCountLabel: 0", Over(game));
+        }
+    }
+
+    [Fact]
+    public void AMagnetOrShieldTakenAgainWhileTheFirstRunsLastsItsOwnTime()
+    {
+        using (Play game = new Play())
+        {
+            // A shield.
+            ServerSave(game, "{\"a7\":{\"3\":{\"a8\":1}}}");
+            Race(game, "Level1_1");
+            // A new shield while the hit one blinks is not closed by the old blink.
+            ShieldTrigger shield = GameStaticData.inputPlayer.shieldTrigger;
+            game.Do("touch Missile1 PlayerBike", "wait 1");
+            shield.Open(true);
+            game.Do("wait 3");
+            Assert.True(shield.gameObject.activeSelf);
+
+            // A second magnet on the track, taken 5 s after the first: the ten seconds start again.
+            UnityEngine.Object.Instantiate(Driver.Find("Magnet"));
+            game.Do("touch Magnet PlayerBike", "wait 5", "touch Magnet(Clone) PlayerBike", "wait 6");
+            Assert.True(GameStaticData.magnet);
+            game.Do("wait 5");
+            Assert.False(GameStaticData.magnet);
+
+            // A weapon shown and hidden again at once keeps its hit box off.
+            GameObject foot = GameStaticData.inputPlayer.fsm.skin.weaponObjects.leftFoot;
+            foot.SetActive(true);
+            foot.SetActive(false);
+            game.Do("wait 1");
+            Assert.False(foot.GetComponent<Collider>().enabled);
         }
     }
 
