@@ -16,13 +16,15 @@ public class GuideShowController : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// One entry per guide step; more than one entry with the same type are all shown and all
-	/// pushed.
+	/// One entry per guide step; more than one entry with the same type are all shown, pushed and
+	/// closed together.
 	/// </summary>
 	public GuideContainer[] Guides;
 	public GameObject[] GuideChilds;
 	
 	private Stack<GuideContainer> GuideStack;
+	// The widgets whose depth a shown guide raised, so that a close lowers only those.
+	private List<UIWidget> boostedWidgets = new List<UIWidget>();
 	
 	public UICamera NGUICamera;
 	public string GuideLayerName;
@@ -84,7 +86,9 @@ public class GuideShowController : MonoBehaviour {
 	{
 		NGUICamera.eventReceiverMask = MenuLayer;
 		
-		if(GuideStack.Count>0)
+		// Every entry that ShowGuide pushed for the step on top is closed.
+		GuideType type = CurrentType();
+		while(GuideStack.Count>0 && GuideStack.Peek().type == type)
 		{
 			SetGuideActivity(GuideStack.Peek(),false);
 			GuideStack.Pop();
@@ -118,12 +122,11 @@ public class GuideShowController : MonoBehaviour {
 					if (guide.ShowItems[i].GetComponent<UISprite>().depth < BaseDepth)
 					{
 						guide.ShowItems[i].GetComponent<UISprite>().depth = guide.ShowItems[i].GetComponent<UISprite>().depth + BaseDepth;
+						boostedWidgets.Add(guide.ShowItems[i].GetComponent<UISprite>());
 					}
 				}
-				else
+				else if (boostedWidgets.Remove(guide.ShowItems[i].GetComponent<UISprite>()))
 				{
-					// Subtracts with no check, so closing a guide whose items were not boosted
-					// lowers their depth below the original.
 					guide.ShowItems[i].GetComponent<UISprite>().depth = guide.ShowItems[i].GetComponent<UISprite>().depth - BaseDepth;
 				}
 			}
@@ -134,9 +137,10 @@ public class GuideShowController : MonoBehaviour {
 					if (guide.ShowItems[i].GetComponent<UILabel>().depth < BaseDepth)
 					{
 						guide.ShowItems[i].GetComponent<UILabel>().depth = guide.ShowItems[i].GetComponent<UILabel>().depth + BaseDepth;
+						boostedWidgets.Add(guide.ShowItems[i].GetComponent<UILabel>());
 					}
 				}
-				else
+				else if (boostedWidgets.Remove(guide.ShowItems[i].GetComponent<UILabel>()))
 				{
 					guide.ShowItems[i].GetComponent<UILabel>().depth = guide.ShowItems[i].GetComponent<UILabel>().depth - BaseDepth;
 				}

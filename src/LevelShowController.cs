@@ -19,7 +19,7 @@ public class LevelShowController : MonoBehaviour {
 	public int niceFontsize4TopName = 18;
 	public int niceFontsize4type = 13;
 	
-	private LevelType levelType = LevelType.CompetitionFence;
+	private LevelType levelType = (LevelType)(-1);
 	/// <summary>
 	/// Set to -1 so the first lock check always writes the label.
 	/// </summary>
@@ -117,8 +117,8 @@ public class LevelShowController : MonoBehaviour {
 	
 	void UpdateType()
 	{
-		// The label only changes when the type changes. Because the field starts as
-		// CompetitionFence, a level of that type keeps the label as set in the scene.
+		// The label only changes when the type changes. The field starts as no type, so the
+		// first check always writes it.
 		if(levelType == levelData.levelType)
 			return;
 		

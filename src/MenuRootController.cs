@@ -200,8 +200,9 @@ public class MenuRootController : MonoBehaviour
         {
             if(Menus[i].type == type)
             {
-                // Checks the stack for the first container of this type only.
-                return this.MenuStack.Contains(this.Menus[i]);
+                // Checks the stack for the first container of this type only; before Show there is
+                // no stack.
+                return this.MenuStack != null && this.MenuStack.Contains(this.Menus[i]);
             }
         }
         return false;
