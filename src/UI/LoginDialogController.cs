@@ -54,7 +54,7 @@ namespace UI
                 errorLabel.text = "正在登陆...";
                 AccountLoginController.instance.isRequseting = true;
                 tempAccout = Account.value.Replace(" ", string.Empty);
-                tempPassword = Password.value.Length == 16 ? Password.value.Replace(" ", string.Empty) : StringEncryption.GetMd5_16(Password.value.Replace(" ", string.Empty));
+                tempPassword = Password.value == UserAllInfo.allInfo.password ? Password.value.Replace(" ", string.Empty) : StringEncryption.GetMd5_16(Password.value.Replace(" ", string.Empty));
                 Interface.LoginAccount(tempAccout, tempPassword, (int code) =>
                 {
                     switch (code)

@@ -59,7 +59,7 @@ public class AccountTests
             Register(game, "rider@mail.com", "secret1");
             game.Do("click RegistSuccessOKButton", "wait 2", "key Escape");
             Logout(game);
-            game.Do("click ForgetPasswordButton", "type ForgetAccount rider@mail.com", "type ForgetPassword newpass1", "type ForgetPasswordConfirm newpass1");
+            game.Do("click ForgetPasswordButton", "type ForgetAccount rider@mail.com", "type ForgetPassword newpassword12345", "type ForgetPasswordConfirm newpassword12345");
             Assert.Contains("ForgetTips: 验证码无效，请重新获取！", game.Do("type Code 123456", "click ResetPasswordButton"));
             string screen = game.Do("click GetCodeButton");
             Assert.Contains("ForgetTips: 验证码已发送至您的注册邮箱，有效期60秒！", screen);
@@ -73,7 +73,11 @@ public class AccountTests
             Assert.Contains("ForgetTips: 验证码错误，请重新输入！", screen);
             Assert.Contains("GetCodeButtonLabel: 获取", game.Do("wait 60"));
             Assert.Contains("menu: MAIN", game.Do("type Code " + code, "click ResetPasswordButton", "wait 2"));
-            Assert.Equal(StringEncryption.GetMd5_16("newpass1"), CommonUtil.GetDataString("UserAllDataPassword", ""));
+            Assert.Equal(StringEncryption.GetMd5_16("newpassword12345"), CommonUtil.GetDataString("UserAllDataPassword", ""));
+            // A typed password of sixteen characters is hashed like any other.
+            game.Do("key Escape");
+            Logout(game);
+            Assert.Contains("menu: MAIN", game.Do("type Password newpassword12345", "click OnlyLoginButton", "wait 2"));
         }
     }
 
