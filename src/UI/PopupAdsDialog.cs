@@ -43,6 +43,8 @@ namespace UI
             // Listens for image loads while enabled so a popup still downloading can appear when
             // it finishes.
             PopupAdsController.OnImageLoaded += ShowLoaded;
+            // Each opening shows the next unread popup, or the spinner.
+            InitShow();
         }
 
         void OnDisable()
