@@ -149,8 +149,8 @@ namespace UI
 
         void OnDisable()
         {
-            // Pending delayed calls are cancelled so a screen hidden mid-match does not fill seats
-            // or start the race later.
+            // Pending delayed calls are cancelled so a screen hidden mid-match does not fill seats,
+            // free the change-room button or start the race later.
             if (IsInvoking("InvokeAiShowInfo"))
             {
                 CancelInvoke("InvokeAiShowInfo");
@@ -162,6 +162,10 @@ namespace UI
             if (IsInvoking("StartMuityplay"))
             {
                 CancelInvoke("StartMuityplay");
+            }
+            if (IsInvoking("SetChangeRoomEnable"))
+            {
+                CancelInvoke("SetChangeRoomEnable");
             }
         }
 
