@@ -26,6 +26,8 @@ namespace UI
         {
             if (EventController.instance.GetEventCount() <= 0)
             {
+                goNumber.SetActive(false);
+                goNeedReceiveTag.SetActive(false);
                 return;
             }
 
