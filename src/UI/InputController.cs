@@ -81,16 +81,27 @@ namespace UI
         public void CurrentMenuInput(bool isEnable)
         {
             GameObject[] currentMenuItems = MenuRootController.instance.CurrentMenuItems();
+            GameObject selectedObject = null;
             for (int i = 0; i < currentMenuItems.Length; i++)
             {
                 if (isEnable)
                 {
                     EnableButtonInput(currentMenuItems[i]);
+                    // Each item resets the focus, so the remembered button found in one item is
+                    // focused again once all are enabled.
+                    if (uiSelectedKey != null && UICamera.selectedObject == uiSelectedKey.gameObject)
+                    {
+                        selectedObject = UICamera.selectedObject;
+                    }
                 }
                 else
                 {
                     DisableButtonInput(currentMenuItems[i]);
                 }
+            }
+            if (selectedObject != null)
+            {
+                UICamera.selectedObject = selectedObject;
             }
         }
 
