@@ -21,7 +21,7 @@ namespace UI
 
         void OnEnable()
         {
-            TipsLabel.text = en_bindingTip;
+            TipsLabel.text = en_bindTip;
         }
 
         // 绑定账号
