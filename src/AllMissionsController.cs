@@ -53,7 +53,7 @@ public class AllMissionsController : MonoBehaviour {
 	public int DoneCount()
 	{
 		int doneCount = 0;
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < GameData.missionCount; i++) {
 			if( GameData.missionDatas[i].state == MissionState.Done )
 			{
 				doneCount ++;
@@ -61,7 +61,7 @@ public class AllMissionsController : MonoBehaviour {
 			}
 		}
 		
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < GameData.dailyMissionCount; i++) {
 			if( GameData.dailyMissionDatas[i].missionData.state == MissionState.Done )
 			{
 				doneCount ++;

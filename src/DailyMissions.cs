@@ -22,7 +22,7 @@ public class DailyMissions : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < GameData.dailyMissionCount; i++) {
 			dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missionLevel=GameData.dailyMissionDatas[i].missionData.missionLevel;
 			dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].exeCount=GameData.dailyMissionDatas[i].missionData.exeCount;
 			dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missinInfo[dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missionLevel].state=GameData.dailyMissionDatas[i].missionData.state;
@@ -36,7 +36,7 @@ public class DailyMissions : MonoBehaviour {
 	public void UpdateExeCount()
 	{
 		Update();
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < GameData.dailyMissionCount; i++) {
 			tempExeCount=GameData.dailyMissionDatas[i].missionData.exeCount;
 			
 			switch( dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missinInfo[GameData.dailyMissionDatas[i].missionData.missionLevel].type )

@@ -72,19 +72,19 @@ public class EndCompInfo : MonoBehaviour
         MissionDataCollector.CollectCoinGet(GameData.selectedLevel.GetCoinCount);
 		
         // Each rollor, + 7
-        GetCoinCount += GameData.selectedLevel.RollerCount * 7;
+        GetCoinCount += GameData.selectedLevel.RollerCount * GameData.levelDefaultCoinRoller;
         MissionDataCollector.CollectRoller(GameData.selectedLevel.RollerCount);
 
         // Each spiral, + 8
-        GetCoinCount += GameData.selectedLevel.SpiralCount * 8;
+        GetCoinCount += GameData.selectedLevel.SpiralCount * GameData.levelDefaultCoinSpiral;
         MissionDataCollector.CollectSpiral(GameData.selectedLevel.SpiralCount);
 
         // Each knocked, + 5
-        GetCoinCount += GameData.selectedLevel.KnockedCount * 5;
+        GetCoinCount += GameData.selectedLevel.KnockedCount * GameData.levelDefaultCoinKnocked;
         MissionDataCollector.CollectKnocked(GameData.selectedLevel.KnockedCount);
 
         // Except damaged, + 25 
-        GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? 25 : 0;
+        GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? GameData.levelDefaultCoinNoDamage : 0;
 
         if (GameData.selectedProp.isCoin)
         {
@@ -98,13 +98,13 @@ public class EndCompInfo : MonoBehaviour
     {
         switch(GameData.selectedLevel.OverRank) {
                     case 1:
-                    GetCoinCount += 100;
+                    GetCoinCount += GameData.levelDefaultCoinRankFirst;
                         break;
                     case 2:
-                    GetCoinCount += 80;
+                    GetCoinCount += GameData.levelDefaultCoinRankSecond;
                         break;
                     case 3:
-                    GetCoinCount += 60;
+                    GetCoinCount += GameData.levelDefaultCoinRankThird;
                         break;
         }
 

@@ -43,18 +43,18 @@ public class GuideExeMessage : MonoBehaviour {
 					Reward.SetActive(true);
 				}
 				
-				DiamondLabel.text = 20.ToString();
-				GoldLabel.text = 500.ToString();
+				DiamondLabel.text = GameData.guideDiamondCount.ToString();
+				GoldLabel.text = GameData.guideGoldCount.ToString();
 				
 				// Reloads the balances from storage before adding 500 gold and 20 gems, so the
 				// amounts written back, kept in allInfo and posted are the stored values plus the reward.
 				GameData.goldCount = CommonUtil.GetDataInt("GoldCount",0);
 				GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount",0);
 				
-				GameData.goldCount += 500;
-				TalkingDataAnalytics.CurrencyReward(500,true,"S:"+GameData.selectedLevel.seasonIndex + ",L:"+  GameData.selectedLevel.levelIndex + ",T:"+ GameData.selectedLevel.levelType.ToString()+",N:"+GameData.selectedLevel.levelName);
-				GameData.diamondCount += 20;
-				TalkingDataAnalytics.CurrencyReward(20,false,"S:"+GameData.selectedLevel.seasonIndex + ",L:"+  GameData.selectedLevel.levelIndex + ",T:"+ GameData.selectedLevel.levelType.ToString()+",N:"+GameData.selectedLevel.levelName);
+				GameData.goldCount += GameData.guideGoldCount;
+				TalkingDataAnalytics.CurrencyReward(GameData.guideGoldCount,true,"S:"+GameData.selectedLevel.seasonIndex + ",L:"+  GameData.selectedLevel.levelIndex + ",T:"+ GameData.selectedLevel.levelType.ToString()+",N:"+GameData.selectedLevel.levelName);
+				GameData.diamondCount += GameData.guideDiamondCount;
+				TalkingDataAnalytics.CurrencyReward(GameData.guideDiamondCount,false,"S:"+GameData.selectedLevel.seasonIndex + ",L:"+  GameData.selectedLevel.levelIndex + ",T:"+ GameData.selectedLevel.levelType.ToString()+",N:"+GameData.selectedLevel.levelName);
 				CommonUtil.SetDataInt("GoldCount",GameData.goldCount,true);
 				CommonUtil.SetDataInt("DiamondCount",GameData.diamondCount,true);
 				UserAllInfo.allInfo.gold = GameData.goldCount;

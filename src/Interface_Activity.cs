@@ -519,7 +519,7 @@ public partial class Interface : MonoBehaviour
     /// <param name="isNeedWait"> 界面是否需要等待。 </param>
     public static void CompetitionEnd(bool isNeedWait, int gold, int diamond, int motorindex, int weaponindex, Action<bool> ondone = null)
     {
-        for (int i = 1; i < 8; i++)
+        for (int i = 1; i < GameData.propCount; i++)
         {
             UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount;
         }

@@ -518,7 +518,7 @@ public partial class Interface : MonoBehaviour
     /// <param name="diamondCount"> 剩余的钻石数。 </param>
     public static void AllMotorUnitsLevelUpUseDiamond(int motorindex, int diamondCount, Action<bool> ondone = null)
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameData.motorUnitCount; i++)
         {
             MotorUnit dataCurrent = GameData.motorDatas[motorindex].motorUnits[i];
             UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[i].unitGrade = dataCurrent.unitGrade = 5;
@@ -761,7 +761,7 @@ public partial class Interface : MonoBehaviour
     /// <param name="ondone"> 该参数表示在回掉的时做的操作。 </param>
     public static void CheckpointEnd(int seasonindex, int checkpointindex, int gold, int diamond, int playerrank, float recordtime, int motorindex, int weaponindex, bool task1, bool task2, Action<bool> ondone = null)
     {
-        for (int i = 1; i < 8; i++)
+        for (int i = 1; i < GameData.propCount; i++)
         {
             UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount < 0 ? 0 : GameData.propDatas[i].propCount;
         }
@@ -785,10 +785,10 @@ public partial class Interface : MonoBehaviour
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "Task" + 1, task2);
 
         GameData.allStarCount = 0;
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < GameData.seasonCount; i++)
         {
             GameData.seasonDatas[i].starCount = 0;
-            for (int j = 0; j < 6; j++)
+            for (int j = 0; j < GameData.levelCount; j++)
             {
                 GameData.seasonDatas[i].levelDatas[j].starCount = 0;
                 GameData.seasonDatas[i].levelDatas[j].starCount = UserAllInfo.allInfo.seasonDatas[i].levelDatas[j].playerRank <= 3 && UserAllInfo.allInfo.seasonDatas[i].levelDatas[j].playerRank >= 1 ? 4 - UserAllInfo.allInfo.seasonDatas[i].levelDatas[j].playerRank : 0;

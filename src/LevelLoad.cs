@@ -117,7 +117,7 @@ public class LevelLoad : MonoBehaviour
         GameData.selectedLevel.CurrentRank = GameData.selectedLevel.GetPlayerCount();
         GameData.selectedLevel.CurrentTime = 0.0f;
         GameData.selectedLevel.CurrentNitrogenCount = 0;
-        GameData.selectedLevel.CurrentCountDownTime = 25;
+        GameData.selectedLevel.CurrentCountDownTime = GameData.baseKnockoutTime;
         GameData.selectedLevel.OverRank = GameData.selectedLevel.GetPlayerCount();
         GameData.selectedLevel.OverTime = 0;
 
@@ -203,6 +203,6 @@ public class LevelLoad : MonoBehaviour
             default:
                 break;
         }
-        GameData.selectedProp.nitrogenValue += 20f;
+        GameData.selectedProp.nitrogenValue += GameData.baseNitrogenValue;
     }
 }

@@ -45,12 +45,12 @@ public class MissionData : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only missions whose type casts to 0 sync from GameData; others leave their fields as set in
+	/// Only Add_Up (lifetime) missions sync from GameData; others leave their fields as set in
 	/// the scene.
 	/// </summary>
 	void Update()
 	{
-		if( (int)type == 0 )
+		if( type == MissionType.Add_Up )
 		{
 			missionLevel=GameData.missionDatas[missionIndex].missionLevel;
 			exeCount=GameData.missionDatas[missionIndex].exeCount;
@@ -65,7 +65,7 @@ public class MissionData : MonoBehaviour
 	public void UpdateExeCount()
 	{
 		Update();
-		if( (int)type == 0 )
+		if( type == MissionType.Add_Up )
 		{
 			switch( missinInfo[missionLevel].type )
 			{

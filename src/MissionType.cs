@@ -1,5 +1,5 @@
 /// <summary>
-/// MissionData tests (int)type == 0 for the lifetime missions.
+/// Add_Up are the lifetime missions, the only ones MissionData syncs from GameData.
 /// </summary>
 public enum MissionType
 {

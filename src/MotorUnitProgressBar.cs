@@ -22,22 +22,22 @@ public class MotorUnitProgressBar : MonoBehaviour
             if (type == MotorUnitType.Tire)
                 currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue - 30) / 20), 0.13f);
             else if (type == MotorUnitType.Power)
-                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue) / 190), 0.13f);
+                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue) / GameData.motorEngineMaxValue), 0.13f);
             else if (type == MotorUnitType.Nitrogen)
-                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue) / 30), 0.13f);
+                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue) / GameData.motorNitrogenMaxValue), 0.13f);
             else
-                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue) / 1000), 0.13f);
+                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue) / GameData.motorUnitMaxValue), 0.13f);
         }
         else if (motorUnit.unitGrade >= motorUnit.unitGradeInfos.Length && currentBar.value != motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)
         {
             if (type == MotorUnitType.Tire)
                 currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue - 30) / 20), 0.13f);
             else if (type == MotorUnitType.Power)
-                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue) / 190), 0.13f);
+                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue) / GameData.motorEngineMaxValue), 0.13f);
             else if (type == MotorUnitType.Nitrogen)
-                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue) / 30), 0.13f);
+                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue) / GameData.motorNitrogenMaxValue), 0.13f);
             else
-                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue) / 1000), 0.13f);
+                currentBar.value = Mathf.Lerp(currentBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue) / GameData.motorUnitMaxValue), 0.13f);
         }
         if (MenuRootController.instance.currentType() == MenuType.MOTOR_UPDATE && motorUnit.unitGrade < motorUnit.unitGradeInfos.Length - 1)//use to updateBar.
         {
@@ -50,11 +50,11 @@ public class MotorUnitProgressBar : MonoBehaviour
                 if (type == MotorUnitType.Tire)
                     updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue - 30) / 20), 0.13f);
                 else if (type == MotorUnitType.Power)
-                    updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue) / 190), 0.13f);
+                    updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue) / GameData.motorEngineMaxValue), 0.13f);
                 else if (type == MotorUnitType.Nitrogen)
-                    updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue) / 30), 0.13f);
+                    updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue) / GameData.motorNitrogenMaxValue), 0.13f);
                 else
-                    updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue) / 1000), 0.13f);
+                    updateBar.value = Mathf.Lerp(updateBar.value, ((motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue) / GameData.motorUnitMaxValue), 0.13f);
             }
         }
         else

@@ -98,11 +98,11 @@ public class TalkingDataAnalytics : MonoBehaviour {
 
     public static void ItemPurchase(string itemName ,int count ,CostInfo costInfo = null)
     {
-        // Converts the price to gold before reporting: null reports 0; type 0 and types not listed
+        // Converts the price to gold before reporting: null reports 0; Gold and types not listed
         // below pass the value through; Diamond multiplies by DiamondToGold; Yuan multiplies by
         // YuanToDiamond and then DiamondToGold. With ratios of 10 and 100, for example, 6 yuan
         // reports as 6000.
-        TDGAItem.OnPurchase(itemName, count, costInfo == null ? 0 : costInfo.type == 0 ? costInfo.value : costInfo.type == CostType.Diamond ? costInfo.value * CostInfo.DiamondToGold : costInfo.type == CostType.Yuan ? costInfo.value * CostInfo.YuanToDiamond * CostInfo.DiamondToGold: costInfo.value);
+        TDGAItem.OnPurchase(itemName, count, costInfo == null ? 0 : costInfo.type == CostType.Gold ? costInfo.value : costInfo.type == CostType.Diamond ? costInfo.value * CostInfo.DiamondToGold : costInfo.type == CostType.Yuan ? costInfo.value * CostInfo.YuanToDiamond * CostInfo.DiamondToGold: costInfo.value);
     }
 
     public static void ItemPurchase(string itemName, int count, int costCount)

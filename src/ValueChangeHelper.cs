@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ValueChangeHelper : MonoBehaviour
 {
-    public MyClass[] s = new MyClass[4];
+    public MyClass[] s = new MyClass[GameData.motorUnitCount];
 
     /// <summary>
     /// Run from the component's context menu in the editor to fill upgrade values on the MotorData
@@ -14,7 +14,7 @@ public class ValueChangeHelper : MonoBehaviour
         MotorData m = gameObject.GetComponent<MotorData>();
         Debug.Log(m.motorGrade);
         // Assumes at least four motor units and four entries in s, matched by position.
-        for (int i = 0 ; i < 4 ; i++)
+        for (int i = 0 ; i < GameData.motorUnitCount ; i++)
         {
             MotorUnit u = m.motorUnits[i];
 
