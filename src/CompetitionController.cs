@@ -548,9 +548,7 @@ public class MultiRewardInfo
             {
                 // Each tier is turned back into text and parsed again, so its value must be a JSON
                 // object or JObject.Parse throws.
-                string info = json[i.ToString()].ToString();
-                JObject j = JObject.Parse(info);
-                rewards[i].SetReward(j);
+                rewards[i].SetReward(JObject.Parse(json[i.ToString()].ToString()));
             }
         }
     }

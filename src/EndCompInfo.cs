@@ -39,8 +39,8 @@ public class EndCompInfo : MonoBehaviour
         Interface.PostCompetitionInfo(true, GameData.selectedComp.actId, GameData.selectedLevel.OverTime, GameData.selectedMotor.motorIndex, (GameData.selectedLevel.playerRank == 1) ? 1 : 0, delegate(bool ondone1) { 
             if (ondone1)
             {
-                GameData.goldCount = (int)CommonUtil.GetDataInt("GoldCount", 500);
-                GameData.diamondCount = (int)CommonUtil.GetDataInt("DiamondCount", 20);
+                GameData.goldCount = CommonUtil.GetDataInt("GoldCount", 500);
+                GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount", 20);
                 Interface.CompetitionEnd(true, GameData.goldCount + GetCoinCount, GameData.diamondCount, GameData.selectedMotor.motorIndex, GameData.selectedWeapon.weaponIndex, delegate(bool ondone2) {
                     if (!ondone2)
                     {
@@ -208,7 +208,7 @@ public class EndCompInfo : MonoBehaviour
     public void ShowCountLabel()
     {
         iTween.ValueTo(gameObject, iTween.Hash("from", (float)0, "to", GameData.selectedLevel.OverTime, "onupdate", "UpdateTime", "ignoretimescale", true));
-        iTween.ValueTo(gameObject, iTween.Hash("from", (int)0, "to", GetCoinCount, "onupdate", "UpdateCoinCount", "delay", 0.3f, "ignoretimescale", true));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", GetCoinCount, "onupdate", "UpdateCoinCount", "delay", 0.3f, "ignoretimescale", true));
 
         goReceiveDouble.SetActive(true);
     }
@@ -250,7 +250,7 @@ public class EndCompInfo : MonoBehaviour
 
         // Add to gold
         TalkingDataAnalytics.CurrencyReward(GetCoinCount, true, "Ad Reward");
-        GameData.goldCount = (int)CommonUtil.GetDataInt("GoldCount", 500);
+        GameData.goldCount = CommonUtil.GetDataInt("GoldCount", 500);
         GameData.goldCount += GetCoinCount;
         Interface.GoldChange(GameData.goldCount, null);
         

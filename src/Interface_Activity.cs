@@ -341,7 +341,7 @@ public partial class Interface : MonoBehaviour
                                 {
                                     CompetitionController.instance.hasMyRanking = true;
                                     data.playerRanking = int.Parse(objdata["result"][0].ToString());
-                                    data.recordTime = Convert.ToSingle(JsonConvert.DeserializeObject<float>(objdata["result"][1].ToString()));
+                                    data.recordTime = JsonConvert.DeserializeObject<float>(objdata["result"][1].ToString());
                                     data.isFirst = int.Parse(objdata["result"][2].ToString());
                                 }
                                 else
@@ -392,7 +392,7 @@ public partial class Interface : MonoBehaviour
                         {
                             CompetitionController.instance.hasMyRanking = true;
                             data.playerRanking = int.Parse(objdata["result"][0].ToString());
-                            data.recordTime = Convert.ToSingle(JsonConvert.DeserializeObject<float>(objdata["result"][1].ToString()));
+                            data.recordTime = JsonConvert.DeserializeObject<float>(objdata["result"][1].ToString());
                             data.isFirst = int.Parse(objdata["result"][2].ToString());
                         }
                         else

@@ -19,8 +19,7 @@ public partial class Interface : MonoBehaviour
     /// <param name="propcount"> 最新的数量 </param>
     public static void PropCountChange(int index, int propcount, Action<bool> ondone = null)
     {
-        PropSaveData dataCurrent = GameData.propDatas[index];
-        UserAllInfo.allInfo.propDatas[index].propCount = dataCurrent.propCount = propcount;
+        UserAllInfo.allInfo.propDatas[index].propCount = GameData.propDatas[index].propCount = propcount;
         CommonUtil.SetDataInt("Prop" + index + "Count", propcount, true);
         if (ondone != null)
         {
@@ -60,10 +59,8 @@ public partial class Interface : MonoBehaviour
     /// <param name="propcount"> 最新的剩余数量。 </param>
     public static void PropFree(int index, bool b, int propcount, Action<bool> ondone = null)
     {
-        PropSaveData dataCurrent = GameData.propDatas[index];
-        UserAllInfo.allInfo.propDatas[index].propCount = dataCurrent.propCount = propcount;
-        dataCurrent = GameData.propDatas[index];
-        UserAllInfo.allInfo.propDatas[index].isFree = dataCurrent.isFree = b;
+        UserAllInfo.allInfo.propDatas[index].propCount = GameData.propDatas[index].propCount = propcount;
+        UserAllInfo.allInfo.propDatas[index].isFree = GameData.propDatas[index].isFree = b;
         CommonUtil.SetDataInt("Prop" + index + "Count", propcount, true);
         CommonUtil.SetDataBool("Prop" + index + "Free", b);
         if (ondone != null)
@@ -106,8 +103,7 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.gold = gold;
         GameData.goldCount = gold;
-        PropSaveData dataCurrent = GameData.propDatas[propindex];
-        UserAllInfo.allInfo.propDatas[propindex].propCount = dataCurrent.propCount = propcount;
+        UserAllInfo.allInfo.propDatas[propindex].propCount = GameData.propDatas[propindex].propCount = propcount;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("Prop" + propindex + "Count", propcount, true);
         if (ondone != null)
@@ -150,8 +146,7 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
-        PropSaveData dataCurrent = GameData.propDatas[propindex];
-        UserAllInfo.allInfo.propDatas[propindex].propCount = dataCurrent.propCount = propcount;
+        UserAllInfo.allInfo.propDatas[propindex].propCount = GameData.propDatas[propindex].propCount = propcount;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataInt("Prop" + propindex + "Count", propcount, true);
         if (ondone != null)
@@ -197,8 +192,7 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.gold = gold;
         GameData.goldCount = gold;
-        WeaponSaveData dataCurrent = GameData.weaponDatas[weaponindex];
-        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = dataCurrent.weaponCount = weaponcount;
+        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = GameData.weaponDatas[weaponindex].weaponCount = weaponcount;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("Weapon" + weaponindex + "Count", weaponcount, true);
         if (ondone != null)
@@ -241,8 +235,7 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
-        WeaponSaveData dataCurrent = GameData.weaponDatas[weaponindex];
-        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = dataCurrent.weaponCount = weaponcount;
+        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = GameData.weaponDatas[weaponindex].weaponCount = weaponcount;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataInt("Weapon" + weaponindex + "Count", weaponcount, true);
         if (ondone != null)
@@ -282,8 +275,7 @@ public partial class Interface : MonoBehaviour
     /// <param name="weaponcount"> 最新的数量 </param>
     public static void WeaponCountChange(int index, int weaponcount, Action<bool> ondone = null)
     {
-        WeaponSaveData dataCurrent = GameData.weaponDatas[index];
-        UserAllInfo.allInfo.weaponDatas[index].weaponCount = dataCurrent.weaponCount = weaponcount;
+        UserAllInfo.allInfo.weaponDatas[index].weaponCount = GameData.weaponDatas[index].weaponCount = weaponcount;
         CommonUtil.SetDataInt("Weapon" + index + "Count", weaponcount, true);
         if (ondone != null)
         {
@@ -325,10 +317,8 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.gold = gold;
         GameData.goldCount = gold;
-        MotorSaveData dataCurrent = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isLock = dataCurrent.isLock = false;
-        dataCurrent = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isHired = dataCurrent.isHired = false;
+        UserAllInfo.allInfo.motorDatas[index].isLock = GameData.motorDatas[index].isLock = false;
+        UserAllInfo.allInfo.motorDatas[index].isHired = GameData.motorDatas[index].isHired = false;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataBool("Motor" + index + "Lock", false);
         CommonUtil.SetDataBool("Motor" + index + "Hired", false);
@@ -372,10 +362,8 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
-        MotorSaveData dataCurrent = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isLock = dataCurrent.isLock = false;
-        dataCurrent = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isHired = dataCurrent.isHired = false;
+        UserAllInfo.allInfo.motorDatas[index].isLock = GameData.motorDatas[index].isLock = false;
+        UserAllInfo.allInfo.motorDatas[index].isHired = GameData.motorDatas[index].isHired = false;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataBool("Motor" + index + "Lock", false);
         CommonUtil.SetDataBool("Motor" + index + "Hired", false);
@@ -425,10 +413,8 @@ public partial class Interface : MonoBehaviour
 
         UserAllInfo.allInfo.gold = gold;
         GameData.goldCount = gold;
-        MotorSaveData dataCurrent = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isHired = dataCurrent.isHired = hiredtimes > 0 ? true : false;
-        dataCurrent = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].hiredTimes = dataCurrent.hiredTimes = hiredtimes;
+        UserAllInfo.allInfo.motorDatas[index].isHired = GameData.motorDatas[index].isHired = hiredtimes > 0 ? true : false;
+        UserAllInfo.allInfo.motorDatas[index].hiredTimes = GameData.motorDatas[index].hiredTimes = hiredtimes;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataBool("Motor" + index + "Hired", hiredtimes > 0 ? true : false);
         CommonUtil.SetDataInt("Motor" + index + "HiredTimes", hiredtimes, true);
@@ -474,8 +460,7 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.gold = gold;
         GameData.goldCount = gold;
-        MotorUnit dataCurrent = GameData.motorDatas[motorindex].motorUnits[unitindex];
-        UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[unitindex].unitGrade = dataCurrent.unitGrade = grade;
+        UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[unitindex].unitGrade = GameData.motorDatas[motorindex].motorUnits[unitindex].unitGrade = grade;
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
         CommonUtil.SetDataInt("GoldCount", gold, true);
@@ -520,8 +505,7 @@ public partial class Interface : MonoBehaviour
     {
         for (int i = 0; i < GameData.motorUnitCount; i++)
         {
-            MotorUnit dataCurrent = GameData.motorDatas[motorindex].motorUnits[i];
-            UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[i].unitGrade = dataCurrent.unitGrade = 5;
+            UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[i].unitGrade = GameData.motorDatas[motorindex].motorUnits[i].unitGrade = 5;
             CommonUtil.SetDataInt("Motor" + motorindex + "Unit" + i, 5, true);
         }
         UserAllInfo.allInfo.diamond = diamondCount;
@@ -567,8 +551,7 @@ public partial class Interface : MonoBehaviour
     /// <param name="ondone"> 该参数表示在回掉的时做的操作。 </param>
     public static void MissionStateChange(int index, MissionState state, Action<bool> ondone = null)
     {
-        MissionSaveData dataCurrent = GameData.missionDatas[index];
-        UserAllInfo.allInfo.missionDatas[index].state = dataCurrent.state = state;
+        UserAllInfo.allInfo.missionDatas[index].state = GameData.missionDatas[index].state = state;
         CommonUtil.SetDataInt("Mission" + index + "State", (int)state, true);
         if (ondone != null)
         {
@@ -610,12 +593,9 @@ public partial class Interface : MonoBehaviour
     /// <param name="ondone"> 该参数表示在回掉的时做的操作。 </param>
     public static void MissionChange(int index, int level, int execount, MissionState state, Action<bool> ondone = null)
     {
-        MissionSaveData dataCurrent = GameData.missionDatas[index];
-        UserAllInfo.allInfo.missionDatas[index].state = dataCurrent.state = state;
-        dataCurrent = GameData.missionDatas[index];
-        UserAllInfo.allInfo.missionDatas[index].exeCount = dataCurrent.exeCount = execount;
-        dataCurrent = GameData.missionDatas[index];
-        UserAllInfo.allInfo.missionDatas[index].missionLevel = dataCurrent.missionLevel = level;
+        UserAllInfo.allInfo.missionDatas[index].state = GameData.missionDatas[index].state = state;
+        UserAllInfo.allInfo.missionDatas[index].exeCount = GameData.missionDatas[index].exeCount = execount;
+        UserAllInfo.allInfo.missionDatas[index].missionLevel = GameData.missionDatas[index].missionLevel = level;
         CommonUtil.SetDataInt("Mission" + index + "State", (int)state, true);
         CommonUtil.SetDataInt("Mission" + index + "Level", level, true);
         CommonUtil.SetDataInt("Mission" + index + "Count", execount, true);
@@ -660,12 +640,9 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
-        SeasonSaveData dataCurrent = GameData.seasonDatas[seasonindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].isLock = dataCurrent.isLock = false;
-        LevelSaveData dataCurrentDetail = GameData.seasonDatas[seasonindex].levelDatas[0];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isLock = dataCurrentDetail.isLock = false;
-        dataCurrentDetail = GameData.seasonDatas[seasonindex].levelDatas[0];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isNew = dataCurrentDetail.isNew = true;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].isLock = GameData.seasonDatas[seasonindex].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isLock = GameData.seasonDatas[seasonindex].levelDatas[0].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isNew = GameData.seasonDatas[seasonindex].levelDatas[0].isNew = true;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataBool("Season" + seasonindex + "Lock", false);
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + 0 + "Lock", false);
@@ -710,10 +687,8 @@ public partial class Interface : MonoBehaviour
     {
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
-        LevelSaveData dataCurrent = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isLock = dataCurrent.isLock = false;
-        dataCurrent = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = dataCurrent.isNew = true;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isLock = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = true;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "Lock", false);
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "New", true);
@@ -769,14 +744,10 @@ public partial class Interface : MonoBehaviour
         GameData.goldCount = gold;
         UserAllInfo.allInfo.diamond = diamond;
         GameData.diamondCount = diamond;
-        LevelSaveData dataCurrent = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].playerRank = dataCurrent.playerRank = playerrank;
-        dataCurrent = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].recordTime = dataCurrent.recordTime = recordtime;
-        LevelTask dataCurrentDetail = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0].isFinished = dataCurrentDetail.isFinished = task1;
-        dataCurrentDetail = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1].isFinished = dataCurrentDetail.isFinished = task2;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].playerRank = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].playerRank = playerrank;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].recordTime = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].recordTime = recordtime;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0].isFinished = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0].isFinished = task1;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1].isFinished = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1].isFinished = task2;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataInt("Season" + seasonindex + "Level" + checkpointindex + "Rank", playerrank, true);
@@ -801,8 +772,7 @@ public partial class Interface : MonoBehaviour
 
         if (GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew)
         {
-            dataCurrent = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-            UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = dataCurrent.isNew = false;
+            UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = false;
             CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "New", false);
         }
 

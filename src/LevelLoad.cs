@@ -135,8 +135,8 @@ public class LevelLoad : MonoBehaviour
         }
 
         GameData.selectedMotor.CurrentEngineValue = GameData.selectedMotor.motorUnits[0].unitGradeInfos[GameData.selectedMotor.motorUnits[0].unitGrade].unitValue;
-        GameData.selectedMotor.CurrentBrakeValue = (1 + (float)GameData.selectedMotor.motorUnits[1].unitGradeInfos[GameData.selectedMotor.motorUnits[1].unitGrade].unitValue / 1000) * 500;
-        GameData.selectedMotor.CurrentNitrogenValue = (1 + (float)GameData.selectedMotor.motorUnits[2].unitGradeInfos[GameData.selectedMotor.motorUnits[2].unitGrade].unitValue / 100) * GameData.selectedMotor.CurrentEngineValue;
+        GameData.selectedMotor.CurrentBrakeValue = (1 + GameData.selectedMotor.motorUnits[1].unitGradeInfos[GameData.selectedMotor.motorUnits[1].unitGrade].unitValue / 1000) * 500;
+        GameData.selectedMotor.CurrentNitrogenValue = (1 + GameData.selectedMotor.motorUnits[2].unitGradeInfos[GameData.selectedMotor.motorUnits[2].unitGrade].unitValue / 100) * GameData.selectedMotor.CurrentEngineValue;
         GameData.selectedMotor.CurrentMissRate = 1 - 0.02f * GameData.selectedMotor.motorUnits[1].unitGrade;
         if (GameData.selectedProp.isPerformance)
         {

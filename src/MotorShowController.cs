@@ -77,8 +77,7 @@ public class MotorShowController : MonoBehaviour {
 			backupMotors[i].SetActive(false);
 		}
 		
-		int[] showMotors = null;
-		showMotors = CommonUtil.getMotorsByPermission(GameData.selectedComp.limits);
+		int[] showMotors = CommonUtil.getMotorsByPermission(GameData.selectedComp.limits);
 			
 		// Sized to the permitted count; if a permitted number has no matching "Motor<n>" object,
 		// the tail stays null and later loops over Motors will fail on it.

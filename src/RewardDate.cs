@@ -71,8 +71,7 @@ public class RewardDate
 		currentDayOfWeek = UserAllInfo.allInfo.loginDayOfWeek;
 		if (GameData.IsNeedPost)
 		{
-			DayOfWeek currentDay = gc.GetDayOfWeek(DateTime.Now);
-			switch (currentDay)
+			switch (gc.GetDayOfWeek(DateTime.Now))
 			{
 				case DayOfWeek.Monday: 
 				    currentDayOfWeek = 1;

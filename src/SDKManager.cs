@@ -73,9 +73,7 @@ public class SDKManager {
 
 	public static string GetChannelName ()
 	{
-		string ret = string.Empty;
-		ret = GetJavaIns ().Call<string> ("getChannelName");
-		return ret;
+		return GetJavaIns ().Call<string> ("getChannelName");
 	}
 
 	////// 接入
@@ -157,9 +155,7 @@ public class SDKManager {
 
 	public static string GetProductInfo (string info)
 	{
-		string ret = string.Empty;
-		ret = GetJavaIns ().Call<string> ("getProductInfo", new object[]{ info });
-		return ret;
+		return GetJavaIns ().Call<string> ("getProductInfo", new object[]{ info });
 	}
 
 	// 用户系统接口
