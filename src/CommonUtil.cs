@@ -154,22 +154,22 @@ public class CommonUtil
 	public static string GetChineseNum(int num)
 	{
 		// Any number outside 1 to 10 yields an empty string.
-		string temp = string.Empty;
+		string chineseNum = string.Empty;
 		switch (num)
 		{
-			case 1: temp = "一"; break;
-			case 2: temp = "二"; break;
-			case 3: temp = "三"; break;
-			case 4: temp = "四"; break;
-			case 5: temp = "五"; break;
-			case 6: temp = "六"; break;
-			case 7: temp = "七"; break;
-			case 8: temp = "八"; break;
-			case 9: temp = "九"; break;
-			case 10: temp = "十"; break;
+			case 1: chineseNum = "一"; break;
+			case 2: chineseNum = "二"; break;
+			case 3: chineseNum = "三"; break;
+			case 4: chineseNum = "四"; break;
+			case 5: chineseNum = "五"; break;
+			case 6: chineseNum = "六"; break;
+			case 7: chineseNum = "七"; break;
+			case 8: chineseNum = "八"; break;
+			case 9: chineseNum = "九"; break;
+			case 10: chineseNum = "十"; break;
 			default: break;
 		}
-		return temp;
+		return chineseNum;
 	}
 
     //返回第...

@@ -105,18 +105,18 @@ public class CompetitionController : MonoBehaviour
     {
         // Counts the flags set by UpdateData, so it reads stale values until that has run after
         // the list changes.
-        int cout = 0;
+        int newCount = 0;
         if (competitions != null)
         {
             for (int i = 0; i < competitions.Length; i++)
             {
                 if (competitions[i].isNew)
                 {
-                    cout++;
+                    newCount++;
                 }
             }
         }
-        return cout;
+        return newCount;
     }
     /// <summary>
     /// 通过竞赛actID 获得竞赛数据

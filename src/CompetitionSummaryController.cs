@@ -128,7 +128,7 @@ public class CompetitionSummaryController : MonoBehaviour
         int competitionPos = 0;
         // Award type 11 (a motor id) is not summed in place. Each one is appended after slot 14,
         // which keeps every motor separately and leaves slots 1 to 14 to types 0 to 13.
-        int grdBasic = 11;
+        int motorAwardType = 11;
 
         CompetitionController.instance.finishedCompetitions[competitionPos] = new FinishedCompetition();
         if(!CompetitionController.instance.hasReward){
@@ -148,7 +148,7 @@ public class CompetitionSummaryController : MonoBehaviour
                 CompetitionController.instance.finishedCompetitions[competitionPos].actName = CompetitionController.instance.playerRewards[i].actname;
                 CompetitionController.instance.finishedCompetitions[competitionPos].actMap = CompetitionController.instance.playerRewards[i].actmap;
             }
-            if(CompetitionController.instance.playerRewards[i].awardtype == grdBasic){
+            if(CompetitionController.instance.playerRewards[i].awardtype == motorAwardType){
                 CompetitionController.instance.finishedCompetitions[competitionPos].calculatedRewardInfo.rewardInfo.Add(CompetitionController.instance.playerRewards[i].awardcount);
             }else{
                 Debug.Log("Index : " + CompetitionController.instance.playerRewards[i].awardtype);
@@ -227,12 +227,12 @@ public class GetRewardDialog : MonoBehaviour {
             // Reads the first character as the hex reward type written by setAwardList, so it
             // holds only while the type stays below 16.
             int rewardId = int.Parse(CompetitionController.instance.finishedRewards[GameData.nowCompetitionRewardArrayPos][i].ToString().Substring(0, 1), System.Globalization.NumberStyles.HexNumber);
-            string showNumber = CompetitionController.instance.finishedRewards[GameData.nowCompetitionRewardArrayPos][i].ToString();
+            string rewardText = CompetitionController.instance.finishedRewards[GameData.nowCompetitionRewardArrayPos][i].ToString();
             // Removes the type digit, and what remains is the display text.
-            showNumber = showNumber.Remove(0, 1);
+            rewardText = rewardText.Remove(0, 1);
 
             gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(rewardId, 0);
-            gridItem.GetComponent<FinishedRewardItem>().reward.text = showNumber;
+            gridItem.GetComponent<FinishedRewardItem>().reward.text = rewardText;
         }
         grid.GetComponent<UIBetterGrid>().SortBasedOnScrollMovement();
         barScorll.value = 0.0f;

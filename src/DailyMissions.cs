@@ -4,7 +4,7 @@ public class DailyMissions : MonoBehaviour {
 
 	public MissionData[] dailyMissionDatas;
 	
-	private int tempExeCount;
+	private int oldExeCount;
 	
 	void Start()
 	{
@@ -37,7 +37,7 @@ public class DailyMissions : MonoBehaviour {
 	{
 		Update();
 		for (int i = 0; i < GameData.dailyMissionCount; i++) {
-			tempExeCount=GameData.dailyMissionDatas[i].missionData.exeCount;
+			oldExeCount=GameData.dailyMissionDatas[i].missionData.exeCount;
 			
 			switch( dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].missinInfo[GameData.dailyMissionDatas[i].missionData.missionLevel].type )
 			{
@@ -80,7 +80,7 @@ public class DailyMissions : MonoBehaviour {
 			
 			// Writes the count only when it changed, then one PlayerPrefs.Save persists all three
 			// slots at once.
-			if(tempExeCount!=GameData.dailyMissionDatas[i].missionData.exeCount)
+			if(oldExeCount!=GameData.dailyMissionDatas[i].missionData.exeCount)
 			{
 				CommonUtil.SetDataInt( "DailyMission"+i+"Count",GameData.dailyMissionDatas[i].missionData.exeCount,false);
 			}

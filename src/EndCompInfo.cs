@@ -36,13 +36,13 @@ public class EndCompInfo : MonoBehaviour
         ShowSuccessAnimation();
         ShowCountLabel();
         ShowButton();
-        Interface.PostCompetitionInfo(true, GameData.selectedComp.actId, GameData.selectedLevel.OverTime, GameData.selectedMotor.motorIndex, (GameData.selectedLevel.playerRank == 1) ? 1 : 0, delegate(bool ondone1) { 
-            if (ondone1)
+        Interface.PostCompetitionInfo(true, GameData.selectedComp.actId, GameData.selectedLevel.OverTime, GameData.selectedMotor.motorIndex, (GameData.selectedLevel.playerRank == 1) ? 1 : 0, delegate(bool isPosted) { 
+            if (isPosted)
             {
                 GameData.goldCount = CommonUtil.GetDataInt("GoldCount", 500);
                 GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount", 20);
-                Interface.CompetitionEnd(true, GameData.goldCount + GetCoinCount, GameData.diamondCount, GameData.selectedMotor.motorIndex, GameData.selectedWeapon.weaponIndex, delegate(bool ondone2) {
-                    if (!ondone2)
+                Interface.CompetitionEnd(true, GameData.goldCount + GetCoinCount, GameData.diamondCount, GameData.selectedMotor.motorIndex, GameData.selectedWeapon.weaponIndex, delegate(bool isEnded) {
+                    if (!isEnded)
                     {
                         DialogRootController.instance.ShowDialog(DialogType.Timeout);
                     }

@@ -21,7 +21,7 @@ public class EquipItems : MonoBehaviour
 				equipment = gameObject.AddComponent<InvEquipment>();
 			}
 
-			int ilvl = 12;
+			int qualityLevels = 12;
 
 			// Give the specified items to the NPC
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
@@ -35,7 +35,7 @@ public class EquipItems : MonoBehaviour
 					InvGameItem item = new InvGameItem(id, bi);
 
 					// Set the item's quality and item level
-					item.quality = (InvGameItem.Quality)Random.Range(0, ilvl);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 					item.itemLevel = NGUITools.RandomRange(bi.minItemLevel, bi.maxItemLevel);
 
 					// Equip the item

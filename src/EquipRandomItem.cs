@@ -19,7 +19,7 @@ public class EquipRandomItem : MonoBehaviour
 
 		if (items.Count == 0) return;
 
-		int ilvl = 12;
+		int qualityLevels = 12;
 
 		// Pick a random item from the list
 		int itemIndex = Random.Range(0, items.Count);
@@ -28,7 +28,7 @@ public class EquipRandomItem : MonoBehaviour
 		InvGameItem item = new InvGameItem(itemIndex, baseItem);
 
 		// Set the item's quality and item level
-		item.quality = (InvGameItem.Quality)Random.Range(0, ilvl);
+		item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 		item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 
 		// Equip the item

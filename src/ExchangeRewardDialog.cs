@@ -9,8 +9,8 @@ public class ExchangeRewardDialog : MonoBehaviour {
 
 	private GameObject gridItem;
 	/// <summary>
-	/// Each reward's first character is a hex item id; the rest is the count shown. For example
-	/// "A250" gives item 10 and count "250".
+	/// Each reward's first character is a hex item id; the rest is the text shown. For example
+	/// "0Coin 250" gives item 0 and shows "Coin 250".
 	/// </summary>
 	void OnEnable()
 	{
@@ -18,10 +18,10 @@ public class ExchangeRewardDialog : MonoBehaviour {
 		{
 			gridItem = NGUITools.AddChild(grid, (GameObject)Resources.Load("FinishedRewardItem"));
 			int itemId = int.Parse(CompetitionController.instance.exchangeRewards[i].ToString().Substring(0, 1), NumberStyles.AllowHexSpecifier);
-			string rewardCount = CompetitionController.instance.exchangeRewards[i].ToString();
-			rewardCount = rewardCount.Remove(0, 1);
+			string rewardText = CompetitionController.instance.exchangeRewards[i].ToString();
+			rewardText = rewardText.Remove(0, 1);
 			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(itemId, CompetitionController.instance.exchangeRewardsArray[itemId]);
-			gridItem.GetComponent<FinishedRewardItem>().reward.text = rewardCount;
+			gridItem.GetComponent<FinishedRewardItem>().reward.text = rewardText;
 		}
 		// Sorts once after all items are added, then scrolls back to the top.
 		grid.GetComponent<UIBetterGrid>().SortBasedOnScrollMovement();

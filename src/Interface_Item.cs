@@ -55,14 +55,14 @@ public partial class Interface : MonoBehaviour
     /// 免费的道具使用表示变化。
     /// </summary>
     /// <param name="index"> 道具的下标。 </param>
-    /// <param name="b"> 免费使用的状态。 </param>
+    /// <param name="isFree"> 免费使用的状态。 </param>
     /// <param name="propcount"> 最新的剩余数量。 </param>
-    public static void PropFree(int index, bool b, int propcount, Action<bool> ondone = null)
+    public static void PropFree(int index, bool isFree, int propcount, Action<bool> ondone = null)
     {
         UserAllInfo.allInfo.propDatas[index].propCount = GameData.propDatas[index].propCount = propcount;
-        UserAllInfo.allInfo.propDatas[index].isFree = GameData.propDatas[index].isFree = b;
+        UserAllInfo.allInfo.propDatas[index].isFree = GameData.propDatas[index].isFree = isFree;
         CommonUtil.SetDataInt("Prop" + index + "Count", propcount, true);
-        CommonUtil.SetDataBool("Prop" + index + "Free", b);
+        CommonUtil.SetDataBool("Prop" + index + "Free", isFree);
         if (ondone != null)
         {
             ondone(true);
@@ -78,7 +78,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "PropFree",
-                P = new JArray() { index, b, propcount },
+                P = new JArray() { index, isFree, propcount },
                 M = "Weapon",
                 Callback = (callback) =>
                 {

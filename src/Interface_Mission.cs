@@ -16,20 +16,20 @@ public partial class Interface : MonoBehaviour
     /// </summary>
     public static void MissionCountChange(Action<bool> ondone = null)
     {
-        JArray tempJArray = new JArray();
-        tempJArray.Add(MissionDataCollector.passLevelCount);
-        tempJArray.Add(MissionDataCollector.dailyPassLevelCount);
-        tempJArray.Add(MissionDataCollector.updateMotorCount);
-        tempJArray.Add(MissionDataCollector.coinGetCount);
-        tempJArray.Add(MissionDataCollector.dailyCoinGetCount);
-        tempJArray.Add(MissionDataCollector.rollerCount);
-        tempJArray.Add(MissionDataCollector.dailyRollerCount);
-        tempJArray.Add(MissionDataCollector.spiralCount);
-        tempJArray.Add(MissionDataCollector.dailySpiralCount);
-        tempJArray.Add(MissionDataCollector.knockedCount);
-        tempJArray.Add(MissionDataCollector.dailyKnockedCount);
-        tempJArray.Add(MissionDataCollector.buyPropCount);
-        tempJArray.Add(MissionDataCollector.dailyBuyPropCount);
+        JArray missionCounts = new JArray();
+        missionCounts.Add(MissionDataCollector.passLevelCount);
+        missionCounts.Add(MissionDataCollector.dailyPassLevelCount);
+        missionCounts.Add(MissionDataCollector.updateMotorCount);
+        missionCounts.Add(MissionDataCollector.coinGetCount);
+        missionCounts.Add(MissionDataCollector.dailyCoinGetCount);
+        missionCounts.Add(MissionDataCollector.rollerCount);
+        missionCounts.Add(MissionDataCollector.dailyRollerCount);
+        missionCounts.Add(MissionDataCollector.spiralCount);
+        missionCounts.Add(MissionDataCollector.dailySpiralCount);
+        missionCounts.Add(MissionDataCollector.knockedCount);
+        missionCounts.Add(MissionDataCollector.dailyKnockedCount);
+        missionCounts.Add(MissionDataCollector.buyPropCount);
+        missionCounts.Add(MissionDataCollector.dailyBuyPropCount);
         
         if (ondone != null)
         {
@@ -46,7 +46,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "MissionCountChange",
-                P = new JArray(tempJArray),
+                P = new JArray(missionCounts),
                 M = "Mission",
                 Callback = (callback) =>
                 {

@@ -305,13 +305,13 @@ public partial class Interface : MonoBehaviour
    /// <summary>
    ///  设置新手标志是否通过。 。
    /// </summary>
-   /// <param name="b"> 是否通过设置。 </param>
+   /// <param name="isNeedMenuGuide"> 是否通过设置。 </param>
    /// <param name="ondone"> 该参数表示在回掉的时做的操作。 </param>
-    public static void NeedMenuGuideChange(bool b, Action<bool> ondone = null)
+    public static void NeedMenuGuideChange(bool isNeedMenuGuide, Action<bool> ondone = null)
     {
-        UserAllInfo.allInfo.settingDatas.isNeedMenuGuide = b;
-        GameData.isNeedMenuGuide = b;
-        CommonUtil.SetDataBool("isNeedMenuGuide", b);
+        UserAllInfo.allInfo.settingDatas.isNeedMenuGuide = isNeedMenuGuide;
+        GameData.isNeedMenuGuide = isNeedMenuGuide;
+        CommonUtil.SetDataBool("isNeedMenuGuide", isNeedMenuGuide);
         if (ondone != null)
         {
             ondone(true);
@@ -327,7 +327,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "NeedMenuGuideChange",
-                P = new JArray() { b },
+                P = new JArray() { isNeedMenuGuide },
                 M = "Setting",
                 Callback = (callback) =>
                 {
@@ -345,11 +345,11 @@ public partial class Interface : MonoBehaviour
     /// <summary>
     /// 设置游戏升级引导。
     /// </summary>
-    public static void NeedUpdateGuideChange(bool b, Action<bool> ondone = null)
+    public static void NeedUpdateGuideChange(bool isNeedUpdateGuide, Action<bool> ondone = null)
     {
-        UserAllInfo.allInfo.settingDatas.isNeedUpdateGuide = b;
-        GameData.isNeedUpdateGuide = b;
-        CommonUtil.SetDataBool("isNeedUpdateGuide", b);
+        UserAllInfo.allInfo.settingDatas.isNeedUpdateGuide = isNeedUpdateGuide;
+        GameData.isNeedUpdateGuide = isNeedUpdateGuide;
+        CommonUtil.SetDataBool("isNeedUpdateGuide", isNeedUpdateGuide);
         if (ondone != null)
         {
             ondone(true);
@@ -365,7 +365,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "NeedUpdateGuideChange",
-                P = new JArray() { b },
+                P = new JArray() { isNeedUpdateGuide },
                 M = "Setting",
                 Callback = (callback) =>
                 {
@@ -383,11 +383,11 @@ public partial class Interface : MonoBehaviour
     /// <summary>
     /// 设置是否获取了通关礼物。
     /// </summary>
-    public static void GetGuideRewardChange(bool b, int gold, int diamond, Action<bool> ondone = null)
+    public static void GetGuideRewardChange(bool hasGetGuideReward, int gold, int diamond, Action<bool> ondone = null)
     {
-        UserAllInfo.allInfo.settingDatas.hasGetGuideReward = b;
-        GameData.hasGetGuideReward = b;
-        CommonUtil.SetDataBool("hasGetGuideReward", b);
+        UserAllInfo.allInfo.settingDatas.hasGetGuideReward = hasGetGuideReward;
+        GameData.hasGetGuideReward = hasGetGuideReward;
+        CommonUtil.SetDataBool("hasGetGuideReward", hasGetGuideReward);
         if (ondone != null)
         {
             ondone(true);
@@ -403,7 +403,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "GetGuideRewardChange",
-                P = new JArray() { b, gold, diamond },
+                P = new JArray() { hasGetGuideReward, gold, diamond },
                 M = "Setting",
                 Callback = (callback) =>
                 {
@@ -421,11 +421,11 @@ public partial class Interface : MonoBehaviour
     /// <summary>
     /// 显示升级提醒。
     /// </summary>
-    public static void UpdateTipseeChange(bool b, Action<bool> ondone = null)
+    public static void UpdateTipseeChange(bool isUpdateTipSee, Action<bool> ondone = null)
     {
-        UserAllInfo.allInfo.settingDatas.isUpdateTipsee = b;
-        GameData.isUpdateTipSee = b;
-        CommonUtil.SetDataBool("isUpdateTipSee", b);
+        UserAllInfo.allInfo.settingDatas.isUpdateTipsee = isUpdateTipSee;
+        GameData.isUpdateTipSee = isUpdateTipSee;
+        CommonUtil.SetDataBool("isUpdateTipSee", isUpdateTipSee);
         if (ondone != null)
         {
             ondone(true);
@@ -441,7 +441,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "UpdateTipseeChange",
-                P = new JArray() { b },
+                P = new JArray() { isUpdateTipSee },
                 M = "Setting",
                 Callback = (callback) =>
                 {
@@ -459,11 +459,11 @@ public partial class Interface : MonoBehaviour
     /// <summary>
     /// 是否第一次进入游戏（如果不是第一次则不会再跳弹窗提示公告信息）。
     /// </summary>
-    public static void FirstIntoGameChange(bool b, Action<bool> ondone = null)
+    public static void FirstIntoGameChange(bool isFirstIntoGame, Action<bool> ondone = null)
     {
-        UserAllInfo.allInfo.settingDatas.isFirstIntoGame = b;
-        GameData.isFirstIntoGame = b;
-        CommonUtil.SetDataBool("isFirstIntoGame", b);
+        UserAllInfo.allInfo.settingDatas.isFirstIntoGame = isFirstIntoGame;
+        GameData.isFirstIntoGame = isFirstIntoGame;
+        CommonUtil.SetDataBool("isFirstIntoGame", isFirstIntoGame);
         if (ondone != null)
         {
             ondone(true);
@@ -479,7 +479,7 @@ public partial class Interface : MonoBehaviour
             WebItem item = new WebItem
             {
                 A = "FirstIntoGameChange",
-                P = new JArray() { b },
+                P = new JArray() { isFirstIntoGame },
                 M = "Setting",
                 Callback = (callback) =>
                 {

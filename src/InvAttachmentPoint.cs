@@ -32,13 +32,13 @@ public class InvAttachmentPoint : MonoBehaviour
 			{
 				Transform t = transform;
 				mChild = Instantiate(mPrefab, t.position, t.rotation) as GameObject;
-				Transform b = mChild.transform;
-				b.parent = t;
+				Transform childTransform = mChild.transform;
+				childTransform.parent = t;
 				// After parenting, the local transform is reset so the child sits exactly on the
 				// point at unit scale.
-				b.localPosition = Vector3.zero;
-				b.localRotation = Quaternion.identity;
-				b.localScale = Vector3.one;
+				childTransform.localPosition = Vector3.zero;
+				childTransform.localRotation = Quaternion.identity;
+				childTransform.localScale = Vector3.one;
 			}
 		}
 		return mChild;

@@ -120,21 +120,21 @@ public class LthMotorCamera : MonoBehaviour {
     /// </summary>
     bool calcZ(float x, float y,out float z)
     {
-        float zzz;
+        float zSquared;
         if (cicle)
         {
-            zzz = r * r - x * x - y * y;
+            zSquared = r * r - x * x - y * y;
         }
         else
         {
-            zzz = r * r - x * x;
+            zSquared = r * r - x * x;
         }
-        if (zzz <= 0)
+        if (zSquared <= 0)
         {
             z = 0;
             return false;
         }
-        z = Mathf.Sqrt(zzz);
+        z = Mathf.Sqrt(zSquared);
         if (Mathf.Sin(xangle) < 0)
         {
             z = -z;

@@ -43,9 +43,9 @@ public class Missile : MonoBehaviour
 				if(explodeEffect){
 					Instantiate(explodeEffect,Target.transform.position,Target.transform.rotation);
 				}
-				MotorInput go = Target.GetComponent<MotorInput>();
-				if(go){
-                    go.fsm.processEvent(MotorFSM.Event.CRASH, null);
+				MotorInput motorInput = Target.GetComponent<MotorInput>();
+				if(motorInput){
+                    motorInput.fsm.processEvent(MotorFSM.Event.CRASH, null);
 				}
 				Destroy(this.gameObject);
 			}

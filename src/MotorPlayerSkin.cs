@@ -92,8 +92,8 @@ public class MotorPlayerSkin : MonoBehaviour
     {
         ragdollRigdbodys = GetComponentsInChildren<Rigidbody>();
         ragdollColliders = new List<Collider>();
-        Collider[] temp = GetComponentsInChildren<Collider>();
-        foreach (var item in temp)
+        Collider[] colliders = GetComponentsInChildren<Collider>();
+        foreach (var item in colliders)
         {
             if (!item.isTrigger)
             {

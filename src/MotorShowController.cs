@@ -60,13 +60,13 @@ public class MotorShowController : MonoBehaviour {
 
 	public int ShowCount()
 	{
-		int res = 0;
+		int count = 0;
 		for (int i=0;i<Motors.Length;i++)
 		{
 			if (Motors[i].gameObject.activeSelf)
-				res++;
+				count++;
 		}
-		return res;
+		return count;
 	}
 	
 	public void updateShowMotors()
@@ -458,11 +458,11 @@ public class MotorShowController : MonoBehaviour {
 			data.allUpdateCost.value = (int)(data.allUpdateCost.value * all_update_rate);
 			data.unLockCost.value = (int)(data.unLockCost.value * buy_rate);
 			data.hiredCost.value = (int)(data.hiredCost.value * hire_rate);
-			foreach (MotorUnit item in data.motorUnits)
+			foreach (MotorUnit unit in data.motorUnits)
 			{
-				foreach (MotorUnitGradeInfo item1 in item.unitGradeInfos)
+				foreach (MotorUnitGradeInfo gradeInfo in unit.unitGradeInfos)
 				{
-					item1.buyCost.value = (int)(item1.buyCost.value * upgrade_rate);
+					gradeInfo.buyCost.value = (int)(gradeInfo.buyCost.value * upgrade_rate);
 				}
 			}
 		}

@@ -10,15 +10,15 @@ public class MoveByPolygon : MonoBehaviour {
 	void Start()
 	{
 		length = 0;
-		progress = new float[Polygon.Length];
+		edgeLengths = new float[Polygon.Length];
 		orient = new Vector3[Polygon.Length];
 		for(int i=0;i< Polygon.Length;i++)
 		{
 			// The last edge wraps back to vertex 0, closing the polygon.
-			int same_or_next = i + 1 >= Polygon.Length ? 0 : i+1;
-			progress[i] = (Polygon[same_or_next] - Polygon[i]).magnitude;
-			orient[i] = (Polygon[same_or_next] - Polygon[i]).normalized;
-			length += progress[i];
+			int next = i + 1 >= Polygon.Length ? 0 : i+1;
+			edgeLengths[i] = (Polygon[next] - Polygon[i]).magnitude;
+			orient[i] = (Polygon[next] - Polygon[i]).normalized;
+			length += edgeLengths[i];
 		}
 	}
 
@@ -30,7 +30,7 @@ public class MoveByPolygon : MonoBehaviour {
 	}
 
 	float length;
-	float[] progress;
+	float[] edgeLengths;
 	Vector3[] orient;
 
 	float speed;
@@ -44,11 +44,11 @@ public class MoveByPolygon : MonoBehaviour {
 		speed = length / (TotalTime / Time.deltaTime);
 		transform.localPosition += orient[nowIndex] * speed;
 		lengthMoved += speed;
-		if (lengthMoved >= progress[nowIndex])
+		if (lengthMoved >= edgeLengths[nowIndex])
 		{
 			// Overshoot carries into the next edge, so the lap time stays TotalTime.
-			lengthMoved -= progress[nowIndex];
-			if ((++nowIndex) >= progress.Length)
+			lengthMoved -= edgeLengths[nowIndex];
+			if ((++nowIndex) >= edgeLengths.Length)
 			{
 				nowIndex = 0 ;
 			}

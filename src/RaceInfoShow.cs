@@ -267,7 +267,7 @@ public class RaceInfoShow : MonoBehaviour
     /// Shows the knockout notice for one second, then fades it over half a second; a new call
     /// restarts the timer and drops any running fade.
     /// </summary>
-    public void ShowEliminateTip(int rankCount, bool isKilled)
+    public void ShowEliminateTip(int rank, bool isKilled)
     {
         if (IsInvoking("HideEliminateTip"))
         {
@@ -288,7 +288,7 @@ public class RaceInfoShow : MonoBehaviour
             Destroy(eliminateTipLabel.gameObject.GetComponent<TweenAlpha>());
         }
         SoundManager.instance.PlayElimination();
-        eliminateTipCountLabel.text = "No." + rankCount;
+        eliminateTipCountLabel.text = "No." + rank;
         eliminateTipCountLabel.alpha = 1;
         if(isKilled)
         {
@@ -336,18 +336,18 @@ public class RaceInfoShow : MonoBehaviour
     /// </summary>
     void ShowLapTip()
     {
-        int lastLap = GameData.selectedLevel.lapCount - GameData.selectedLevel.CurrentLap;
-        if (GameData.selectedLevel.CurrentLap > 1 && lastLap >= 0)
+        int lapsLeft = GameData.selectedLevel.lapCount - GameData.selectedLevel.CurrentLap;
+        if (GameData.selectedLevel.CurrentLap > 1 && lapsLeft >= 0)
         {
-            switch(lastLap)
+            switch(lapsLeft)
             {
                 case 0:
                     lapTipLabel.text = "The last lap";
                     break;
                 default:
-                    // lastLap counts laps after the current one, so the message adds one: with 3
+                    // lapsLeft counts laps after the current one, so the message adds one: with 3
                     // laps on lap 2 it reads "Having 2 LAPS".
-                    lapTipLabel.text = "Having " + (lastLap + 1) + " LAPS";
+                    lapTipLabel.text = "Having " + (lapsLeft + 1) + " LAPS";
                     break;
             }
            

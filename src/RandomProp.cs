@@ -86,30 +86,30 @@ public class RandomProp : MonoBehaviour
 	{
 		Update();
 
-		string str = string.Empty;
+		string description = string.Empty;
 		switch(GameData.randomProp.type)
 		{
 		case PropType.Coin:
-			str = "Increasing " + GameData.randomProp.value + " times coin number";
+			description = "Increasing " + GameData.randomProp.value + " times coin number";
 			break;
 		case PropType.StartSprint:
-			str = "Sprint" + GameData.randomProp.value + " seconds at start";
+			description = "Sprint" + GameData.randomProp.value + " seconds at start";
 			break;
 		case PropType.Nitrogen:
-			str = "Increasing nitrogen's tank " + GameData.randomProp.value + "%";
+			description = "Increasing nitrogen's tank " + GameData.randomProp.value + "%";
 			break;
 		case PropType.Performance:
-			str = "Promoting all attributes " + GameData.randomProp.value + "%";
+			description = "Promoting all attributes " + GameData.randomProp.value + "%";
 			break;
 		case PropType.RevivalSprint:
-			str = "Reset after accelerated " + GameData.randomProp.value + " seconds";
+			description = "Reset after accelerated " + GameData.randomProp.value + " seconds";
 			break;
 		case PropType.Weapon:
-			str = "Free to use<" + WeaponSelectController.instance.weapons[(int)GameData.randomProp.value].weaponName + ">";
+			description = "Free to use<" + WeaponSelectController.instance.weapons[(int)GameData.randomProp.value].weaponName + ">";
 			break;
 		default:
 			break;
 		}
-		infoLabel.text = str;
+		infoLabel.text = description;
 	}
 }

@@ -6,7 +6,7 @@ public class RewardDate
 {
 	public static bool hasGetReward;
 	
-	private GregorianCalendar gc;
+	private GregorianCalendar calendar;
 	
 	private int loginYear;
 	private int currentYear;
@@ -35,7 +35,7 @@ public class RewardDate
 	
 	public void InitDate()
 	{
-		gc = new GregorianCalendar();
+		calendar = new GregorianCalendar();
 		InitYear();
 		InitWeekOfYear();
 		InitDayOfWeek();
@@ -49,7 +49,7 @@ public class RewardDate
 		currentYear = UserAllInfo.allInfo.loginYear;
 		if (GameData.IsNeedPost)
 		{
-			currentYear = gc.GetYear(DateTime.Now);	
+			currentYear = calendar.GetYear(DateTime.Now);	
 		}
 	}
 
@@ -60,7 +60,7 @@ public class RewardDate
 		currentWeekOfYear = UserAllInfo.allInfo.loginWeekOfYear;
 		if (GameData.IsNeedPost)
 		{
-			currentWeekOfYear = gc.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+			currentWeekOfYear = calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
 		}
 	}
 
@@ -71,7 +71,7 @@ public class RewardDate
 		currentDayOfWeek = UserAllInfo.allInfo.loginDayOfWeek;
 		if (GameData.IsNeedPost)
 		{
-			switch (gc.GetDayOfWeek(DateTime.Now))
+			switch (calendar.GetDayOfWeek(DateTime.Now))
 			{
 				case DayOfWeek.Monday: 
 				    currentDayOfWeek = 1;

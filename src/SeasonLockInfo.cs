@@ -15,7 +15,7 @@ public class SeasonLockInfo : MonoBehaviour {
 	public GameObject lockIconBG;
 	public GameObject lockLightBG;
 	
-	private int starCount = -1;
+	private int needStarNum = -1;
 
 	// Use this for initialization
 	void Start () {
@@ -63,10 +63,10 @@ public class SeasonLockInfo : MonoBehaviour {
 				lockButton.SetActive(true);
 		}
 		
-		if(starCount != seasonData.lockNeedStarNum)
+		if(needStarNum != seasonData.lockNeedStarNum)
 		{
-			starCount = seasonData.lockNeedStarNum;
-			starCountLabel.text = starCount+"";
+			needStarNum = seasonData.lockNeedStarNum;
+			starCountLabel.text = needStarNum+"";
 		}
 	}
 	

@@ -8,11 +8,11 @@ public class SensitivityTurnButton : MonoBehaviour
     public GameObject lightGO;
 
     public float sensitivityValue = -1f;
-    private float tempValue = -1f;
+    private float percentValue = -1f;
 
-    private bool moveWhatever = false;
+    private bool isDragging = false;
     private float distance = 0f;
-    private float recordValue = 0f;
+    private float lastAngle = 0f;
 
     void Start()
     {
@@ -39,11 +39,11 @@ public class SensitivityTurnButton : MonoBehaviour
                 // grabbed.
                 if (hit.collider == collider)
                 {
-                    Vector3 v3 = hit.point - transform.position;
-                    float angle = Vector3.Angle(Vector3.up, v3);
+                    Vector3 offset = hit.point - transform.position;
+                    float angle = Vector3.Angle(Vector3.up, offset);
                     // Vector3.Angle gives only 0..180, so points left of centre are mirrored to
                     // 180..360 to make a full clockwise turn.
-                    if (v3.x < 0f)
+                    if (offset.x < 0f)
                     {
                         angle = 360 - angle;
                     }
@@ -51,29 +51,29 @@ public class SensitivityTurnButton : MonoBehaviour
                     // The ray depth at the hit is kept so drag points can be projected into the
                     // dial's plane.
                     distance = hit.distance;
-                    moveWhatever = true;
-                    recordValue = angle;
+                    isDragging = true;
+                    lastAngle = angle;
                 }
             }
         }
 
-        if (Input.GetMouseButton(0) && moveWhatever)
+        if (Input.GetMouseButton(0) && isDragging)
         {
             Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
             Vector3 pos = ray.GetPoint(distance);
-            Vector3 v3 = pos - transform.position;
-            float angle = Vector3.Angle(Vector3.up, v3);
-            if (v3.x < 0f)
+            Vector3 offset = pos - transform.position;
+            float angle = Vector3.Angle(Vector3.up, offset);
+            if (offset.x < 0f)
             {
                 angle = 360 - angle;
             }
 
             // A jump of 180° or more means the drag crossed the top, so the value is clamped
             // instead of wrapping: 360 (100%) from the high side and 3.6 (1%) from the low side.
-            // recordValue is kept, so the dial stays clamped until the drag comes back.
-            if (Mathf.Abs(recordValue - angle) >= 180)
+            // lastAngle is kept, so the dial stays clamped until the drag comes back.
+            if (Mathf.Abs(lastAngle - angle) >= 180)
             {
-                if (recordValue > 180)
+                if (lastAngle > 180)
                 {
                     angle = 360;
                 }
@@ -84,14 +84,14 @@ public class SensitivityTurnButton : MonoBehaviour
             }
             else
             {
-                recordValue = angle;
+                lastAngle = angle;
             }
             GameData.sensitivityValue = angle / 360;
         }
         // The value is saved only on release, not on every drag frame.
         if (Input.GetMouseButtonUp(0))
         {
-            moveWhatever = false;
+            isDragging = false;
             RecordValue();
         }
     }
@@ -102,9 +102,9 @@ public class SensitivityTurnButton : MonoBehaviour
         // looks the same as 0.
         lightGO.transform.rotation = Quaternion.Euler(0, 0, (sensitivityValue >= 1 ? 1 : 1 - sensitivityValue) * 360);
         spt.fillAmount = sensitivityValue;
-        tempValue = spt.fillAmount * 100f;
+        percentValue = spt.fillAmount * 100f;
         // Truncates, so 0.999 shows 99%.
-        label.text = (int)tempValue + "%";
+        label.text = (int)percentValue + "%";
     }
 
     public void RecordValue()

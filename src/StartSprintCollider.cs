@@ -23,10 +23,10 @@ public class StartSprintCollider : MonoBehaviour {
         if (other.attachedRigidbody != null &&
             !other.attachedRigidbody.isKinematic)
         {
-            MotorInput mc = other.attachedRigidbody.GetComponent<MotorInput>();
-            if (mc)
+            MotorInput motorInput = other.attachedRigidbody.GetComponent<MotorInput>();
+            if (motorInput)
             {
-                mc.fsm.processEvent(MotorFSM.Event.CRASH, null);
+                motorInput.fsm.processEvent(MotorFSM.Event.CRASH, null);
                 other.attachedRigidbody.velocity = Vector3.up * 10;
                 other.attachedRigidbody.angularVelocity = Vector3.up * 10;
             }
