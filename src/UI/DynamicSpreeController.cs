@@ -19,7 +19,6 @@ namespace UI
         public DynamicSpreeShowInfo[] spreeShowInfos;
         public DynamicSpreeData currentSpree;
         private JObject tempAward;
-        private string tempStr;
         private string[] tempStrArray;
         private int tempIndex;
         void Awake()
@@ -64,10 +63,9 @@ namespace UI
                 // survives a reload.
                 _data.hasBuy = CommonUtil.GetDataBool("Spree" + _data.spreeId, false);
                 _data.costType = (SpreeCostType)(int.Parse(jt["type"].ToString()));
-                tempStr = jt["price"].ToString();
                 // The price is a comma-separated list. RMBBuy and Cash expect a pay code and a
                 // value, while the other types read only the first entry.
-                tempStrArray = tempStr.Split(',');
+                tempStrArray = jt["price"].ToString().Split(',');
                 switch (_data.costType)
                 {
                     case SpreeCostType.FirstSpree:

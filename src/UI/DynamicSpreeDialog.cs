@@ -74,8 +74,7 @@ namespace UI
                     if (_data.contents[i].isMotor())
                     {
                         containers[i].labCount.fontSize = 30;
-                        string temp = MotorShowController.instance.GetMotorDataFromBack(_data.contents[i].count).motorName;
-                        labMotorName.text = containers[i].labCount.text = temp;
+                        labMotorName.text = containers[i].labCount.text = MotorShowController.instance.GetMotorDataFromBack(_data.contents[i].count).motorName;
                         UIInfo.SetMotorGradeIcon(sprMotorGradeIcon, MotorShowController.instance.GetMotorDataFromBack(_data.contents[i].count).motorGrade);
                     }
                     else

@@ -178,10 +178,9 @@ namespace UI
                 temp.Ready.SetActive(false);
             }
             //some ai ready
-            int num = loadingUserInfo.Length;
             // Between 0 and Length - 1 opponents appear before the player; the loop starting at 1
             // fills rndNum - 1 seats, so with 8 seats 0 to 6 opponents are shown at once.
-            int rndNum = Random.Range(0, num);
+            int rndNum = Random.Range(0, loadingUserInfo.Length);
             for (int i = 1; i < rndNum; i++)
             {
                 SetMatchShowInfo(i);

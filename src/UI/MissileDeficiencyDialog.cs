@@ -21,16 +21,16 @@ namespace UI
 		
 		public void BuyMissile(){
 			// The missile count is only changed after the cost succeeds.
-			costInfo.Cost(gameObject, new System.Action<bool>(isSuccess => {
+			costInfo.Cost(gameObject, isSuccess => {
 				if(!isSuccess){
 					return;
 				}
 				// Prop slot 6 holds missiles; the new count is the current count plus the bought
 				// amount.
-				Interface.PropCountChange(6, GameData.propDatas[6].propCount + missileCount, new System.Action<bool>(ondone => {
+				Interface.PropCountChange(6, GameData.propDatas[6].propCount + missileCount, ondone => {
 					CostSuccess();
-				}));
-			}));
+				});
+			});
 		}
 		
 		public void CostSuccess(){

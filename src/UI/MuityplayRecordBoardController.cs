@@ -155,16 +155,16 @@ namespace UI
 			GetCoinCount+=GameData.selectedLevel.GetCoinCount;
 			MissionDataCollector.CollectCoinGet(GameData.selectedLevel.GetCoinCount);
 			//Collect roller data
-			GetCoinCount+=GameData.selectedLevel.RollerCount*7;
+			GetCoinCount+=GameData.selectedLevel.RollerCount*GameData.levelDefaultCoinRoller;
 			MissionDataCollector.CollectRoller(GameData.selectedLevel.RollerCount);
 			//Coolect spiral data
-			GetCoinCount+=GameData.selectedLevel.SpiralCount*8;
+			GetCoinCount+=GameData.selectedLevel.SpiralCount*GameData.levelDefaultCoinSpiral;
 			MissionDataCollector.CollectSpiral(GameData.selectedLevel.SpiralCount);
 			//Coolect knock data
-			GetCoinCount+=GameData.selectedLevel.KnockedCount*5;
+			GetCoinCount+=GameData.selectedLevel.KnockedCount*GameData.levelDefaultCoinKnocked;
 			MissionDataCollector.CollectKnocked(GameData.selectedLevel.KnockedCount);
 			//Top Gun Bonus
-			GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? 25 : 0;
+			GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? GameData.levelDefaultCoinNoDamage : 0;
 			//Coin prop function
 			if(GameData.selectedProp.isCoin )
 			{
@@ -181,13 +181,13 @@ namespace UI
 			switch( GameData.selectedLevel.OverRank )
 			{
 			case 1:
-				GetCoinCount+=100;
+				GetCoinCount+=GameData.levelDefaultCoinRankFirst;
 				break;
 			case 2:
-				GetCoinCount+=80;
+				GetCoinCount+=GameData.levelDefaultCoinRankSecond;
 				break;
 			case 3:
-				GetCoinCount+=60;
+				GetCoinCount+=GameData.levelDefaultCoinRankThird;
 				break;
 			};
 			GameData.selectedLevel.playerRank = GameData.selectedLevel.OverRank;
