@@ -19,7 +19,7 @@ namespace UI
         public DynamicSpreeShowInfo[] spreeShowInfos;
         public DynamicSpreeData currentSpree;
         private JObject tempAward;
-        private string[] tempStrArray;
+        private string[] priceParts;
         private int tempIndex;
         void Awake()
         {
@@ -65,12 +65,12 @@ namespace UI
                 _data.costType = (SpreeCostType)(int.Parse(jt["type"].ToString()));
                 // The price is a comma-separated list. RMBBuy and Cash expect a pay code and a
                 // value, while the other types read only the first entry.
-                tempStrArray = jt["price"].ToString().Split(',');
+                priceParts = jt["price"].ToString().Split(',');
                 switch (_data.costType)
                 {
                     case SpreeCostType.FirstSpree:
                         _data.costInfo.payCode = string.Empty;
-                        int.TryParse(tempStrArray[0], out _data.costInfo.value);
+                        int.TryParse(priceParts[0], out _data.costInfo.value);
                         // The server price is divided by 100 with integer division, so 650 becomes
                         // 6 and 99 becomes 0.
                         _data.costInfo.value = _data.costInfo.value / 100;
@@ -78,14 +78,14 @@ namespace UI
                         break;
                     case SpreeCostType.DiamondBuy:
                         _data.costInfo.payCode = string.Empty;
-                        int.TryParse(tempStrArray[0], out _data.costInfo.value);
+                        int.TryParse(priceParts[0], out _data.costInfo.value);
                         _data.costInfo.value = _data.costInfo.value / 100;
                         _data.costInfo.type = CostType.Diamond;
                         break;
                     case SpreeCostType.RMBBuy:
                     case SpreeCostType.Cash:
-                        _data.costInfo.payCode = tempStrArray[0];
-                        int.TryParse(tempStrArray[1], out _data.costInfo.value);
+                        _data.costInfo.payCode = priceParts[0];
+                        int.TryParse(priceParts[1], out _data.costInfo.value);
                         _data.costInfo.value = _data.costInfo.value / 100;
                         _data.costInfo.type = CostType.Yuan;
                         break;
@@ -101,10 +101,10 @@ namespace UI
             if (data == null)
                 return;
             tempIndex = 0;
-            foreach (JToken sti in data)
+            foreach (JToken spreeIdToken in data)
             {
                 spreeShowInfos[tempIndex].showPointIndex = tempIndex + 1;
-                int.TryParse(sti.ToString(), out spreeShowInfos[tempIndex].showSpreeId);
+                int.TryParse(spreeIdToken.ToString(), out spreeShowInfos[tempIndex].showSpreeId);
                 tempIndex++;
             }
         }

@@ -45,22 +45,22 @@ namespace UI
                 EventTitle[] titles = goTitleGrid.GetComponentsInChildren<EventTitle>();
                 tempIndex = 0;
 
-                foreach (var i in EventController.instance.eventDatas.Values)
+                foreach (var eventData in EventController.instance.eventDatas.Values)
                 {
                     GameObject temp;
-                    EventTitle tempTitle;
+                    EventTitle title;
                     
                     if (titles != null && tempIndex < titles.Length)
                     {
-                        tempTitle = titles[tempIndex];
+                        title = titles[tempIndex];
                     }
                     else
                     {
                         temp = NGUITools.AddChild(goTitleGrid, (GameObject)Resources.Load("EventTitle"));
-                        tempTitle = temp.GetComponent<EventTitle>();
+                        title = temp.GetComponent<EventTitle>();
                     }
 
-                    tempTitle.UpdateInfo(i, tempIndex);
+                    title.UpdateInfo(eventData, tempIndex);
                     tempIndex ++;
                 }
 
@@ -88,22 +88,22 @@ namespace UI
             EventContentItemShow[] items = goItemGrid.GetComponentsInChildren<EventContentItemShow>();
             tempIndex = 0;
 
-            foreach(var i in data.contents.Values)
+            foreach(var content in data.contents.Values)
             {
                 GameObject temp;
-                EventContentItemShow tempItems;
+                EventContentItemShow item;
 
                 if (items != null && tempIndex < items.Length)
                 {
-                    tempItems = items[tempIndex];
+                    item = items[tempIndex];
                 }
                 else
                 {
                     temp = NGUITools.AddChild(goItemGrid, (GameObject)Resources.Load("EventContentItem"));
-                    tempItems = temp.GetComponent<EventContentItemShow>();
+                    item = temp.GetComponent<EventContentItemShow>();
                 }
 
-                tempItems.UpdateInfo(i);
+                item.UpdateInfo(content);
                 tempIndex ++;
             }
 

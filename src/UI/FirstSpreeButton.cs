@@ -14,11 +14,11 @@ namespace UI
 
         void OnClick ()
         {
-            foreach (var i in DynamicSpreeController.instance.spreeDatas)
+            foreach (var spree in DynamicSpreeController.instance.spreeDatas)
             {
-                if (i.costType == SpreeCostType.FirstSpree)
+                if (spree.costType == SpreeCostType.FirstSpree)
                 {
-                    DynamicSpreeController.instance.ShowSpree(i.spreeId);
+                    DynamicSpreeController.instance.ShowSpree(spree.spreeId);
                 }
             }
         }

@@ -46,7 +46,7 @@ namespace UI
             // The balance sent is the saved gold minus the hire price, with 500 as the default
             // when nothing is saved. The hire count sent is the current count plus one.
             GameData.goldCount = CommonUtil.GetDataInt("GoldCount", 500);
-            Interface.MotorHired(GameData.goldCount - motorData.hiredCost.value, motorData.motorIndex, GameData.motorDatas[motorData.motorIndex].hiredTimes + 1, (ondone2) =>
+            Interface.MotorHired(GameData.goldCount - motorData.hiredCost.value, motorData.motorIndex, GameData.motorDatas[motorData.motorIndex].hiredTimes + 1, (isSuccess) =>
             {
                 SoundManager.instance.PlayBuySuccess();
                 StartBoard.instance.UpdateGarageBoard();

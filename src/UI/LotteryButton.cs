@@ -74,13 +74,13 @@ namespace UI
             }
             // Hours are turned into seconds; with GoldFreeHour 24 the point shows once 86400
             // seconds have passed since the last gold draw.
-            TimeSpan tsgl = DateTime.Now - UIInfo.GetTime(UserAllInfo.allInfo.lastGoldLotteryTime);
-            if (tsgl.TotalSeconds >= GoldFreeHour * 3600)
+            TimeSpan sinceGoldLottery = DateTime.Now - UIInfo.GetTime(UserAllInfo.allInfo.lastGoldLotteryTime);
+            if (sinceGoldLottery.TotalSeconds >= GoldFreeHour * 3600)
             {
                 return true;
             }
-            TimeSpan tsdl = DateTime.Now - UIInfo.GetTime(UserAllInfo.allInfo.lastDiamondLotteryTime);
-            if (tsdl.TotalSeconds >= DiamondFreeHour * 3600)
+            TimeSpan sinceDiamondLottery = DateTime.Now - UIInfo.GetTime(UserAllInfo.allInfo.lastDiamondLotteryTime);
+            if (sinceDiamondLottery.TotalSeconds >= DiamondFreeHour * 3600)
             {
                 return true;
             }

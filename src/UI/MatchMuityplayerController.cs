@@ -172,10 +172,10 @@ namespace UI
         void StartMatching()
         {
             //clear userInfo
-            foreach (var temp in loadingUserInfo)
+            foreach (var seatInfo in loadingUserInfo)
             {
-                temp.Matching.SetActive(true);
-                temp.Ready.SetActive(false);
+                seatInfo.Matching.SetActive(true);
+                seatInfo.Ready.SetActive(false);
             }
             //some ai ready
             // Between 0 and Length - 1 opponents appear before the player; the loop starting at 1
@@ -218,17 +218,17 @@ namespace UI
             }
         }
 
-        void SetMatchShowInfo(int num)
+        void SetMatchShowInfo(int playerIndex)
         {
-            // The seat written is always the next free one, while num selects which player's data
+            // The seat written is always the next free one, while playerIndex selects which player's data
             // goes in it.
-            loadingUserInfo[alreadyExistPlayer].Picture.spriteName = GameData.MuityplayerInfos[num].Picture;
-            loadingUserInfo[alreadyExistPlayer].Nickname.text = GameData.MuityplayerInfos[num].Nickname;
-            loadingUserInfo[alreadyExistPlayer].Level.text = "Lv." + GameData.MuityplayerInfos[num].Level.ToString();
+            loadingUserInfo[alreadyExistPlayer].Picture.spriteName = GameData.MuityplayerInfos[playerIndex].Picture;
+            loadingUserInfo[alreadyExistPlayer].Nickname.text = GameData.MuityplayerInfos[playerIndex].Nickname;
+            loadingUserInfo[alreadyExistPlayer].Level.text = "Lv." + GameData.MuityplayerInfos[playerIndex].Level.ToString();
             loadingUserInfo[alreadyExistPlayer].Matching.SetActive(false);
             loadingUserInfo[alreadyExistPlayer].Ready.SetActive(true);
             // The local player's seat gets a distinct background colour from the opponents'.
-            loadingUserInfo[alreadyExistPlayer].sprBG.color = num == 0 ? new Color32(64, 80, 201, 255) : new Color32(31, 65, 101, 255);
+            loadingUserInfo[alreadyExistPlayer].sprBG.color = playerIndex == 0 ? new Color32(64, 80, 201, 255) : new Color32(31, 65, 101, 255);
             alreadyExistPlayer++;
         }
 

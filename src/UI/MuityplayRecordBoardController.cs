@@ -333,9 +333,9 @@ namespace UI
 						break;
 
 					case MultiRewardType.Weapon_Cactus:
-						WeaponDatas weaponData4 = UserAllInfo.allInfo.weaponDatas [3];
-						WeaponSaveData selectedWeaponData4 = GameData.weaponDatas [3];
-						weaponData4.weaponCount = selectedWeaponData4.weaponCount = selectedWeaponData4.weaponCount + data.count;
+						WeaponDatas weaponData3 = UserAllInfo.allInfo.weaponDatas [3];
+						WeaponSaveData selectedWeaponData3 = GameData.weaponDatas [3];
+						weaponData3.weaponCount = selectedWeaponData3.weaponCount = selectedWeaponData3.weaponCount + data.count;
 						
 						CommonUtil.SetDataInt ("Weapon" + 3 + "Count", GameData.weaponDatas [3].weaponCount, true);
 				

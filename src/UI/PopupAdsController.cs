@@ -29,11 +29,11 @@ namespace UI
         /// </summary>
         public IEnumerator LoadServerImage(string path, string url)
         {
-            WWW texUrl = new WWW(url);
-            yield return texUrl;
-            if (string.IsNullOrEmpty(texUrl.error))
+            WWW www = new WWW(url);
+            yield return www;
+            if (string.IsNullOrEmpty(www.error))
             {
-                texture = texUrl.texture;
+                texture = www.texture;
                 loaded = true;
                 PopupAdsController.instance.ImageLoaded();
                 byte[] pngData = texture.EncodeToPNG();
@@ -46,7 +46,7 @@ namespace UI
             {
                 if (WebManager.Ins.isShowLog)
                 {
-                    Debug.Log("Load Image Error: " + texUrl.error);
+                    Debug.Log("Load Image Error: " + www.error);
                 }
                 // A failed load closes the popup dialog only if it is the top one, so the player
                 // is not left on a loading screen.
@@ -59,11 +59,11 @@ namespace UI
 
         public IEnumerator LoadLocalImage(string filePath)
         {
-            WWW texUrl = new WWW(filePath);
-            yield return texUrl;
-            if (string.IsNullOrEmpty(texUrl.error))
+            WWW www = new WWW(filePath);
+            yield return www;
+            if (string.IsNullOrEmpty(www.error))
             {
-                texture = texUrl.texture;
+                texture = www.texture;
                 loaded = true;
                 PopupAdsController.instance.ImageLoaded();
             }
@@ -71,7 +71,7 @@ namespace UI
             {
                 if (WebManager.Ins.isShowLog)
                 {
-                    Debug.Log("Load Image Error: " + texUrl.error);
+                    Debug.Log("Load Image Error: " + www.error);
                 }
                 if (DialogRootController.instance.CurrentType() == DialogType.PopAds)
                 {
@@ -205,11 +205,11 @@ namespace UI
         {
             if (state == null) return;
             JObject obj = JObject.Parse(state.ToString());
-            foreach (JProperty pp in obj.Properties())
+            foreach (JProperty adProperty in obj.Properties())
             {
-                if (!string.IsNullOrEmpty(pp.Value + ""))
+                if (!string.IsNullOrEmpty(adProperty.Value + ""))
                 {
-                    SetAds(pp.Value);
+                    SetAds(adProperty.Value);
                 }
             }
         }

@@ -45,12 +45,12 @@ namespace UI
             {
                 foreach(JToken item in data["rank"])
                 {
-                    RankCompItem temp = new RankCompItem();
-                    temp.ranking = index;
-                    temp.nickname = item["n"].ToString();
-                    int.TryParse(item["m"].ToString(), out temp.motorId);
-                    float.TryParse(item["r"].ToString(), out temp.recordTime);
-                    items.Add(index, temp);
+                    RankCompItem rankItem = new RankCompItem();
+                    rankItem.ranking = index;
+                    rankItem.nickname = item["n"].ToString();
+                    int.TryParse(item["m"].ToString(), out rankItem.motorId);
+                    float.TryParse(item["r"].ToString(), out rankItem.recordTime);
+                    items.Add(index, rankItem);
                     index++;
                 }
             }

@@ -21,9 +21,9 @@ namespace UI
             labRank.text = item.ranking == 0 ? "Not Attend" : item.ranking < 9 ? string.Empty : item.ranking.ToString();
             sprRank.spriteName = UIInfo.GetRankSpriteName(item.ranking);
             labNickname.text = item.nickname;
-            MotorData temp = MotorShowController.instance.GetMotorDataFromBack(item.motorId);
-            labMotor.text = temp.motorName;
-            UIInfo.SetMotorGradeIcon(sprMotor, temp.motorGrade);
+            MotorData motor = MotorShowController.instance.GetMotorDataFromBack(item.motorId);
+            labMotor.text = motor.motorName;
+            UIInfo.SetMotorGradeIcon(sprMotor, motor.motorGrade);
             labTime.text = CommonUtil.GetFormatTime(item.recordTime);
             if (sprBG != null)
             {

@@ -11,7 +11,7 @@ namespace UI
         public int selectedID;
 
         private RankType tempType;
-        private int tempIndex = -1;
+        private int typeValue = -1;
 
         private void Awake()
         {
@@ -27,25 +27,25 @@ namespace UI
             rankDatas = new Dictionary<int, RankDataBase>();
             foreach (JProperty item in data.Properties())
             {
-                int.TryParse(item.Value["type"].ToString(), out tempIndex);
-                tempType = (RankType)tempIndex;
-                RankDataBase temp = null;
+                int.TryParse(item.Value["type"].ToString(), out typeValue);
+                tempType = (RankType)typeValue;
+                RankDataBase rankData = null;
                 switch (tempType)
                 {
                     case RankType.Diamond:
-                        temp = new RankDiamondData();
+                        rankData = new RankDiamondData();
                         break;
                     case RankType.Competition:
-                        temp = new RankCompData();
+                        rankData = new RankCompData();
                         break;
                 }
-                if (temp != null)
+                if (rankData != null)
                 {
-                    int.TryParse(item.Name, out temp.rankId);
-                    temp.SetData(item.Value);
-                    if (temp.rankId != 0)
+                    int.TryParse(item.Name, out rankData.rankId);
+                    rankData.SetData(item.Value);
+                    if (rankData.rankId != 0)
                     {
-                        rankDatas.Add(temp.rankId, temp);
+                        rankDatas.Add(rankData.rankId, rankData);
                     }
                 }
             }

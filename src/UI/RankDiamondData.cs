@@ -46,14 +46,14 @@ namespace UI
             {
                 foreach(JToken item in data["rank"])
                 {
-                    RankDiamondItem temp = new RankDiamondItem();
-                    temp.ranking = index;
-                    temp.nickname = item["n"].ToString();
-                    int.TryParse(item["i"].ToString(), out temp.iconId);
-                    int.TryParse(item["t"].ToString(), out temp.count);
+                    RankDiamondItem rankItem = new RankDiamondItem();
+                    rankItem.ranking = index;
+                    rankItem.nickname = item["n"].ToString();
+                    int.TryParse(item["i"].ToString(), out rankItem.iconId);
+                    int.TryParse(item["t"].ToString(), out rankItem.count);
                     float.TryParse(item["e"].ToString(), out tempExe);
-                    temp.level = UIInfo.GetUserLevelByExe(tempExe);
-                    items.Add(index, temp);
+                    rankItem.level = UIInfo.GetUserLevelByExe(tempExe);
+                    items.Add(index, rankItem);
                     index++;
                 }
             }

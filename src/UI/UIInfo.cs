@@ -504,8 +504,8 @@ public class UIInfo{
 	/// Inverse of GetTime(long): seconds since the local-time epoch.
 	/// </summary>
 	public static long ConvertDateTimeLong(DateTime time){
-		DateTime startWinter = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
-		return (long)(time - startWinter).TotalSeconds;
+		DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
+		return (long)(time - dtStart).TotalSeconds;
 	}
 	
 	public static string GetNickName(){

@@ -43,11 +43,11 @@ namespace UI
             // Reloads the saved diamond count, defaulting to 20, so the reported balance is based
             // on the stored value.
             GameData.diamondCount = CommonUtil.GetDataInt("DiamondCount", 20);
-            levelData.unLockCost.Cost(this.gameObject, delegate(bool ondone1)
+            levelData.unLockCost.Cost(this.gameObject, delegate(bool isSuccess)
             {
                 // Reports the balance after the cost to the server. The local unlock happens only
-                // in that callback, whether or not ondone2 succeeds.
-                Interface.UnlockCheckpoint(levelData.seasonIndex, levelData.levelIndex, GameData.diamondCount - levelData.unLockCost.value, delegate(bool ondone2)
+                // in that callback, whether or not the save succeeds.
+                Interface.UnlockCheckpoint(levelData.seasonIndex, levelData.levelIndex, GameData.diamondCount - levelData.unLockCost.value, delegate(bool isSaved)
                 {
                     CostSuccess();
                 });

@@ -18,7 +18,7 @@ namespace UI
         /// at 6.
         /// </summary>
         int propIndex = 7;
-        int tempCount = -1;
+        int shownCount = -1;
         PropData _data;
         void OnEnable()
         {
@@ -40,10 +40,10 @@ namespace UI
 
         void UpdateInfo()
         {
-            // tempCount starts at -1, so the first call always fills the label and buy tip.
-            if (tempCount != GameData.propDatas[propIndex].propCount)
+            // shownCount starts at -1, so the first call always fills the label and buy tip.
+            if (shownCount != GameData.propDatas[propIndex].propCount)
             {
-                tempCount = GameData.propDatas[propIndex].propCount;
+                shownCount = GameData.propDatas[propIndex].propCount;
                 labCount.text = GameData.propDatas[propIndex].propCount + string.Empty;
                 goBuyTip.SetActive(GameData.propDatas[propIndex].propCount <= 0);
             }
